@@ -325,14 +325,14 @@ namespace CompactPlusConnect
     /// </summary>
     public GraphName[] BurstStringToGraphNames(byte[] burstString)
     {
-      // Reading stops at the first byte equal to GraphName.None, so the returned array can be
-      // shorter than the burst string.
+      // Reading stops at the first 0 byte (a slot GraphNamesToBurstString leaves unused), so the
+      // returned array can be shorter than the burst string.
       GraphName graphName;
       List<GraphName> names = new List<GraphName>();
       for (int i = 0; i < burstString.Length; ++i)
       {
         byte b = burstString[i];
-        if (b == (byte)GraphName.None)
+        if (b == 0)
           return names.ToArray();
 
         if (burstToGraphName.TryGetValue(b, out graphName))
@@ -410,7 +410,17 @@ namespace CompactPlusConnect
       }
     }
 
+    /// <summary>
+    /// Auto is resolved by the measurement settings' diagram resolution (Preferences.GetUsedCommunicationMode).
+    /// </summary>
     public void SetCommunicationMode(CommunicationMode commMode)
+    {
+      if (commMode == CommunicationMode.Auto)
+        commMode = State.Get().Preferences.GetUsedCommunicationMode(GetDeviceType());
+      SetCommunicationMode(commMode == CommunicationMode.Burst ? PyrometerCommunication.Devices.CommunicationMode.Burst : PyrometerCommunication.Devices.CommunicationMode.Standard);
+    }
+
+    public void SetCommunicationMode(PyrometerCommunication.Devices.CommunicationMode commMode)
     {
       device.SetCommunicationMode(commMode, State.Get().Preferences.FastMeasurementSettings.RealTimeModedeltatinmicsec);
     }
@@ -630,7 +640,7 @@ namespace CompactPlusConnect
               value = PyrometerCommunication.ByteUtil.BytesToTemperature(burstData, graphIx);
             }
             if (converttoFahrenheit)
-              value = FormUtil.CelsiusToLocalTempUnit(value);
+              value = (double)FormUtil.CelsiusToLocalTempUnit(value);
             break;
 
           case GraphName.Attenuation:
@@ -810,7 +820,7 @@ namespace CompactPlusConnect
 
     public string GraphNameToString(GraphName graphName)
     {
-      return GetLocalString(graphName);
+      return GraphNameUtil.GetLocalString(graphName);
     }
 
     public GraphName LocalizedStringToGraphName(string localizedName)
@@ -835,7 +845,7 @@ namespace CompactPlusConnect
     {
       foreach (GraphName loopGraphName in Enum.GetValues(typeof(GraphName)))
       {
-        if (GetLocalString(loopGraphName) == localizedName)
+        if (GraphNameUtil.GetLocalString(loopGraphName) == localizedName)
         {
           graphName = loopGraphName;
           return true;
@@ -851,7 +861,7 @@ namespace CompactPlusConnect
       if (!State.Get().Preferences.Fahrenheit)
         return false;
 
-      GraphType type = GetGraphType(graphName);
+      GraphType type = GraphNameUtil.GetGraphType(graphName);
       // Only these four temperature types are converted to Fahrenheit.
       if (type == GraphType.FunctionTemperature || type == GraphType.CalibratedTemperature || type == GraphType.TopTemperature || type == GraphType.BottomTemperature)
       {
@@ -874,7 +884,7 @@ namespace CompactPlusConnect
         if (!options.ShowInGraph)
           continue;
 
-        string unit = GraphNameUtil.Sign(GetUnit(graphName));
+        string unit = GraphNameUtil.Sign(GraphNameUtil.GetUnit(graphName));
 
         if (options.PrimaryYAxis)
           primaryUnits.Add(unit);

@@ -9,7 +9,6 @@ namespace CompactPlusConnect
 
     using ColorSlider;
 
-    using CompactPlusConnect.Connection;
     using CompactPlusConnect.Util;
 
     using NLog;
@@ -19,7 +18,7 @@ namespace CompactPlusConnect
     /// <summary>
     /// Class with static helper methods for dealing with forms.
     /// </summary>
-    public class FormUtil
+    public static class FormUtil
     {
         /// <summary>
         /// The double format.
@@ -194,7 +193,7 @@ namespace CompactPlusConnect
         /// </summary>
         /// <param name="numericUpdown">The NumericUpDown to edit</param>
         /// <param name="value">The value to set the NumericUpDown to</param>
-        public static void SetNumericUpDown(NumericUpDown numericUpdown, decimal value)
+        public static void SetNumericUpDown(this NumericUpDown numericUpdown, decimal value)
         {
             // Out-of-range values are clamped rather than assigned, because assigning outside
             // Minimum and Maximum makes NumericUpDown throw.
@@ -244,7 +243,7 @@ namespace CompactPlusConnect
         /// </summary>
         /// <param name="numericUpdown">The NumericUpDown to edit</param>
         /// <param name="value">The value to set the NumericUpDown to</param>
-        public static void SetNumericUpDown(NumericUpDown numericUpdown, double value)
+        public static void SetNumericUpDown(this NumericUpDown numericUpdown, double value)
         {
             // The decimal cast throws OverflowException for NaN, infinity or magnitudes beyond
             // decimal's range.
@@ -321,10 +320,10 @@ namespace CompactPlusConnect
         public static bool IsAttenuation(Enum alarmSource)
         {
             // Only CTRatio.Source.Attenuation counts; any other enum type, and null, gives false.
-            if (alarmSource is CTRatio.Source)
+            if (alarmSource is PyrometerCommunication.CTRatio.Source)
             {
-                CTRatio.Source s = (CTRatio.Source)alarmSource;
-                return s == CTRatio.Source.Attenuation;
+                PyrometerCommunication.CTRatio.Source s = (PyrometerCommunication.CTRatio.Source)alarmSource;
+                return s == PyrometerCommunication.CTRatio.Source.Attenuation;
             }
 
             return false;
@@ -516,7 +515,7 @@ namespace CompactPlusConnect
         /// <param name="value">The value in local temp unit</param>
         /// <param name="alarmSource">The source for the value.</param>
         /// <returns>The value in Celsius, not converted for attenuation</returns>
-        public static double LocalTempUnitToCelsius(decimal value, Enum alarmSource)
+        public static double LocalTempUnitToCelsius(this decimal value, Enum alarmSource)
         {
             if (IsAttenuation(alarmSource))
             {
@@ -531,7 +530,7 @@ namespace CompactPlusConnect
         /// </summary>
         /// <param name="value">The value in local temp unit</param>
         /// <returns>The value in Celsius, not converted for attenuation</returns>
-        public static double LocalTempUnitToCelsius(decimal value)
+        public static double LocalTempUnitToCelsius(this decimal value)
         {
             if (!Fahrenheit)
             {
@@ -550,7 +549,7 @@ namespace CompactPlusConnect
         /// <param name="value">The value in local temp unit difference</param>
         /// <param name="alarmSource">The source for the value.</param>
         /// <returns>The value in Celsius difference</returns>
-        public static double LocalTempUnitDifferenceToCelsius(decimal value, Enum alarmSource)
+        public static double LocalTempUnitDifferenceToCelsius(this decimal value, Enum alarmSource)
         {
             if (IsAttenuation(alarmSource))
             {
@@ -565,7 +564,7 @@ namespace CompactPlusConnect
         /// </summary>
         /// <param name="value">The value in local temp unit difference</param>
         /// <returns>The value in Celsius difference</returns>
-        public static double LocalTempUnitDifferenceToCelsius(decimal value)
+        public static double LocalTempUnitDifferenceToCelsius(this decimal value)
         {
             if (!Fahrenheit)
             {

@@ -18,15 +18,11 @@ using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.IO.IsolatedStorage;
-using Integration = CompactPlusConnect.Util.Constants.Integration;
 using CompactPlusConnect.UI;
 using CompactPlusConnect.CTxM;
 using CompactPlusConnect.CTRatio;
-using static CompactPlusConnect.UI.UsbMonitor;
-using static CompactPlusConnect.UI.DataSourceSelectForm;
 using static FastDiagram.FastDiagramControl;
 using static CompactPlusConnect.MainForm;
-using static Pyro.CommunicatorBase;
 using System.Diagnostics;
 using System.Deployment.Application;
 
@@ -152,7 +148,7 @@ namespace CompactPlusConnect
 
                 // For a Ratio device the process-source graph gets the name of its actual source
                 // appended, for example "Name (Source)", but only when a source is set.
-                if (graphOptions.Name == GraphName.ProcessSourceasGraphName && dataCollector.GetDeviceType() == DeviceType.Ratio &&  dataCollector.GetProcessSourceasGraphName() != GraphName.None)
+                if (graphOptions.Name == GraphName.TProc && dataCollector.GetDeviceType() == DeviceType.Ratio &&  dataCollector.GetProcessSourceasGraphName() != GraphName.None)
                 {
                     displayValue = displayValue + " (" + GraphNameUtil.GetLocalString(dataCollector.GetProcessSourceasGraphName()) + ")";
                 }
@@ -868,10 +864,10 @@ namespace CompactPlusConnect
                     // Ratio video devices skip the pin search, so their active channel stays 0.
                     if (!((RatioDevice)device).IsVideo)
                     {
-                        // If several pins are set to UserParameter, the last one wins.
+                        // If several pins are set to UncommittedValue, the last one wins.
                         for (i = 0; i < ((RatioDevice)device).ratioConfiguration.IOPins.Length; i++)
                         {
-                            if (((RatioDevice)device).ratioConfiguration.IOPins[i].Function == PyrometerCommunication.CTRatio.IOPinFunction.UserParameter)
+                            if (((RatioDevice)device).ratioConfiguration.IOPins[i].Function == PyrometerCommunication.CTRatio.IOPinFunction.UncommittedValue)
                             {
                                 State.Get().Preferences.UncommittedValueParameter.ActiveChannel = i;
                             }
@@ -881,7 +877,7 @@ namespace CompactPlusConnect
                 case DeviceType.CTxM:
                     for (i = 0; i < ((CTxMDevice)device).ctxMConfiguration.IOPins.Length; i++)
                     {
-                        if (((CTxMDevice)device).ctxMConfiguration.IOPins[i].Function == PyrometerCommunication.CTxM.IOPinFunction.UserParameter)
+                        if (((CTxMDevice)device).ctxMConfiguration.IOPins[i].Function == PyrometerCommunication.CTxM.IOPinFunction.UncommittedValue)
                         {
                             State.Get().Preferences.UncommittedValueParameter.ActiveChannel = i;
                         }

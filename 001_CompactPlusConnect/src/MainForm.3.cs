@@ -1,11 +1,5 @@
 using Diagram;
-using Diagram.OfflineViewer;
-using MRG.Controls.UI.LED;
 using Pyro;
-using Pyro.Communication;
-using Pyro.DeviceHandling;
-using Pyro.Sensor;
-using Pyro.UI.Controls;
 using PyrometerCommunication;
 using PyrometerCommunication.Devices;
 using FastCameraInterface;
@@ -21,7 +15,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Timer = System.Windows.Forms.Timer;
 using CompactPlusConnect.UI;
-using Helper;
 using System.Diagnostics.Eventing.Reader;
 namespace CompactPlusConnect
 {

@@ -19,20 +19,16 @@ using CompactPlusConnect.UI;
 using CompactPlusConnect.CTRatio;
 using CompactPlusConnect.CTxM;
 using Diagram;
-using Diagram.Avalon;
 using ColorSlider;
 using PyrometerCommunication;
 using PyrometerCommunication.CTRatio;
 using PyrometerCommunication.CTxM;
-using static PyrometerCommunication.Device;
-using static PyrometerCommunication.IDevice;
 using System.Security.Cryptography;
 using System.Net.NetworkInformation;
 using NLog;
 using CompactPlusConnect.VideoSnapshot;
 using System.Windows.Media;
 using System.Windows.Controls;
-using CompactPlusConnect.VideoLive.ServerService;
 using Path = System.IO.Path;
 using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
 
@@ -567,7 +563,9 @@ namespace CompactPlusConnect
             }
         }
 
+#if false
         private delegate void VideoSnapshotToolStripCheckedConsumer(bool check);
+#endif
         private void VideoSnapshotToolStripButtonBackGroudColor(bool check)
         {
             // Calls from worker threads are marshalled to the UI thread, because the button may
@@ -599,7 +597,9 @@ namespace CompactPlusConnect
             currentButtonAnimationTimer_ON = false;
         }
 
+#if false
         private delegate void VideoSnapshotConsumer(string FilnameIdentiefer, byte[] SnapshotBurstData);
+#endif
         private void VideoSnapshot(string FilnameIdentiefer, byte[] SnapshotBurstData)
         {
             if(this.InvokeRequired)

@@ -15,15 +15,13 @@ using NLog;
 using PyrometerCommunication;
 using PyrometerCommunication.Devices;
 using System.Threading;
-using DiagramRenderer;
 using System.Security.Policy;
 using CompactPlusConnect.Util;
+using CompactPlusConnect.UI;
 using System.Globalization;
 using System.Reflection;
-using CompactPlusConnect.shared.Devices;
 using UsbMonitorNamespace;
 using System.Linq.Expressions;
-using PyrometerCommunication.Headexchange;
 using FastCameraInterface;
 
 
@@ -117,6 +115,7 @@ namespace CompactPlusConnect
         private bool ReconnectAttemptbloc_duetoFirmwareUpdatisactive = false;
 
 
+#if false
         enum EthernetReconnectProcess_Commands
         {
             none = 0,
@@ -131,6 +130,7 @@ namespace CompactPlusConnect
             Existentdevice_reconnectedbyUsername = 2,
             UserDeviceconnected = 3
         }
+#endif
         private EthernetReconnectProcess_Commands currentEthernetReconnectProcess_Command = MainForm.EthernetReconnectProcess_Commands.none;
         private EthernetReconnectProcess_State currentEthernetReconnectProcess_State = EthernetReconnectProcess_State.Idle;
         private bool HeadExchangerON = false;

@@ -4,7 +4,6 @@ using FastDiagram;
 using MRG.Controls.UI;
 using NLog;
 using System;
-using System.ConstrainedExecution;
 using System.Drawing;
 using System.Linq;
 using System.Net.Http.Headers;

@@ -180,7 +180,7 @@ namespace Diagram
 
             yMinDiff = .5;
             y2MinDiff = .5;
-            XFormat = YFormat = "{0:0.0}";
+            XFormat = YFormat = Y2Format = "{0:0.0}";
             xDecimal = yDecimal = 1;
             gridColor = Color.DarkGray;
             dataStep = MinDataStep;
@@ -306,10 +306,10 @@ namespace Diagram
             sx_max = (string.Format(XFormat, ((double)(xMax + DataRef1.xOffs + 1)) * xResolution));
 
             sy_min = (string.Format(YFormat, YYMin));
-            sy2_min = (string.Format(YFormat, YY2Min));
+            sy2_min = (string.Format(Y2Format, YY2Min));
 
             sy_max = (string.Format(YFormat, YYMax));
-            sy2_max = (string.Format(YFormat, YY2Max));
+            sy2_max = (string.Format(Y2Format, YY2Max));
 
             Origin = new Point(TextRenderer.MeasureText(sy_max, Font));
 
@@ -467,6 +467,7 @@ namespace Diagram
         private long LastCurMemory;
 
         private string YFormat;
+        private string Y2Format;
         private string XFormat;
 
         private MemoryMode memoryMode;
@@ -646,7 +647,7 @@ namespace Diagram
                     pen.Color = Color.Black;
                     pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
 
-                    string sy2 = string.Format(YFormat, YY2Min + index * y2Dist);
+                    string sy2 = string.Format(Y2Format, YY2Min + index * y2Dist);
                     g.DrawString(sy2, Font, brush,
                         EndP.X + 5, y2 - (TextRenderer.MeasureText(sy2, Font).Height >> 1));
                 }
@@ -2029,7 +2030,7 @@ namespace Diagram
 
         public double YMin
         {
-            get { return ((double)yMin) * yResolution; }
+            get { return yMin; }
             // The value is clamped into the allowed range, and yMax is raised to match if needed.
             // No autoscaling runs.
             set 
@@ -2046,7 +2047,7 @@ namespace Diagram
 
         public double YMax
         {
-            get { return ((double)yMax) * yResolution; }
+            get { return yMax; }
             set 
             {
                 value = Math.Max(value, yRangeMin);
@@ -2062,7 +2063,7 @@ namespace Diagram
 
         public double Y2Min
         {
-            get { return ((double)y2Min) * y2Resolution; }
+            get { return y2Min; }
             set
             {
                 value = Math.Max(value, y2RangeMin);
@@ -2077,7 +2078,7 @@ namespace Diagram
 
         public double Y2Max
         {
-            get { return ((double)y2Max) * y2Resolution; }
+            get { return y2Max; }
             set
             {
                 value = Math.Max(value, y2RangeMin);
@@ -2218,18 +2219,18 @@ namespace Diagram
             set
             {
                 y2Resolution = value;
-                YFormat = value < 1 ? "." : "";
+                Y2Format = value < 1 ? "." : "";
                 long i = 5;
                 Y2Decimal = 0;
 
                 while ((value < 1) && (i-- > 0))
                 {
-                    YFormat += "0";
+                    Y2Format += "0";
                     Y2Decimal++;
                     value = value * 10;
                 }
 
-                YFormat = "{0:0" + YFormat + "}";
+                Y2Format = "{0:0" + Y2Format + "}";
                 y2MinDiff = y2Resolution * 5;
             }
         }
@@ -2441,7 +2442,7 @@ namespace Diagram
                 y2ScaleModeExt = value;
 
                 if (OnYScaleModeChanged != null)
-                    OnYScaleModeChanged(yScaleMode, false);
+                    OnYScaleModeChanged(y2ScaleMode, false);
                 DiagramResize();
             }
         }
@@ -3381,7 +3382,7 @@ namespace Diagram
                 format = "{0:00}" + timeSeparator + "{1:00}" + timeSeparator + "{2:00}" + decimalSeparator + "{3:0000}\t";
                 double offset = XOffs * XResolution;
 
-                for (j = 0; j < UsedData; j++)
+                for (j = 0; j <= UsedData; j++)
                 {
                     time = j * XResolution;
                     ts = new TimeSpan((long)((time + offset) * 1e7));
@@ -3469,7 +3470,7 @@ namespace Diagram
                 format = "{0:00}" + timeSeparator + "{1:00}" + timeSeparator + "{2:00}" + decimalSeparator + "{3:0000}\t";
                 double offset = XOffs * XResolution;
 
-                for (j = 0; j < UsedData; j++)
+                for (j = 0; j <= UsedData; j++)
                 {
                     time = j * XResolution;
                     ts = new TimeSpan((long)((time + offset) * 1e7));
@@ -3540,7 +3541,7 @@ namespace Diagram
                 }
 
                 double offset = XOffs * XResolution;
-                for (long j = 0; j < UsedData; j++)
+                for (long j = 0; j <= UsedData; j++)
                 {
                     double time = j * XResolution + offset;
                     bw.Write((ulong)(time * 10000));
@@ -3865,6 +3866,7 @@ namespace Diagram
             this.scrollBarX.Name = "scrollBarX";
             this.scrollBarX.Size = new System.Drawing.Size(340, 19);
             this.scrollBarX.TabIndex = 0;
+            this.scrollBarX.Scroll += new System.Windows.Forms.ScrollEventHandler(this.scrollBarX_Scroll);
             // 
             // toolStripX
             // 
@@ -3891,6 +3893,7 @@ namespace Diagram
             this.toolStripButtonXZoomIn.Name = "toolStripButtonXZoomIn";
             this.toolStripButtonXZoomIn.Size = new System.Drawing.Size(23, 17);
             this.toolStripButtonXZoomIn.Text = "+";
+            this.toolStripButtonXZoomIn.Click += new System.EventHandler(this.toolStripButtonXZoomIn_Click);
             this.toolStripButtonXZoomIn.ToolTipText = "X zoom in";
             // 
             // toolStripButtonXZoomOut
@@ -3900,6 +3903,7 @@ namespace Diagram
             this.toolStripButtonXZoomOut.Name = "toolStripButtonXZoomOut";
             this.toolStripButtonXZoomOut.Size = new System.Drawing.Size(23, 17);
             this.toolStripButtonXZoomOut.Text = "-";
+            this.toolStripButtonXZoomOut.Click += new System.EventHandler(this.toolStripButtonXZoomOut_Click);
             this.toolStripButtonXZoomOut.ToolTipText = "X zoom out";
             // 
             // toolStripButtonXZoomFull
@@ -3909,6 +3913,7 @@ namespace Diagram
             this.toolStripButtonXZoomFull.Name = "toolStripButtonXZoomFull";
             this.toolStripButtonXZoomFull.Size = new System.Drawing.Size(27, 17);
             this.toolStripButtonXZoomFull.Text = "<>";
+            this.toolStripButtonXZoomFull.Click += new System.EventHandler(this.toolStripButtonXZoomFull_Click);
             this.toolStripButtonXZoomFull.ToolTipText = "X full scale";
             // 
             // toolStripButtonHoldContinue
@@ -3918,6 +3923,7 @@ namespace Diagram
             this.toolStripButtonHoldContinue.Name = "toolStripButtonHoldContinue";
             this.toolStripButtonHoldContinue.Size = new System.Drawing.Size(23, 17);
             this.toolStripButtonHoldContinue.Text = "H";
+            this.toolStripButtonHoldContinue.Click += new System.EventHandler(this.toolStripButtonHoldContinue_Click);
             this.toolStripButtonHoldContinue.ToolTipText = "Hold";
             // 
             // panelY
@@ -3938,6 +3944,7 @@ namespace Diagram
             this.vScrollBarY1.Name = "vScrollBarY1";
             this.vScrollBarY1.Size = new System.Drawing.Size(22, 210);
             this.vScrollBarY1.TabIndex = 0;
+            this.vScrollBarY1.Scroll += new System.Windows.Forms.ScrollEventHandler(this.vScrollBarY1_Scroll);
             // 
             // toolStripY1Range
             // 
@@ -3958,6 +3965,7 @@ namespace Diagram
             this.toolStripButtonGlobal.Name = "toolStripButtonGlobal";
             this.toolStripButtonGlobal.Size = new System.Drawing.Size(23, 19);
             this.toolStripButtonGlobal.Text = "G";
+            this.toolStripButtonGlobal.Click += new System.EventHandler(this.toolStripButtonGlobal_Click);
             this.toolStripButtonGlobal.ToolTipText = "Global";
             // 
             // toolStripButtonLocal
@@ -3967,6 +3975,7 @@ namespace Diagram
             this.toolStripButtonLocal.Name = "toolStripButtonLocal";
             this.toolStripButtonLocal.Size = new System.Drawing.Size(23, 19);
             this.toolStripButtonLocal.Text = "L";
+            this.toolStripButtonLocal.Click += new System.EventHandler(this.toolStripButtonLocal_Click);
             this.toolStripButtonLocal.ToolTipText = "Local";
             // 
             // toolStripY1Zoom
@@ -3993,6 +4002,7 @@ namespace Diagram
             this.toolStripButtonYZoomIn.Name = "toolStripButtonYZoomIn";
             this.toolStripButtonYZoomIn.Size = new System.Drawing.Size(23, 17);
             this.toolStripButtonYZoomIn.Text = "+";
+            this.toolStripButtonYZoomIn.Click += new System.EventHandler(this.toolStripButtonYZoomIn_Click);
             this.toolStripButtonYZoomIn.ToolTipText = "Y zoom in";
             // 
             // toolStripButtonYZoomOut
@@ -4002,6 +4012,7 @@ namespace Diagram
             this.toolStripButtonYZoomOut.Name = "toolStripButtonYZoomOut";
             this.toolStripButtonYZoomOut.Size = new System.Drawing.Size(23, 17);
             this.toolStripButtonYZoomOut.Text = "-";
+            this.toolStripButtonYZoomOut.Click += new System.EventHandler(this.toolStripButtonYZoomOut_Click);
             this.toolStripButtonYZoomOut.ToolTipText = "Y zoom out";
             // 
             // toolStripButtonYZoomFull
@@ -4011,6 +4022,7 @@ namespace Diagram
             this.toolStripButtonYZoomFull.Name = "toolStripButtonYZoomFull";
             this.toolStripButtonYZoomFull.Size = new System.Drawing.Size(27, 17);
             this.toolStripButtonYZoomFull.Text = "<>";
+            this.toolStripButtonYZoomFull.Click += new System.EventHandler(this.toolStripButtonYZoomFull_Click);
             this.toolStripButtonYZoomFull.ToolTipText = "Y full scale";
             // 
             // pictureBox
@@ -4022,6 +4034,9 @@ namespace Diagram
             this.pictureBox.Size = new System.Drawing.Size(375, 320);
             this.pictureBox.TabIndex = 2;
             this.pictureBox.TabStop = false;
+            this.pictureBox.Paint += new System.Windows.Forms.PaintEventHandler(this.pictureBox_Paint);
+            this.pictureBox.Resize += new System.EventHandler(this.pictureBox_Resize);
+            this.pictureBox.MouseClick += new System.Windows.Forms.MouseEventHandler(this.pictureBox_MouseClick);
             // 
             // tableLayoutPanel1
             // 
@@ -4073,6 +4088,7 @@ namespace Diagram
             this.vScrollBarY2.Name = "vScrollBarY2";
             this.vScrollBarY2.Size = new System.Drawing.Size(22, 210);
             this.vScrollBarY2.TabIndex = 0;
+            this.vScrollBarY2.Scroll += new System.Windows.Forms.ScrollEventHandler(this.vScrollBarY2_Scroll);
             // 
             // toolStripY2Range
             // 
@@ -4085,6 +4101,7 @@ namespace Diagram
             this.toolStripY2Range.Size = new System.Drawing.Size(22, 44);
             this.toolStripY2Range.TabIndex = 2;
             this.toolStripY2Range.Text = "toolStrip1";
+            this.toolStripY2Range.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.toolStripY2Range_ItemClicked);
             // 
             // toolStripButton_Y2global
             // 
@@ -4121,6 +4138,7 @@ namespace Diagram
             this.toolStripY2Zoom.Size = new System.Drawing.Size(22, 66);
             this.toolStripY2Zoom.TabIndex = 1;
             this.toolStripY2Zoom.Text = "Y";
+            this.toolStripY2Zoom.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.toolStripY2Zoom_ItemClicked);
             // 
             // toolStripButton_Y2ZoomIn
             // 

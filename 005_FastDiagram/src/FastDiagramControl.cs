@@ -56,7 +56,7 @@ namespace FastDiagram
 		private Startoptions startOptions;
 
 		private const int MainMessageError = 10;
-		private const int MainMessageRingbufferFull = 1100;
+		private const int MainMessageRingbufferFull = 1000;
 		private const int MainMessageWorkStarted = 1200;
 		private const int MainMessageWorkFinished = 1300;
 		private const int MainMessageLoadFinished = 1400;
@@ -922,7 +922,7 @@ namespace FastDiagram
 		 	 DataSize_Temp = dataSize;
 		 	 NumberofGraphs_Temp = numberofGraphs;
 		 	 this.preset_div_sec_per_cm_X = loc_div_sec_per_cm_X;
-		 	 this.preset_Y_ZoomOffset = new double[2];
+		 	 this.preset_Y_ZoomOffset = (double[])loc_Y_ZoomOffset.Clone();
 		  // Locked first so AddData stops writing; the sleep is 100 ms (ScrollbarMaxStepsize) for
 		  // a call already past its lock check to finish.
 		  this.RingbufferLocked = true;
@@ -1465,7 +1465,7 @@ namespace FastDiagram
 		 PeakDetector_showTriggerline = triggerLine;
 		 GraphModifierMutex.ReleaseMutex();
 		 PeakDetector_ParameterAccess.ReleaseMutex();
-		 currentDiagramCommand = DiagramCommand.Peakspersecond_enabled;
+		 currentDiagramCommand = loc_enabled ? DiagramCommand.Peakspersecond_enabled : DiagramCommand.Peakspersecond_disabled;
 		}
 
 		public void PeakDetector(bool loc_enabled)
@@ -1479,7 +1479,7 @@ namespace FastDiagram
 		/// </summary>
 		private void DiagramProcess_Func()
 		{
-			SetText("DiagramProcess->ON");
+			CommandToMainForm(DiagramMessageON, new UInt32[1], "DiagramProcess->ON");
 			DiagramProcess_ON = true;
 			DiagramProcess_askforOFF = false;
 
@@ -4021,12 +4021,9 @@ namespace FastDiagram
 							oldestTime = TimeCoordinate[help];
 							oldestAddress = (int)help;
 						}
-						// Entries from the oldest slot on; -1 means a wrapped, full buffer.
-						bufferEntries = newestAddress - oldestAddress;
-						if (bufferEntries == -1)
-						{
-							bufferEntries = DataSize;
-						}
+						// Entries from the oldest to the newest slot, both included; a wrapped,
+						// full buffer gives DataSize.
+						bufferEntries = (newestAddress - oldestAddress + DataSize) % DataSize + 1;
 						address = oldestAddress;
 						frameData = new double[bufferEntries, NumberofGraphs];
 						frameTime = new Int64[bufferEntries];
@@ -4258,7 +4255,7 @@ namespace FastDiagram
 						break;
 				}
 			}
-			SetText("DiagramProcess->OFF");
+			CommandToMainForm(DiagramMessageOFF, new UInt32[1], "DiagramProcess->OFF");
 		}
 
 		public delegate void CopyDiagramdatatoClipboardConsumer(string data);

@@ -55,7 +55,7 @@ namespace FastDiagram
     
     public class Graph
     {
-        public enum AutorangeMode { local, @global, full, none};
+        public enum AutorangeMode { local, @global, full, none, PerPackage = local, NONE = none}; // PerPackage/NONE: the main program's names
         public AutorangeMode currentAutorangeMode;
         public AutorangeMode defaultAutorangeMode;
         public Pen GraphPen;

@@ -6,7 +6,10 @@ namespace Pyro
     public enum BaudRate
     {
         _115200 = 115200,
-        _921600 = 921600
+        _921600 = 921600,
+        Baud115200 = _115200,
+        Baud921600 = _921600,
+        BAUD_115200 = _115200
     }
 
     internal class TaskQueue

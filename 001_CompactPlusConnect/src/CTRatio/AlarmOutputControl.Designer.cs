@@ -32,8 +32,8 @@ namespace CompactPlusConnect.CTRatio
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AlarmOutputControl));
             this.AlarmGroupBox = new System.Windows.Forms.GroupBox();
             this.DifferenceModeComboBox = new System.Windows.Forms.ComboBox();
-            this.HysteresisUnitLabel = new CompactPlusConnect.CTRatio.UnitLabel();
-            this.ThresholdUnitLabel = new CompactPlusConnect.CTRatio.UnitLabel();
+            this.HysteresisUnitLabel = new CompactPlusConnect.UnitLabel();
+            this.ThresholdUnitLabel = new CompactPlusConnect.UnitLabel();
             this.NormallyComboBox = new System.Windows.Forms.ComboBox();
             this.ModeLabel = new System.Windows.Forms.Label();
             this.ValueMaxLabel = new System.Windows.Forms.Label();
@@ -84,13 +84,13 @@ namespace CompactPlusConnect.CTRatio
             // 
             resources.ApplyResources(this.HysteresisUnitLabel, "HysteresisUnitLabel");
             this.HysteresisUnitLabel.Name = "HysteresisUnitLabel";
-            this.HysteresisUnitLabel.Unit = CompactPlusConnect.CTRatio.Unit.Celsius;
+            this.HysteresisUnitLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // ThresholdUnitLabel
             // 
             resources.ApplyResources(this.ThresholdUnitLabel, "ThresholdUnitLabel");
             this.ThresholdUnitLabel.Name = "ThresholdUnitLabel";
-            this.ThresholdUnitLabel.Unit = CompactPlusConnect.CTRatio.Unit.Celsius;
+            this.ThresholdUnitLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // NormallyComboBox
             // 

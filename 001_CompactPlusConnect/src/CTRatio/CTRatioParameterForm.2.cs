@@ -5,21 +5,14 @@ using System.Linq;
 using System.Windows.Forms;
 using NLog;
 using PyrometerCommunication;
-using PyrometerCommunication.Compact5;
 using PyrometerCommunication.CTRatio;
-using PyrometerCommunication.Model;
 using CompactPlusConnect.CTRatio;
 using CompactPlusConnect.UI;
 using CompactPlusConnect.Util;
-using PyrometerCommunication.Service;
 using System.Text;
-using MRG.Controls.UI.Properties;
 using System.Drawing;
-using CompactPlusConnect.UI.ToolTips;
 using PyrometerCommunication.Devices;
-using MRG.Controls.Chart;
 using FastDiagram;
-using PyroService;
 
 namespace CompactPlusConnect.CTRatio
 {

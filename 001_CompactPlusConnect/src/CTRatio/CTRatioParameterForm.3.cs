@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using CompactPlusConnect.UI;
 using PyrometerCommunication.CTRatio;
-using PyrometerCommunication.Util;
 using static CompactPlusConnect.Util.FormExtensions;
 
 namespace CompactPlusConnect.CTRatio

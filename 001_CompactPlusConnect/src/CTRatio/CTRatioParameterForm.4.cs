@@ -1,4 +1,3 @@
-using MRG.Controls.UI;
 using PyrometerCommunication;
 using PyrometerCommunication.CTRatio;
 using CompactPlusConnect.UI;
@@ -51,11 +50,11 @@ namespace CompactPlusConnect.CTRatio
             if (LastValuesForm.GetLastValues(fc) == DialogResult.OK)
             {
                 this.ratioGainDistiNumericUpDown.Value = (decimal)fc.RatioGain;
-                this.ratioOffsetDistiNumericUpDown.Value = (decimal)fc.RatioOffset;
+                this.ratioOffsetDistiNumericUpDown.Value = FormUtil.CelsiusDifferenceToLocalTempUnit(fc.RatioOffset);
                 this.topGainDistiNumericUpDown.Value = (decimal)fc.TopGain;
-                this.topOffsetDistiNUmericUpDown.Value = (decimal)fc.TopOffset;
+                this.topOffsetDistiNUmericUpDown.Value = FormUtil.CelsiusDifferenceToLocalTempUnit(fc.TopOffset);
                 this.bottomGainDistiNumericUpDown.Value = (decimal)fc.BottomGain;
-                this.bottomOffsetDistiNumericUpDown.Value = (decimal)fc.BottomOffset;
+                this.bottomOffsetDistiNumericUpDown.Value = FormUtil.CelsiusDifferenceToLocalTempUnit(fc.BottomOffset);
             }
         }
 

@@ -6,9 +6,11 @@ namespace CompactPlusConnect.CTRatio;
 
 public partial class CTRatioParameterForm : ParameterForm
 {
+#if false
     public delegate void ConsumerCalculateSlopeProcessResults(double e1, double e2);
 
     public delegate void ConsumerFormCloseFunc();
+#endif
 
     private class GainAndOffset
     {

@@ -64,20 +64,20 @@ namespace CompactPlusConnect.CTRatio
             this.UserP2ActualT1NumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.UserP2ActualRatioNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.UserP2SetNumericUpDown = new System.Windows.Forms.NumericUpDown();
-            this.UserP2ActualT2Label = new global::CompactPlusConnect.UI.UnitLabel();
-            this.UserP2ActualT1Label = new global::CompactPlusConnect.UI.UnitLabel();
-            this.UserP2ActualRatioLabel = new global::CompactPlusConnect.UI.UnitLabel();
-            this.UserP2SetLabel = new global::CompactPlusConnect.UI.UnitLabel();
+            this.UserP2ActualT2Label = new global::CompactPlusConnect.UnitLabel();
+            this.UserP2ActualT1Label = new global::CompactPlusConnect.UnitLabel();
+            this.UserP2ActualRatioLabel = new global::CompactPlusConnect.UnitLabel();
+            this.UserP2SetLabel = new global::CompactPlusConnect.UnitLabel();
             this.UserP1FieldCalGroupBox = new System.Windows.Forms.GroupBox();
             this.CurrentValuesUserP1Button = new System.Windows.Forms.Button();
             this.UserP1ActualT2NumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.UserP1ActualT1NumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.UserP1ActualRatioNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.UserP1SetNumericUpDown = new System.Windows.Forms.NumericUpDown();
-            this.UserP1ActualT2Label = new global::CompactPlusConnect.UI.UnitLabel();
-            this.UserP1ActualT1Label = new global::CompactPlusConnect.UI.UnitLabel();
-            this.UserP1ActualRatioLabel = new global::CompactPlusConnect.UI.UnitLabel();
-            this.UserP1SetLabel = new global::CompactPlusConnect.UI.UnitLabel();
+            this.UserP1ActualT2Label = new global::CompactPlusConnect.UnitLabel();
+            this.UserP1ActualT1Label = new global::CompactPlusConnect.UnitLabel();
+            this.UserP1ActualRatioLabel = new global::CompactPlusConnect.UnitLabel();
+            this.UserP1SetLabel = new global::CompactPlusConnect.UnitLabel();
             this.opticalSetGroupBox = new System.Windows.Forms.GroupBox();
             this.opticalSetNumberLAbel = new System.Windows.Forms.Label();
             this.opticalSetNumericUpDown = new System.Windows.Forms.NumericUpDown();
@@ -91,12 +91,12 @@ namespace CompactPlusConnect.CTRatio
             this.RatioFieldCalibrationOffsetNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.BottomFieldCalibrationGroupBox = new System.Windows.Forms.GroupBox();
             this.bottomOffsetLabel = new System.Windows.Forms.Label();
-            this.label10 = new System.Windows.Forms.Label();
+            this.bottomGainLabel = new System.Windows.Forms.Label();
             this.BottomFieldCalibrationGainNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.BottomFieldCalibrationOffsetNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.TopFieldCalibrationGroupBox = new System.Windows.Forms.GroupBox();
             this.TopOffsetLabel = new System.Windows.Forms.Label();
-            this.label8 = new System.Windows.Forms.Label();
+            this.topGainLabel = new System.Windows.Forms.Label();
             this.TopFieldCalibrationGainNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.TopFieldCalibrationOffsetNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.UsbCommunicationGroupBox = new System.Windows.Forms.GroupBox();
@@ -267,20 +267,20 @@ namespace CompactPlusConnect.CTRatio
             this.DistiP2ActualT1NumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.DistiP2ActualRatioNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.p2SetNumericUpDown = new System.Windows.Forms.NumericUpDown();
-            this.p2ActualT2UnitLabel = new global::CompactPlusConnect.UI.UnitLabel();
-            this.p2ActualT1UnitLabel = new global::CompactPlusConnect.UI.UnitLabel();
-            this.p2ActualRatioUnitLabel = new global::CompactPlusConnect.UI.UnitLabel();
-            this.p2SetUnitLabel = new global::CompactPlusConnect.UI.UnitLabel();
+            this.p2ActualT2UnitLabel = new global::CompactPlusConnect.UnitLabel();
+            this.p2ActualT1UnitLabel = new global::CompactPlusConnect.UnitLabel();
+            this.p2ActualRatioUnitLabel = new global::CompactPlusConnect.UnitLabel();
+            this.p2SetUnitLabel = new global::CompactPlusConnect.UnitLabel();
             this.p1FieldCalibrationGroupBox = new System.Windows.Forms.GroupBox();
             this.UseCurrentValuesDistiP1Button = new System.Windows.Forms.Button();
             this.p1ActualT2NumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.p1ActualT1NumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.p1ActualRatioNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.p1SetNumericUpDown = new System.Windows.Forms.NumericUpDown();
-            this.p1ActualT2UnitLabel = new global::CompactPlusConnect.UI.UnitLabel();
-            this.p1ActualT1UnitLabel = new global::CompactPlusConnect.UI.UnitLabel();
-            this.p1ActualRatioUnitLabel = new global::CompactPlusConnect.UI.UnitLabel();
-            this.p1SetUnitLabel = new global::CompactPlusConnect.UI.UnitLabel();
+            this.p1ActualT2UnitLabel = new global::CompactPlusConnect.UnitLabel();
+            this.p1ActualT1UnitLabel = new global::CompactPlusConnect.UnitLabel();
+            this.p1ActualRatioUnitLabel = new global::CompactPlusConnect.UnitLabel();
+            this.p1SetUnitLabel = new global::CompactPlusConnect.UnitLabel();
             this.DistiFieldCalibrationGroupBox = new System.Windows.Forms.GroupBox();
             this.SetDistiFieldCalibrationAsDefaultButton = new System.Windows.Forms.Button();
             this.fieldCalibrationModeComboBox = new System.Windows.Forms.ComboBox();
@@ -650,25 +650,25 @@ namespace CompactPlusConnect.CTRatio
             // 
             resources.ApplyResources(this.UserP2ActualT2Label, "UserP2ActualT2Label");
             this.UserP2ActualT2Label.Name = "UserP2ActualT2Label";
-            this.UserP2ActualT2Label.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.UserP2ActualT2Label.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // UserP2ActualT1Label
             // 
             resources.ApplyResources(this.UserP2ActualT1Label, "UserP2ActualT1Label");
             this.UserP2ActualT1Label.Name = "UserP2ActualT1Label";
-            this.UserP2ActualT1Label.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.UserP2ActualT1Label.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // UserP2ActualRatioLabel
             // 
             resources.ApplyResources(this.UserP2ActualRatioLabel, "UserP2ActualRatioLabel");
             this.UserP2ActualRatioLabel.Name = "UserP2ActualRatioLabel";
-            this.UserP2ActualRatioLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.UserP2ActualRatioLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // UserP2SetLabel
             // 
             resources.ApplyResources(this.UserP2SetLabel, "UserP2SetLabel");
             this.UserP2SetLabel.Name = "UserP2SetLabel";
-            this.UserP2SetLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.UserP2SetLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // UserP1FieldCalGroupBox
             // 
@@ -764,25 +764,25 @@ namespace CompactPlusConnect.CTRatio
             // 
             resources.ApplyResources(this.UserP1ActualT2Label, "UserP1ActualT2Label");
             this.UserP1ActualT2Label.Name = "UserP1ActualT2Label";
-            this.UserP1ActualT2Label.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.UserP1ActualT2Label.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // UserP1ActualT1Label
             // 
             resources.ApplyResources(this.UserP1ActualT1Label, "UserP1ActualT1Label");
             this.UserP1ActualT1Label.Name = "UserP1ActualT1Label";
-            this.UserP1ActualT1Label.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.UserP1ActualT1Label.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // UserP1ActualRatioLabel
             // 
             resources.ApplyResources(this.UserP1ActualRatioLabel, "UserP1ActualRatioLabel");
             this.UserP1ActualRatioLabel.Name = "UserP1ActualRatioLabel";
-            this.UserP1ActualRatioLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.UserP1ActualRatioLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // UserP1SetLabel
             // 
             resources.ApplyResources(this.UserP1SetLabel, "UserP1SetLabel");
             this.UserP1SetLabel.Name = "UserP1SetLabel";
-            this.UserP1SetLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.UserP1SetLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // opticalSetGroupBox
             // 
@@ -906,7 +906,7 @@ namespace CompactPlusConnect.CTRatio
             // BottomFieldCalibrationGroupBox
             // 
             this.BottomFieldCalibrationGroupBox.Controls.Add(this.bottomOffsetLabel);
-            this.BottomFieldCalibrationGroupBox.Controls.Add(this.label10);
+            this.BottomFieldCalibrationGroupBox.Controls.Add(this.bottomGainLabel);
             this.BottomFieldCalibrationGroupBox.Controls.Add(this.BottomFieldCalibrationGainNumericUpDown);
             this.BottomFieldCalibrationGroupBox.Controls.Add(this.BottomFieldCalibrationOffsetNumericUpDown);
             resources.ApplyResources(this.BottomFieldCalibrationGroupBox, "BottomFieldCalibrationGroupBox");
@@ -918,10 +918,10 @@ namespace CompactPlusConnect.CTRatio
             resources.ApplyResources(this.bottomOffsetLabel, "bottomOffsetLabel");
             this.bottomOffsetLabel.Name = "bottomOffsetLabel";
             // 
-            // label10
+            // bottomGainLabel
             // 
-            resources.ApplyResources(this.label10, "label10");
-            this.label10.Name = "label10";
+            resources.ApplyResources(this.bottomGainLabel, "bottomGainLabel");
+            this.bottomGainLabel.Name = "bottomGainLabel";
             // 
             // BottomFieldCalibrationGainNumericUpDown
             // 
@@ -967,7 +967,7 @@ namespace CompactPlusConnect.CTRatio
             // TopFieldCalibrationGroupBox
             // 
             this.TopFieldCalibrationGroupBox.Controls.Add(this.TopOffsetLabel);
-            this.TopFieldCalibrationGroupBox.Controls.Add(this.label8);
+            this.TopFieldCalibrationGroupBox.Controls.Add(this.topGainLabel);
             this.TopFieldCalibrationGroupBox.Controls.Add(this.TopFieldCalibrationGainNumericUpDown);
             this.TopFieldCalibrationGroupBox.Controls.Add(this.TopFieldCalibrationOffsetNumericUpDown);
             resources.ApplyResources(this.TopFieldCalibrationGroupBox, "TopFieldCalibrationGroupBox");
@@ -979,10 +979,10 @@ namespace CompactPlusConnect.CTRatio
             resources.ApplyResources(this.TopOffsetLabel, "TopOffsetLabel");
             this.TopOffsetLabel.Name = "TopOffsetLabel";
             // 
-            // label8
+            // topGainLabel
             // 
-            resources.ApplyResources(this.label8, "label8");
-            this.label8.Name = "label8";
+            resources.ApplyResources(this.topGainLabel, "topGainLabel");
+            this.topGainLabel.Name = "topGainLabel";
             // 
             // TopFieldCalibrationGainNumericUpDown
             // 
@@ -2160,19 +2160,19 @@ namespace CompactPlusConnect.CTRatio
             // 
             resources.ApplyResources(this.unitLabelT2, "unitLabelT2");
             this.unitLabelT2.Name = "unitLabelT2";
-            this.unitLabelT2.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.unitLabelT2.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // unitLabelT1
             // 
             resources.ApplyResources(this.unitLabelT1, "unitLabelT1");
             this.unitLabelT1.Name = "unitLabelT1";
-            this.unitLabelT1.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.unitLabelT1.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // unitLabelTRatio
             // 
             resources.ApplyResources(this.unitLabelTRatio, "unitLabelTRatio");
             this.unitLabelTRatio.Name = "unitLabelTRatio";
-            this.unitLabelTRatio.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.unitLabelTRatio.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // labelAttenuation
             // 
@@ -2255,7 +2255,7 @@ namespace CompactPlusConnect.CTRatio
             // 
             resources.ApplyResources(this.FixedMinAttnTratioValueLabel, "FixedMinAttnTratioValueLabel");
             this.FixedMinAttnTratioValueLabel.Name = "FixedMinAttnTratioValueLabel";
-            this.FixedMinAttnTratioValueLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.FixedMinAttnTratioValueLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // FixedMinAttnTRatioValueNumericUpDown
             // 
@@ -2325,7 +2325,7 @@ namespace CompactPlusConnect.CTRatio
             // 
             resources.ApplyResources(this.FixedTRatioValueUnitLabel, "FixedTRatioValueUnitLabel");
             this.FixedTRatioValueUnitLabel.Name = "FixedTRatioValueUnitLabel";
-            this.FixedTRatioValueUnitLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.FixedTRatioValueUnitLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // FixedTRatioValueNumericUpDown
             // 
@@ -2425,7 +2425,7 @@ namespace CompactPlusConnect.CTRatio
             // 
             resources.ApplyResources(this.smartAveragingHysteresisUnitLabel, "smartAveragingHysteresisUnitLabel");
             this.smartAveragingHysteresisUnitLabel.Name = "smartAveragingHysteresisUnitLabel";
-            this.smartAveragingHysteresisUnitLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.smartAveragingHysteresisUnitLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // SmartAveragingThresholdNumericUpDown
             // 
@@ -2500,13 +2500,13 @@ namespace CompactPlusConnect.CTRatio
             // 
             resources.ApplyResources(this.holdHysteresisUnitLabel, "holdHysteresisUnitLabel");
             this.holdHysteresisUnitLabel.Name = "holdHysteresisUnitLabel";
-            this.holdHysteresisUnitLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.holdHysteresisUnitLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // holdThresholdUnitLabel
             // 
             resources.ApplyResources(this.holdThresholdUnitLabel, "holdThresholdUnitLabel");
             this.holdThresholdUnitLabel.Name = "holdThresholdUnitLabel";
-            this.holdThresholdUnitLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.holdThresholdUnitLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // holdInfiniteTimeCheckBox
             // 
@@ -2814,25 +2814,25 @@ namespace CompactPlusConnect.CTRatio
             // 
             resources.ApplyResources(this.p2ActualT2UnitLabel, "p2ActualT2UnitLabel");
             this.p2ActualT2UnitLabel.Name = "p2ActualT2UnitLabel";
-            this.p2ActualT2UnitLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.p2ActualT2UnitLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // p2ActualT1UnitLabel
             // 
             resources.ApplyResources(this.p2ActualT1UnitLabel, "p2ActualT1UnitLabel");
             this.p2ActualT1UnitLabel.Name = "p2ActualT1UnitLabel";
-            this.p2ActualT1UnitLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.p2ActualT1UnitLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // p2ActualRatioUnitLabel
             // 
             resources.ApplyResources(this.p2ActualRatioUnitLabel, "p2ActualRatioUnitLabel");
             this.p2ActualRatioUnitLabel.Name = "p2ActualRatioUnitLabel";
-            this.p2ActualRatioUnitLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.p2ActualRatioUnitLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // p2SetUnitLabel
             // 
             resources.ApplyResources(this.p2SetUnitLabel, "p2SetUnitLabel");
             this.p2SetUnitLabel.Name = "p2SetUnitLabel";
-            this.p2SetUnitLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.p2SetUnitLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // p1FieldCalibrationGroupBox
             // 
@@ -2928,25 +2928,25 @@ namespace CompactPlusConnect.CTRatio
             // 
             resources.ApplyResources(this.p1ActualT2UnitLabel, "p1ActualT2UnitLabel");
             this.p1ActualT2UnitLabel.Name = "p1ActualT2UnitLabel";
-            this.p1ActualT2UnitLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.p1ActualT2UnitLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // p1ActualT1UnitLabel
             // 
             resources.ApplyResources(this.p1ActualT1UnitLabel, "p1ActualT1UnitLabel");
             this.p1ActualT1UnitLabel.Name = "p1ActualT1UnitLabel";
-            this.p1ActualT1UnitLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.p1ActualT1UnitLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // p1ActualRatioUnitLabel
             // 
             resources.ApplyResources(this.p1ActualRatioUnitLabel, "p1ActualRatioUnitLabel");
             this.p1ActualRatioUnitLabel.Name = "p1ActualRatioUnitLabel";
-            this.p1ActualRatioUnitLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.p1ActualRatioUnitLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // p1SetUnitLabel
             // 
             resources.ApplyResources(this.p1SetUnitLabel, "p1SetUnitLabel");
             this.p1SetUnitLabel.Name = "p1SetUnitLabel";
-            this.p1SetUnitLabel.Unit = CompactPlusConnect.UI.Unit.Celsius;
+            this.p1SetUnitLabel.Unit = CompactPlusConnect.Unit.Celsius;
             // 
             // DistiFieldCalibrationGroupBox
             // 

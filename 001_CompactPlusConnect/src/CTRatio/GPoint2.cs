@@ -97,6 +97,51 @@ namespace CompactPlusConnect.CTRatio
         
     }
     /// <summary>
+    /// Vector of size three.
+    /// </summary>
+    public class D3Point : IComparable<D3Point>
+    {
+        /// <summary>
+        /// First element of three.
+        /// </summary>
+        public readonly double x;
+        /// <summary>
+        /// Second element of three.
+        /// </summary>
+        public readonly double y;
+        /// <summary>
+        /// Third element of three.
+        /// </summary>
+        public readonly double z;
+        /// <summary>
+        /// Construct a vector of size three.
+        /// </summary>
+        /// <param name="x">First element of three.</param>
+        /// <param name="y">Second element of three.</param>
+        /// <param name="z">Third element of three.</param>
+        public D3Point(double x, double y, double z)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+        }
+        /// <summary>
+        /// Orders by x alone, like D2Point and D4Point.
+        /// </summary>
+        public int CompareTo(D3Point other)
+        {
+            double i = this.x - other.x;
+            if (i < 0)
+                return -1;
+            if (i > 0)
+                return 1;
+            if (i == 0)
+                return 0;
+            // 1/0, NaN
+            throw new System.ArgumentException("this or other is NaN");
+        }
+    }
+    /// <summary>
     /// Vector of size four.
     /// </summary>
     public class D4Point : IComparable<D4Point>

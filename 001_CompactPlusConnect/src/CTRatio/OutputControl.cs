@@ -1,4 +1,3 @@
-using MRG.Controls.UI;
 using PyrometerCommunication.CTRatio;
 using System;
 using System.Windows.Forms;

@@ -2,7 +2,6 @@ namespace CompactPlusConnect.CTxM
 {
     using System.ComponentModel;
     using System.Windows.Forms;
-    using MRG.Controls.UI;
 
     partial class AlarmOutputControl 
     {

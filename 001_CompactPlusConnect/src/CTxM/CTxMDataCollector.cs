@@ -1,4 +1,3 @@
-using CompactPlusConnect.Forms;
 using CompactPlusConnect.Util;
 using CompactPlusConnect.VideoSnapshot;
 using FastCameraInterface;

@@ -1,7 +1,3 @@
-using CompactPlusConnect.DeviceTypes.CTxM.ComposeBurstCmd;
-using CompactPlusConnect.DeviceTypes.CTxM.ValidatePasswordCmd;
-using CompactPlusConnect.Pinyhack;
-using CompactPlusConnect.PrivilegeFunctions;
 using CompactPlusConnect.UI;
 using PyrometerCommunication.CTxM;
 using PyrometerCommunication.Devices;

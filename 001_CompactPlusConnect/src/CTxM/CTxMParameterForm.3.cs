@@ -6,18 +6,13 @@ namespace CompactPlusConnect.CTxM
     using System.IO;
     using System.Windows.Forms;
 
-    using CompactPlusConnect.MeasurementDataDisplay;
-    using CompactPlusConnect.Properties;
     using CompactPlusConnect.UI;
     using CompactPlusConnect.Util;
 
-    using Diagram.Man;
 
-    using MRG.Controls.UI;
 
     using NLog;
 
-    using CTxM = PyrometerCommunication.CTxM.CTxM;
 
     /// <summary>
     /// The CTxM parameter form

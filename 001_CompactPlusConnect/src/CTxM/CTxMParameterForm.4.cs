@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using CompactPlusConnect.Devices;
 using CompactPlusConnect.UI;
 using PyrometerCommunication.CTxM;
 using PyrometerCommunication.Devices;

@@ -5,14 +5,8 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using CompactPlusConnect.UI;
-using KIPTempCmd;
-using Modules.My_PyroProject;
-using MyException;
-using PyrometerCommunication.core.Messages;
 using NLog;
 using PyrometerCommunication.CTxM;
-using CompactPlusConnect.model;
-using CompactPlus.InterfaceParameter;
 
 namespace CompactPlusConnect.CTxM
 {

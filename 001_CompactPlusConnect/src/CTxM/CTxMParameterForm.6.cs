@@ -1,26 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using CompactPlusConnect.CTxM.Enums;
-using CompactPlusConnect.Communication.CTxMCommunication;
-using CompactPlusConnect.Communication.CTxMCommunication.Interfaces;
 using CompactPlusConnect.Util;
 using CompactPlusConnect.UI;
-using Miralor.Pyrometer.CTxM;
-using Config = CompactPlusConnect.CTxM.Config.Config;
-using CompactPlusConnect.UI.Terminal;
-using CompactPlusConnect.Service;
-using Pyro = Miralor.TMIRCollector.Service.Pyro;
 
 namespace CompactPlusConnect.CTxM
 {
     public partial class CTxMParameterForm : ParameterForm
     {
+#if false
         public delegate void ConsumerCalculateEmisivityProcessResults(double e1);
         public delegate void ConsumerFormCloseFunc();
         public delegate void ConsumerSet_SetlabelOutofBoundsMessage(bool visible);
         public delegate void ConsumerSet_SetlabelOversatturationMessage(bool visible);
         public delegate void ConsumerSet_numericUpDownRequestedTemp(double temp);
+#endif
         public delegate void SetTextDelegate(string text);
 
         private class Choice

@@ -172,9 +172,9 @@ namespace CompactPlusConnect.CTxM
             this.digitalOutputSourceLabel = new System.Windows.Forms.Label();
             this.DigitalOutputModeComboBox = new System.Windows.Forms.ComboBox();
             this.Output2GroupBox = new System.Windows.Forms.GroupBox();
-            this.outputControl2 = new CompactPlusConnect.DeviceTypes.CTxM.OutputControl();
+            this.outputControl2 = new CompactPlusConnect.CTxM.OutputControl();
             this.Output1GroupBox = new System.Windows.Forms.GroupBox();
-            this.outputControl1 = new CompactPlusConnect.DeviceTypes.CTxM.OutputControl();
+            this.outputControl1 = new CompactPlusConnect.CTxM.OutputControl();
             this.SignalProcessingTabPage = new System.Windows.Forms.TabPage();
             this.transmittedRatiationGroupBox = new System.Windows.Forms.GroupBox();
             this.TransmittedRatiationExternalLabel = new System.Windows.Forms.Label();

@@ -1,7 +1,5 @@
-using CompactPlusConnect.CTxM.BurstStringConfig;
 using CompactPlusConnect.DeviceTypes;
 using CompactPlusConnect.DeviceTypes.CTxM;
-using CompactPlusConnect.Extensions;
 using CompactPlusConnect.UI;
 using PyrometerCommunication.CTxM;
 using PyrometerCommunication.Devices;
@@ -12,15 +10,9 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using PyrometerCommunication.FastCameraInterface;
-using static CompactPlusConnect.Interface_;
 using System.Xml.Linq;
 using System.Windows.Forms.VisualStyles;
 using Button = System.Windows.Forms.Button;
-using MiscUtil.BitsBytesAndSuch;
-using PyrometerCommunication.Tpr;
-using MiscUtil;
-using CompactPlusConnect.Pyrometer;
 
 namespace CompactPlusConnect.CTxM
 {
@@ -68,15 +60,16 @@ namespace CompactPlusConnect.CTxM
 
         Dictionary<byte, GraphName> burstToGraphName;
 
+#if false
         public delegate void SetTextDelegate(Control ctrl, string txt);
+#endif
         /// <summary>
-        /// The delegate only assigns Text. A caller on another thread can pass it to Invoke so that
-        /// the assignment runs on the UI thread.
+        /// Log text sink; CTxMDataCollector.OpenParameterForm points it at its SetText before the
+        /// form is shown, and ParameterForm_Load hands it on to the measurement setup.
         /// </summary>
         public SetTextDelegate SetText = new SetTextDelegate(
-        (ctrl, txt) =>
+        (txt) =>
         {
-             ctrl.Text = txt;
         });
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace CompactPlusConnect.CTxM
 			this.TemperatureRangeTextbox = new System.Windows.Forms.TextBox();
 			this.DeviceTypeLabel = new System.Windows.Forms.Label();
 			this.DeviceTypeTextbox = new System.Windows.Forms.TextBox();
-			this.TemperatureRangeLabel = new CompactPlusConnect.CTxM.UnitLabel();
+			this.TemperatureRangeLabel = new CompactPlusConnect.UnitLabel();
 			this.HeadCodeLabel = new System.Windows.Forms.Label();
 			this.HeadCodeTextBox = new System.Windows.Forms.TextBox();
 			this.SuspendLayout();
@@ -84,7 +84,7 @@ namespace CompactPlusConnect.CTxM
 			// 
 			resources.ApplyResources(this.TemperatureRangeLabel, "TemperatureRangeLabel");
 			this.TemperatureRangeLabel.Name = "TemperatureRangeLabel";
-			this.TemperatureRangeLabel.Unit = CompactPlusConnect.CTxM.Unit.Celsius;
+			this.TemperatureRangeLabel.Unit = CompactPlusConnect.Unit.Celsius;
 			// 
 			// HeadCodeLabel
 			// 

@@ -297,6 +297,7 @@ namespace CompactPlusConnect.FirmwareUpdate
                     Progress(ProgressStep.Finished, 100, ProgressResult.Success);
                     return;
                 }
+                this.Progress?.Invoke(ProgressStep.Finished, 100, ProgressResult.Failure);
 
 
 

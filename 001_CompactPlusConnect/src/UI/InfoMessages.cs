@@ -1,4 +1,3 @@
-using CompactPlusConnect.model;
 using Diagram;
 using System;
 using System.Collections;
@@ -140,6 +139,8 @@ namespace CompactPlusConnect.UI
         public static readonly StringValue MATERIAL_ENTRY_SELECTED = new StringValue("material_entry_selected", "*");
         public static readonly StringValue PARAMETERFORM_CLASSIC_MESSAGE = new StringValue("classicSelectionMessage", "The configuration dialog is now displayed in Classic view.");
         public static readonly StringValue PARAMETERFORM_SYSTEM_MESSAGE = new StringValue("systemviewSelectionMessage", "The configuration dialog is now displayed in System view.");
+        public static readonly StringValue Error_Device_Got_Disconnected = new StringValue("error_device_got_disconnected", "The device got disconnected. Please check the connection.");
+        public static readonly StringValue ERROR_FileNotFound = new StringValue("error_file_not_found", "File not found: {0}");
 
         /// <summary>
         /// Merges every entry into the given language file: reads what the file holds, then writes
@@ -161,7 +162,7 @@ namespace CompactPlusConnect.UI
                 // Uses the active language file as source, so writing a new file while another
                 // language is loaded copies that language's texts, not the English defaults.
                 string value = State.Get().LanguageIni.GetString("CompactPlusConnect.Strings", v.key, v.defaultValue);
-                memini.SetString("CompactPlusConnect.Strings", v.key, value);
+                memini.SetString("CompactPlusConnect.Strings", v.key, State.Escape(value));
             }
             // Nothing reaches disk until this call; an exception inside the loop leaves the file
             // unchanged.
@@ -223,6 +224,11 @@ namespace CompactPlusConnect.UI
         /// next Get.
         /// </summary>
         public string Get() => State.Get().LanguageIni.GetString("CompactPlusConnect.Strings", key, defaultValue);
+
+        /// <summary>
+        /// Lets an entry stand where a text is expected, e.g. MessageBox.Show(Strings.X).
+        /// </summary>
+        public static implicit operator string(StringValue value) => value.Get();
 
         /// <summary>
         /// With no values, the params overload is not chosen and the plain Get is used, so braces

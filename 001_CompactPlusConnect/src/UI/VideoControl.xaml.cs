@@ -1,5 +1,4 @@
 using CompactPlusConnect.DeviceTypes;
-using CompactPlusConnect.Schema;
 using CompactPlusConnect.Util;
 using CompactPlusConnect.VideoSnapshot;
 using FastCameraInterface;
@@ -362,7 +361,7 @@ namespace CompactPlusConnect.UI
             int i = 0;
             // obtains the current targetpyrometer interface information
             string instanceIdpyrometer = null;
-            ID = DeviceTree.GetParentId(videoPyrometer.PortName, DeviceSearchKeyType.ComPortName, out instanceIdpyrometer);
+            ID = DeviceTree.GetParentId(videoPyrometer.PortName, DeviceSearchKeyType.ComPortName, ref instanceIdpyrometer);
     
             // A pyrometer whose parent sits under the WTNETUSB network USB server can't be matched
             // by a parent id. The camera is instead found through the server's registry entries

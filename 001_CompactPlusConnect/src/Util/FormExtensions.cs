@@ -1,4 +1,3 @@
-using CompactPlusConnect.Communication.CTxMCommunication.Interfaces;
 using CompactPlusConnect.UI;
 using System;
 using System.Globalization;

@@ -14,7 +14,7 @@ namespace PyrometerCommunication.CTRatio
         {
             // Only Alarm, EmissivityAnalog and SlopeAnalog count as non-inputs. Every other
             // IOPinFunction value, including any added to the enum later, is treated as an input.
-            return function == IOPinFunction.Alarm || function == IOPinFunction.EmissivityAnalog || function == IOPinFunction.SlopeAnalog ? false : true;
+            return function == IOPinFunction.Alarm || function == IOPinFunction.AnalogEmissivity || function == IOPinFunction.AnalogSlope ? false : true;
         }
     }
 }

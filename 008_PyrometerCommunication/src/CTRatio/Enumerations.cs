@@ -15,9 +15,13 @@ namespace PyrometerCommunication.CTRatio
     [Flags]
     public enum LED
     {
+        None = 0,
         Red = 1,
         Green = 2,
-        Blue = 4
+        Blue = 4,
+        red = Red,
+        green = Green,
+        blue = Blue
     }
 
 
@@ -32,8 +36,16 @@ namespace PyrometerCommunication.CTRatio
         RS422_CT,
         RS485_CT,
         Ethernet_CT,
-        Modbus_CT
-
+        Modbus_CT,
+        ModuleParameter = Default,
+        Rs485 = RS485,
+        Rs422 = RS422,
+        RS485Modbus = Modbus,
+        Rs232Internal = RS232_CT,
+        USBInternal = USB_CT,
+        Rs422Internal = RS422_CT,
+        Rs485Internal = RS485_CT,
+        EthernetInternal = Ethernet_CT
     }
 
     /// <summary>
@@ -76,31 +88,34 @@ namespace PyrometerCommunication.CTRatio
     public enum AverageMode
     {
         Normal,
-        Adaptive
+        Accuracy
     }
 
     public enum HoldMode
     {
         Off,
         Peak,
-        Valley,
-        AdvPeak,
-        AdvValley
+        Floor,
+        PeakHysteresis,
+        FloorHysteresis
     }
 
     /// <summary>
-    /// This Source has seven members. The CTxM Source has three, with TempHead = 1 where this one
+    /// This Source has ten members. The CTxM Source has six, with TempHead = 1 where this one
     /// has TempHead = 5, so the numbers of the two do not match.
     /// </summary>
     public enum Source
     {
         ProcessValue,
-        TempRatio,
+        TRatio,
         T1,
         T2,
         Attenuation,
         TempHead,
-        TempBox
+        TempBox,
+        PercentAnalogInput,
+        PercentAnalogInputDiff,
+        Custom
     }
 
     public enum OutputMode
@@ -131,7 +146,8 @@ namespace PyrometerCommunication.CTRatio
         LaserOnLow = 0x0B,
         LaserOnHigh = 0x0C,
         SRMerror_no = 0x0D,
-        SRMerror_nc = 0x0E
+        SRMerror_nc = 0x0E,
+        UserParameter = UncommittedValue
     }
 
     public enum ProcessSource

@@ -43,7 +43,7 @@ namespace PyrometerCommunication.CTRatio
         {
             RatioModelInfo modelInfo = new RatioModelInfo
             {
-                Modelword = ByteUtil.BytesToInt(bytes, 0),
+                ModelWord = ByteUtil.BytesToInt(bytes, 0),
                 ModelFlag1 = ByteUtil.BytesToInt(bytes, 2),
                 ModelFlag2 = ByteUtil.BytesToInt(bytes, 4),
                 ModelFlag3 = ByteUtil.BytesToInt(bytes, 6),
@@ -76,7 +76,7 @@ namespace PyrometerCommunication.CTRatio
             // Only the first 22 bytes are filled; slope and emission limits are not written back,
             // so bytes 22 to 29 stay zero and read back as the defaults.
             byte[] result = new byte[30];
-            System.Array.Copy(ByteUtil.Int16ToBytes(modelInfo.Modelword), 0, result, 0, 2);
+            System.Array.Copy(ByteUtil.Int16ToBytes(modelInfo.ModelWord), 0, result, 0, 2);
             System.Array.Copy(ByteUtil.Int16ToBytes(modelInfo.ModelFlag1), 0, result, 2, 2);
             System.Array.Copy(ByteUtil.Int16ToBytes(modelInfo.ModelFlag2), 0, result, 4, 2);
             System.Array.Copy(ByteUtil.Int16ToBytes(modelInfo.ModelFlag3), 0, result, 6, 2);

@@ -97,9 +97,9 @@ namespace PyrometerCommunication.CTRatio
         {
             get
             {
-                // Tests the high byte of Modelword; for example a Modelword of 0x8012 has high
+                // Tests the high byte of ModelWord; for example a ModelWord of 0x8012 has high
                 // byte 0x80.
-                return (ByteUtil.HighByte((ushort)Modelword) == 0x80);
+                return (ByteUtil.HighByte((ushort)ModelWord) == 0x80);
             }
         }
 

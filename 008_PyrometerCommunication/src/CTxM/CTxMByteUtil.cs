@@ -53,6 +53,23 @@ namespace PyrometerCommunication.CTxM
         }
 
         /// <summary>
+        /// Writes the 12-byte layout that BytesToMaterialTableEntry reads.
+        /// </summary>
+        public static byte[] MaterialTableEnryToBytes(MaterialTable.Entry entry)
+        {
+            var result = new byte[12];
+            result[0] = (byte)entry.Number;
+            ByteUtil.Copy(result, 1, ByteUtil.Double1000ToBytes(entry.Emission));
+            ByteUtil.Copy(result, 3, ByteUtil.EnumToBytes(entry.AL2Source));
+            ByteUtil.Copy(result, 5, ByteUtil.Double1000ToBytes(entry.Threshold));
+            ByteUtil.Copy(result, 7, ByteUtil.Double1000ToBytes(entry.Hysteresis));
+            result[9] = (byte)(entry.Active ? 1 : 0);
+            result[10] = (byte)entry.DifferenceMode;
+            result[11] = (byte)entry.Normally;
+            return result;
+        }
+
+        /// <summary>
         /// Reads 18 bytes as nine 2-byte fields in this order. ModelInfoToBytes writes the same
         /// offsets.
         /// </summary>
@@ -60,7 +77,7 @@ namespace PyrometerCommunication.CTxM
         {
             return new ModelInfo()
             {
-                Modelword = ByteUtil.BytesToInt(bytes, 0),
+                ModelWord = ByteUtil.BytesToInt(bytes, 0),
                 ModelFlag1 = ByteUtil.BytesToInt(bytes, 2),
                 ModelFlag2 = ByteUtil.BytesToInt(bytes, 4),
                 ModelFlag3 = ByteUtil.BytesToInt(bytes, 6),
@@ -76,7 +93,7 @@ namespace PyrometerCommunication.CTxM
         {
             // Only the first 18 bytes are written. Bytes 18-29 are always zero.
             byte[] result = new byte[30];
-            Array.Copy(ByteUtil.Int16ToBytes(modelInfo.Modelword), 0, result, 0, 2);
+            Array.Copy(ByteUtil.Int16ToBytes(modelInfo.ModelWord), 0, result, 0, 2);
             Array.Copy(ByteUtil.Int16ToBytes(modelInfo.ModelFlag1), 0, result, 2, 2);
             Array.Copy(ByteUtil.Int16ToBytes(modelInfo.ModelFlag2), 0, result, 4, 2);
             Array.Copy(ByteUtil.Int16ToBytes(modelInfo.ModelFlag3), 0, result, 6, 2);

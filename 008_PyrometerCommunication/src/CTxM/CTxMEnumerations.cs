@@ -21,32 +21,35 @@ namespace PyrometerCommunication.CTxM
     }
 
     /// <summary>
-    /// CTxMConfiguration.IntToAlarmSource maps numbers 0 to 2 onto this enum.
+    /// CTxMConfiguration.IntToAlarmSource maps numbers 0 to 5 onto this enum.
     /// </summary>
     public enum Source
     {
         ProcessValue,
         TempHead,
-        TempBox
+        TempBox,
+        Manual,
+        Bolometer,
+        Ratio
     }
 
     public enum OutputMode
     {
-        Off,
+        Disabled,
         Analog_mA,
         Analog_mV,
-        Alarm_mA,
-        Alarm_mV,
-        TCK
+        AlarmHigh_mA,
+        AlarmHigh_mV,
+        Tck
     }
 
     public enum HoldMode
     {
-        Off,
-        Peak,
-        Valley,
-        AdvPeak,
-        AdvValley
+        As_Output,
+        Max_Hold,
+        Min_Hold,
+        Max_Freeze,
+        Min_Freeze
     }
 
     /// <summary>
@@ -60,7 +63,14 @@ namespace PyrometerCommunication.CTxM
         RS422_CT = 6,
         RS485_CT = 7,
         Ethernet_CT = 8,
-        Modbus_CT = 9
+        Modbus_CT = 9,
+        ModulBus = Default,
+        RS232 = RS232_CT,
+        USB = USB_CT,
+        RS422 = RS422_CT,
+        RS485 = RS485_CT,
+        Ethernet = Ethernet_CT,
+        Modbus = Modbus_CT
     }
 
     public enum ExBarrierMode
@@ -73,9 +83,12 @@ namespace PyrometerCommunication.CTxM
 
     public enum FieldCalibrationMode
     {
-        Manual,
+        Off,
         OnePoint,
-        TwoPoint
+        TwoPoints,
+        Disable = Off,
+        Offset = OnePoint,
+        Full = TwoPoints
     }
 
     /// <summary>
@@ -85,7 +98,10 @@ namespace PyrometerCommunication.CTxM
     {
         Red = 1,
         Green = 2,
-        Blue = 4
+        Blue = 4,
+        First = Red,
+        Second = Green,
+        Third = Blue
     }
 
     public enum RSxxBaudrate
@@ -126,18 +142,26 @@ namespace PyrometerCommunication.CTxM
         LaserOnHigh,
         ObjectReflectedRadiation,
         BackgroundRadiation,
-        WindowsReflectedRadiation
+        WindowsReflectedRadiation,
+        Invalid = None,
+        EMMS = AnalogEmissivity,
+        UserParameter = UncommittedValue,
+        PC = ObjectReflectedRadiation,
+        SC = BackgroundRadiation,
+        WC = WindowsReflectedRadiation
     }
 
     /// <summary>
-    /// The order differs from the CTRatio version, where Fixed = 0. Here Head is 0, and it is the
+    /// The order differs from the CTRatio version, where Fixed = 0. Here Internal is 0, and it is the
     /// default value of a new field.
     /// </summary>
     public enum AmbientTemperatureSource
     {
-        Head,
+        Internal,
         Fixed,
-        IOPin
+        IOPin,
+        FixedAmbientTemperature,
+        FixedTemperature = Fixed
     }
     public enum HeaterSource
     {

@@ -8,7 +8,7 @@ namespace PyrometerCommunication.Devices
 	
     public enum DifferenceMode
     {
-        InActive,
+        Inactive,
         Active,
     }
     
@@ -56,7 +56,14 @@ namespace PyrometerCommunication.Devices
         /// <summary>
         /// Fixed at 100, apart from the device types numbered from 0.
         /// </summary>
-        None = 100
+        None = 100,
+        Ratio = CTRatio,
+        pyrometer = CTRatio,
+        CTratio1ME = CTRatio,
+        CTvariable1M = CTxM,
+        CTvariable2M = 101,
+        CT = 102,
+        CacheF = 103
     }
 
 
@@ -64,6 +71,7 @@ namespace PyrometerCommunication.Devices
     {
         CDC,
         Ethernet,
+        ETH = Ethernet
     }
 
     public enum YesNo

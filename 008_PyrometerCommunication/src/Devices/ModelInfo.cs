@@ -43,7 +43,7 @@ namespace PyrometerCommunication.Devices
         /// <summary>
         /// Model Word (16-bit)
         /// </summary>
-        public int Modelword { get; set; }
+        public int ModelWord { get; set; }
         /// <summary>
         /// Model Flags (16-bit)
         /// </summary>

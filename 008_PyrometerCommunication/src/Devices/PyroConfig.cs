@@ -107,7 +107,7 @@ namespace PyrometerCommunication.Devices
                     return Pyro.BaudRate.Baud921600;
             }
         }
-        public static BaudRateConfig FromBaudRate(Pyro.BaudRate baudRate)
+        public static BaudRateConfig FromBaudRate(this Pyro.BaudRate baudRate)
         {
             switch (baudRate)
             {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace UsbMonitorNamespace
 {
-    public class WndMessageReceiver : Form
+    public partial class WndMessageReceiver : Form
     {
         public delegate void  CommandReceiver(int CommandIndex, UInt32[] Commands, string Text);
         public CommandReceiver CommandReceiverToMainForm;

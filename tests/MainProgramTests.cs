@@ -1,0 +1,136 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CompactPlusConnect;
+using CompactPlusConnect.UI;
+using PyrometerCommunication;
+using Xunit;
+
+namespace Tests
+{
+    [CollectionDefinition("MainProgramState", DisableParallelization = true)]
+    public class MainProgramStateCollection
+    {
+    }
+
+    /// <summary>
+    /// The main program's start and state: start arguments, the settings file of an instance,
+    /// the language files (read, applied to a form, exported).
+    /// </summary>
+    [Collection("MainProgramState")]
+    public class MainProgramTests : IDisposable
+    {
+        private const string InformationSection = "CompactPlusConnect.CTRatio.InformationForm";
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "MainProgramTests_" + Guid.NewGuid().ToString("N"));
+
+        public MainProgramTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            State.Start(new string[0], Path.Combine(folder, "empty"));
+            Directory.Delete(folder, true);
+        }
+
+        [Theory]
+        [InlineData(new string[0], "CompactPlusConnect", false, false)]
+        [InlineData(new[] { "/Name=CompactPlusConnect_Instance_3", "/Debug" }, "CompactPlusConnect_Instance_3", true, true)]
+        [InlineData(new[] { "/debug", "/name=Line2" }, "Line2", true, true)]
+        public void StartArgumentsChooseTheInstanceAndDebugMode(string[] args, string instance, bool named, bool debug)
+        {
+            State state = State.Start(args, folder);
+
+            Assert.Equal(instance, state.currentUserSettingsXMLfileName);
+            Assert.Equal(named, state.userdefinedInstanceNameStart);
+            Assert.Equal(debug, state.Preferences.Debug);
+        }
+
+        [Fact]
+        public void SettingsOfANamedInstanceAreSavedAndLoadedBack()
+        {
+            State state = State.Start(new[] { "/Name=Line_Instance_2" }, folder);
+            state.Preferences.AutoStart = false;
+            state.Preferences.UI.ShowDisplay = ShowDisplay.OnTop;
+            state.Preferences.LastSelectedDevice.PortName = "COM7";
+            state.Preferences.SlowMeasurementSettings.DiagramResolution = 0.5;
+            state.Preferences.DeviceGraphLists.GraphOptionsList[0].Color = Color.Red;
+            state.Preferences.DeviceGraphLists.GetTemperatureWindowInformation(GraphName.TProc).Open = true;
+            state.mainWindowInfo.Location = new Point(12, 34);
+            state.SavecurrentState();
+            Assert.True(File.Exists(Path.Combine(folder, "Line_Instance_2.xml")));
+
+            Preferences loaded = State.Start(new[] { "/Name=Line_Instance_2" }, folder).Preferences;
+            Assert.False(loaded.AutoStart);
+            Assert.Equal(ShowDisplay.OnTop, loaded.UI.ShowDisplay);
+            Assert.Equal("COM7", loaded.LastSelectedDevice.PortName);
+            Assert.Equal(0.5, loaded.SlowMeasurementSettings.DiagramResolution);
+            Assert.Equal(DeviceGraphList.GetDefault().GraphOptionsList.Count, loaded.DeviceGraphLists.GraphOptionsList.Count);
+            Assert.Equal(Color.Red.ToArgb(), loaded.DeviceGraphLists.GraphOptionsList[0].Color.ToArgb());
+            Assert.True(loaded.DeviceGraphLists.GetTemperatureWindowInformations()[GraphName.TProc].Open);
+            Assert.Equal(new Point(12, 34), State.Get().mainWindowInfo.Location);
+
+            // Another instance, without a settings file of its own, starts from the defaults.
+            Preferences other = State.Start(new string[0], folder).Preferences;
+            Assert.True(other.AutoStart);
+            Assert.Equal(string.Empty, other.LastSelectedDevice.PortName);
+            Assert.Equal(ShowDisplay.OnRight, other.UI.ShowDisplay);
+        }
+
+        [Fact]
+        public void ALanguageFileIsAppliedToTheCaptionsOfAForm()
+        {
+            State state = State.Start(new string[0], folder);
+            string language = Path.Combine(folder, "Test.lng");
+            File.WriteAllText(language,
+                "[" + InformationSection + "]\n$this=Geräteinformation\nFirmwareLabel=Firmware-Stand\n" +
+                "TemperatureRangeLabel=Messbereich\nFirmwareTextbox=not a caption\n\n" +
+                "[CompactPlusConnect.General]\nDeviceState_Disconnected=Getrennt\nDeviceState_Measuring=Messung\n");
+            state.ReadLanguageFile(language);
+
+            using (var form = new CompactPlusConnect.CTRatio.InformationForm())
+            {
+                Assert.Equal("Geräteinformation", form.Text);
+                Assert.Equal("Firmware-Stand", form.Controls.Find("FirmwareLabel", true).Single().Text);
+                var unitLabel = (UnitLabel)form.Controls.Find("TemperatureRangeLabel", true).Single();
+                Assert.Equal("Messbereich", unitLabel.InternalText);
+                Assert.StartsWith("Messbereich [", unitLabel.Text);
+                Assert.NotEqual("not a caption", form.Controls.Find("FirmwareTextbox", true).Single().Text);
+            }
+
+            using (var comboBox = new ComboBox())
+            {
+                state.FillComboBox(comboBox, "CompactPlusConnect.General", DeviceState.Connected);
+                Assert.Equal(new[] { "Getrennt", "Messung" }, comboBox.Items.Cast<string>());
+            }
+        }
+
+        [Fact]
+        public void TheLanguageFileExportWritesAFormsSectionAndReadsBack()
+        {
+            State state = State.Start(new string[0], folder);
+            string export = Path.Combine(folder, "NewLanguage.lng");
+            string firmwareCaption;
+            using (var form = new CompactPlusConnect.CTRatio.InformationForm())
+            {
+                firmwareCaption = form.Controls.Find("FirmwareLabel", true).Single().Text;
+                State.SaveControlsToLanguageFile(form, InformationSection, export);
+            }
+            State.WriteLanguageEnumToSection<DeviceState>(export, "CompactPlusConnect.General");
+            Strings.WriteStrings(export);
+
+            var written = new MemIniFile(export);
+            written.ReadMemIniFile();
+            Assert.Equal(firmwareCaption, written.GetString(InformationSection, "FirmwareLabel", null));
+            Assert.Null(written.GetString(InformationSection, "FirmwareTextbox", null));
+            Assert.Equal("Connected", written.GetString("CompactPlusConnect.General", "DeviceState_Connected", null));
+
+            // Read back as the language, a text that holds line breaks comes back whole.
+            state.ReadLanguageFile(export);
+            Assert.Equal(Strings.QUESTION_AVERAGE_SLOPE_CONTINUE.defaultValue, Strings.QUESTION_AVERAGE_SLOPE_CONTINUE.Get());
+        }
+    }
+}
