@@ -119,7 +119,7 @@ namespace Tests
             using (var form = Shown(new MeasurementForm(1.5, settings)))
             {
                 Assert.Equal("1.50 ms", Find<Label>(form, "CurrentCycleValueLabel").Text.Replace(',', '.'));
-                Find<ComboBox>(form, "CommunicationModeComboBox").SelectedIndex = (int)CommunicationMode.Burst;
+                Find<ComboBox>(form, "CommunicationModeComboBox").SelectedIndex = (int)CompactPlusConnect.CommunicationMode.Burst;
                 Find<ComboBox>(form, "ResolutionComboBox").SelectedIndex = 9;
                 Find<NumericUpDown>(form, "MaxDataPointsNumericUpDown").Value = 200000;
                 Find<ComboBox>(form, "MemoryModeComboBox").SelectedIndex = 1;
@@ -128,7 +128,7 @@ namespace Tests
             }
 
             bool ok = button == "OKButton";
-            Assert.Equal(ok ? CommunicationMode.Burst : CommunicationMode.Standard, settings.CommunicationMode);
+            Assert.Equal(ok ? CompactPlusConnect.CommunicationMode.Burst : CompactPlusConnect.CommunicationMode.Standard, settings.CommunicationMode);
             Assert.Equal(ok ? 0.1 : 0.001, settings.DiagramResolution);
             Assert.Equal(ok ? 200000 : 1000000, settings.MaxDataPoints);
             Assert.Equal(ok ? Diagram.MemoryMode.Circular : Diagram.MemoryMode.Slow, settings.MemoryMode);
@@ -309,9 +309,20 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// The ratio stand-in runs (stubs/standin.sh keeps its process id) and is reachable: this
+        /// machine holds the host end of its /31 link.
+        /// </summary>
         static bool StandInsRunning()
         {
-            return File.Exists("/run/pyrometer-standin/pyro-ratio.pid");
+            string pidFile = "/run/pyrometer-standin/pyro-ratio.pid";
+            if (!File.Exists(pidFile) || !Directory.Exists("/proc/" + File.ReadAllText(pidFile).Trim()))
+                return false;
+            byte[] hostEnd = System.Net.IPAddress.Parse(StandIn.Get("pyro-ratio").Address).GetAddressBytes();
+            hostEnd[3] ^= 1;
+            return System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
+                .SelectMany(i => i.GetIPProperties().UnicastAddresses)
+                .Any(a => a.Address.GetAddressBytes().SequenceEqual(hostEnd));
         }
 
         [Fact]
@@ -331,6 +342,8 @@ namespace Tests
                 var list = Find<ListBox>(form, "DevicesListBox");
                 Assert.True(list.Items.Count >= 2);
                 list.SelectedIndex = list.Items.Cast<string>().ToList().FindIndex(item => item.Contains(address));
+                others.AddRange((List<Device>)typeof(DeviceSelectionForm)
+                    .GetField("devices", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form));
                 Click(form, "OKButton");
             });
 
@@ -341,6 +354,7 @@ namespace Tests
                 Assert.Contains(address, device.PortName);
                 Assert.True(device.IsConnected);
                 Assert.Equal(DeviceType.Ratio, device.GetDeviceType());
+                Assert.All(others.Where(d => d != device), d => Assert.False(d.IsConnected));
             }
             finally
             {
@@ -380,7 +394,10 @@ namespace Tests
                 other.Disconnect();
             try
             {
+                // As MainForm connects a device: collector, configuration, reading format, reading.
                 var collector = new CompactPlusConnect.CTRatio.RatioDataCollector(device);
+                Assert.True(device.load());
+                collector.SetReadingFormat(collector.GetMaxGraphNames());
                 Assert.True(collector.StartReading());
                 using (var form = Shown(new DebugUsbTimesForm(collector)))
                 {

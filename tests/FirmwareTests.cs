@@ -20,7 +20,7 @@ namespace Tests
     /// The firmware search against the download-server stand-in (stubs/FirmwareServer) serving a
     /// folder with the download list and the Config.xml versions file.
     /// </summary>
-    [Collection("State")]
+    [Collection("MainProgramState")]
     public class FirmwareTests : IDisposable
     {
         private const string VersionsFile =

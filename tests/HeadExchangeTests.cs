@@ -1,13 +1,22 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using CompactPlusConnect.CTxM;
 using CompactPlusConnect.HeadCaliexchange;
+using CompactPlusConnect.UI;
+using PyrometerCommunication.CT;
+using PyrometerCommunication.CTxM;
+using PyrometerCommunication.Devices;
+using System.Windows.Forms;
 using Xunit;
 
 namespace Tests
 {
+    [Collection("Network stand-in")]
     public class HeadExchangeTests
     {
         // One entry of each table: 3 + 8 + 7 = 18 table lines after the nine header lines.
@@ -66,6 +75,80 @@ namespace Tests
 
             Assert.Equal(expectedCopied, data.CaliTable.Skip(4).Count(v => v > 0));
             Assert.All(data.CaliTable.Take(4), v => Assert.Equal(-1f, v));
+        }
+    
+        /// <summary>
+        /// The CTxM stand-in (stubs/standins.txt) starts with the calibration of head 7654321;
+        /// the exchange keeps it as 7654321.cal and writes the file's calibration into the device.
+        /// </summary>
+        [Fact]
+        public void HeadExchangeWritesTheCalibrationIntoTheDeviceAndKeepsTheOldOne()
+        {
+            string address = StandIn.Get("pyro-ctxm").Address;
+            List<Device> devices = new List<Device>();
+            CTDeviceDecider.GetEthernetDevice(devices, null);
+            string file = Path.Combine(Path.GetTempPath(), "HeadExchangeTests_" + Guid.NewGuid().ToString("N") + ".cal");
+            CTxMDevice device = devices.OfType<CTxMDevice>().Single(d => d.PortName.Contains(address));
+            CTv2CalibrationData before = Headexchanger.ReadCalibrationFromDevice(device);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                File.WriteAllLines(file, CalibrationFileLines);
+
+                string backup = Headexchanger.ExchangeCalibration(device, new CTv2CalibrationData(file));
+
+                Assert.Equal(Path.Combine(Headexchanger.CalibrationFolder, "7654321.cal"), backup);
+                Assert.Equal(new[] { 1.5f, 2.5f, 3.5f }, new CTv2CalibrationData(backup).CaliTable);
+                Headexchanger.ReadCalibrationFromDevice(device).SaveCTv2CalibrationDataDatatoFile(file);
+                Assert.Equal(CalibrationFileLines, File.ReadAllLines(file));
+
+                // Preferences > Set default software settings removes the kept calibrations.
+                Headexchanger.DeleteallCalifiles();
+                Assert.False(File.Exists(backup));
+            }
+            finally
+            {
+                Headexchanger.WriteCalibrationToDevice(device, before);
+                Thread.CurrentThread.CurrentCulture = culture;
+                File.Delete(file);
+                devices.ForEach(d => d.Disconnect());
+            }
+        }
+
+        /// <summary>
+        /// MainForm waits without a time-out for 10000 after opening the exchanger and for 10002
+        /// on exit: both come from the exchanger's own thread; closing the window first tells
+        /// MainForm to read again (1000).
+        /// </summary>
+        [Theory]
+        [InlineData(true, new[] { 10000, 1000, 10002 })]
+        [InlineData(false, new[] { 10000, 10002 })]
+        public void ExchangerReportsStartAndStopFromItsOwnThread(bool closeWindow, int[] expected)
+        {
+            CTxMDataCollector collector = new CTxMDataCollector(new CTxMDevice(new LoopbackCommunicator(), CommunicationInterface.CDC));
+            BlockingCollection<Tuple<int, int>> messages = new BlockingCollection<Tuple<int, int>>();
+            List<int> received = new List<int>();
+            using (Headexchanger form = new Headexchanger(collector, "", "", false, null))
+            {
+                form.InstallCallback((index, commands, text) => { if (index != 10) messages.Add(Tuple.Create(index, Thread.CurrentThread.ManagedThreadId)); });
+                form.Show();
+                Tuple<int, int> message = null;
+                DateTime end = DateTime.Now.AddSeconds(10);
+                while (received.Count < expected.Length && DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    if (!messages.TryTake(out message, 20))
+                        continue;
+                    Assert.NotEqual(Thread.CurrentThread.ManagedThreadId, message.Item2);
+                    received.Add(message.Item1);
+                    if (message.Item1 == 10000 && closeWindow)
+                        form.Close();
+                    else if (message.Item1 == 10000)
+                        form.Command(10002, new uint[1], "SendStop to HeadExchanger");
+                }
+            }
+
+            Assert.Equal(expected, received);
         }
     }
 }

@@ -98,7 +98,12 @@ namespace Tests
                 var unitLabel = (UnitLabel)form.Controls.Find("TemperatureRangeLabel", true).Single();
                 Assert.Equal("Messbereich", unitLabel.InternalText);
                 Assert.StartsWith("Messbereich [", unitLabel.Text);
-                Assert.NotEqual("not a caption", form.Controls.Find("FirmwareTextbox", true).Single().Text);
+
+                // A language applied again (language menu) leaves the values the form shows.
+                Control firmware = form.Controls.Find("FirmwareTextbox", true).Single();
+                firmware.Text = "10030";
+                state.ApplyLanguage(form, InformationSection);
+                Assert.Equal("10030", firmware.Text);
             }
 
             using (var comboBox = new ComboBox())
@@ -117,6 +122,7 @@ namespace Tests
             using (var form = new CompactPlusConnect.CTRatio.InformationForm())
             {
                 firmwareCaption = form.Controls.Find("FirmwareLabel", true).Single().Text;
+                form.Controls.Find("FirmwareTextbox", true).Single().Text = "10030";
                 State.SaveControlsToLanguageFile(form, InformationSection, export);
             }
             State.WriteLanguageEnumToSection<DeviceState>(export, "CompactPlusConnect.General");

@@ -50,7 +50,7 @@ namespace Tests
         }
     }
 
-    [Collection("State")]
+    [Collection("MainProgramState")]
     public class SnapshotTests
     {
         private static readonly GraphName[] BurstNames = { GraphName.TProc, GraphName.THead };
@@ -59,6 +59,7 @@ namespace Tests
         {
             RatioDevice device = new RatioDevice(comm, CommunicationInterface.CDC);
             device.Info.SerialNumber = 4711;
+            device.ratioConfiguration.BurstString = new byte[20];
             RatioDataCollector collector = new RatioDataCollector(device)
             {
                 DeviceisableforTriggeredSnapshots = true,
@@ -175,6 +176,30 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void VideoSnapshotFormPreviewsTheLayoutAndOkStoresIt()
+        {
+            Settings.SnapshotTextLayout = "<DATE>";
+            LoopbackCommunicator comm = new LoopbackCommunicator();
+            RatioDataCollector collector = NewCollector(comm);
+            Dictionary<byte, GraphName> burstToGraphName = new Dictionary<byte, GraphName> { { 1, GraphName.TProc }, { 9, GraphName.THead } };
+
+            using (VideoSnapshotForm form = new VideoSnapshotForm((RatioDevice)collector.GetDevice(), burstToGraphName)
+            {
+                currentExecuteStringCommand = collector.ExecuteCommandfromVideoSnaphotForm,
+                SnapshotBurstDataforlayout = new byte[] { 0x2A, 0xF8, 0x04, 0xE2 }
+            })
+            {
+                form.Show();
+                Field<TextBox>(form, "LayoutTextBox").Text = "T=<VALUE:THead> S=<SERNO> <UNKNOWN>";
+                Assert.Equal("T=25.0 S=4711 <UNKNOWN>", Field<Label>(form, "PreviewLabel").Text);
+
+                Field<Button>(form, "buttonOK").PerformClick();
+            }
+
+            Assert.Equal("T=<VALUE:THead> S=<SERNO> <UNKNOWN>", Settings.SnapshotTextLayout);
+        }
+
         private static Tuple<bool, bool> DarkAndBrightInCorner(string file)
         {
             using (Bitmap picture = new Bitmap(file))
@@ -201,11 +226,12 @@ namespace Tests
             Settings.TriggersourceEnabled = true;
             Settings.Triggersource = GraphName.TProc;
             RatioDevice device = new RatioDevice(new LoopbackCommunicator(), CommunicationInterface.CDC);
-            device.ratioConfiguration.RatioModelInfo.maxTemp = 2000;
+            device.ratioConfiguration.RatioModelInfo.maxTopTemp = device.ratioConfiguration.RatioModelInfo.maxTemp = 2000;
             Dictionary<byte, GraphName> burstToGraphName = new Dictionary<byte, GraphName> { { 1, GraphName.TProc }, { 9, GraphName.THead } };
 
             using (AutomaticSnapshotForm form = new AutomaticSnapshotForm(device, burstToGraphName))
             {
+                form.Show();
                 ComboBox sourceBox = Field<ComboBox>(form, "SourceComboBox");
                 sourceBox.SelectedIndex = source == "THead" ? 1 : sourceBox.Items.IndexOf(source);
                 Field<ComboBox>(form, "TriggerEdge_comboBox").SelectedIndex = 1;

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using PyrometerCommunication.CTRatio;
 using PyrometerCommunication.CTxM;
+using OutputMode = PyrometerCommunication.CTxM.OutputMode;
 
 namespace CompactPlusConnect
 {
@@ -57,7 +58,7 @@ namespace CompactPlusConnect
             for (int i = 0; i < OutputCount; i++)
             {
                 OutputMode mode = ctxMDevice.ctxMConfiguration.Outputs[i].Mode;
-                bool millivolt = mode == OutputMode.Analog_mV || mode == OutputMode.Alarm_mV;
+                bool millivolt = mode == OutputMode.Analog_mV || mode == OutputMode.AlarmHigh_mV;
                 SetUnit(i, millivolt ? "mV" : "mA", millivolt ? 10000 : 20);
             }
             ReadValues();

@@ -22,6 +22,7 @@ using System.Globalization;
 using System.Reflection;
 using UsbMonitorNamespace;
 using System.Linq.Expressions;
+using PyrometerCommunication.Headexchange;
 using FastCameraInterface;
 
 

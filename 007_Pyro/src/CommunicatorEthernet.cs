@@ -836,13 +836,15 @@ namespace Pyro
             // The first receive starts here, so readingActive is already true when callbacks run.
             client.BeginReceive(state.buffer, 0, StateObject.BufferSize, 0, OnEthernetDataReceivedDelegate1, state);
 
-            while (readingActive)
+            // Ends with its burst session: Stop clears BurstInitiatorThread, so a later polling
+            // session, which sets readingActive again, is not watched.
+            while (readingActive && BurstInitiatorThread == Thread.CurrentThread)
             {
                 int lastBurstConterValue = BurstFrameCounter;
                 // Watchdog: if no receive callback ran during a 2 second window, the device is
                 // reported as timed out. onDeviceTimeOut must be set in burst mode.
                 Thread.Sleep(2000); // wait 2 seconds
-                if (lastBurstConterValue == BurstFrameCounter)
+                if (lastBurstConterValue == BurstFrameCounter && BurstInitiatorThread == Thread.CurrentThread)
                 {
                     onDeviceTimeOut();
                 }
@@ -1014,7 +1016,8 @@ namespace Pyro
                 }
                 // Released before re-arming, so the next callback can take the mutex.
                 BurstReceiverAccess.ReleaseMutex();
-                // Get the rest of the data.
+                // Get the rest of the data, unless reading has been stopped.
+                if (readingActive)
                 ((StateObject)ar.AsyncState).workSocket.BeginReceive(((StateObject)ar.AsyncState).buffer, 0, StateObject.BufferSize, 0,
                                                                      OnEthernetDataReceivedDelegate2, ((StateObject)ar.AsyncState));
                 // Recreated each time, so each re-arm uses a new delegate instance of the same
@@ -1167,7 +1170,8 @@ namespace Pyro
 
                 }
                 BurstReceiverAccess.ReleaseMutex();
-                // Get the rest of the data.
+                // Get the rest of the data, unless reading has been stopped.
+                if (readingActive)
                 ((StateObject)ar.AsyncState).workSocket.BeginReceive(((StateObject)ar.AsyncState).buffer, 0, StateObject.BufferSize, 0,
                                                                       OnEthernetDataReceivedDelegate1, ((StateObject)ar.AsyncState));
                 OnEthernetDataReceivedDelegate2 = new AsyncCallback(OnEthernetDataReceived2);
@@ -1228,6 +1232,7 @@ namespace Pyro
         {
             CountTimeOutErrors = 0;
             MaxTimeOut = 0;
+            BurstInitiatorThread = null;
             if (readingActive)
             {
                 // Only clears the flag. The polling loop and the watchdog exit on their next

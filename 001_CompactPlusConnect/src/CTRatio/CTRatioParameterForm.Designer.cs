@@ -252,6 +252,7 @@ namespace CompactPlusConnect.CTRatio
             this.HoldmodeLabel = new System.Windows.Forms.Label();
             this.smartGroupBox = new System.Windows.Forms.GroupBox();
             this.TeachInButton = new System.Windows.Forms.Button();
+            this.LoadExistingSRMDataButton = new System.Windows.Forms.Button();
             this.ParameterTabControl = new System.Windows.Forms.TabControl();
             this.videoTabPage = new System.Windows.Forms.TabPage();
             this.elementHost1 = new System.Windows.Forms.Integration.ElementHost();
@@ -2585,6 +2586,7 @@ namespace CompactPlusConnect.CTRatio
             // smartGroupBox
             // 
             this.smartGroupBox.Controls.Add(this.TeachInButton);
+            this.smartGroupBox.Controls.Add(this.LoadExistingSRMDataButton);
             resources.ApplyResources(this.smartGroupBox, "smartGroupBox");
             this.smartGroupBox.Name = "smartGroupBox";
             this.smartGroupBox.TabStop = false;
@@ -2595,6 +2597,13 @@ namespace CompactPlusConnect.CTRatio
             this.TeachInButton.Name = "TeachInButton";
             this.TeachInButton.UseVisualStyleBackColor = true;
             this.TeachInButton.Click += new System.EventHandler(this.TeachInButton_Click);
+            // 
+            // LoadExistingSRMDataButton
+            // 
+            resources.ApplyResources(this.LoadExistingSRMDataButton, "LoadExistingSRMDataButton");
+            this.LoadExistingSRMDataButton.Name = "LoadExistingSRMDataButton";
+            this.LoadExistingSRMDataButton.UseVisualStyleBackColor = true;
+            this.LoadExistingSRMDataButton.Click += new System.EventHandler(this.LoadExistingSRMDataButton_Click);
             // 
             // ParameterTabControl
             // 

@@ -236,6 +236,7 @@ namespace CompactPlusConnect.CTRatio
         private RadioButton standardRatioRadioButton;
         private GroupBox smartGroupBox;
         private Button TeachInButton;
+        private Button LoadExistingSRMDataButton;
         private GroupBox standardGroupBox;
         private TextBox emissivity2TextBox;
         private Label Emissivity2Label;

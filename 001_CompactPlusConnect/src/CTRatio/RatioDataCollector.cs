@@ -22,7 +22,8 @@ namespace CompactPlusConnect.CTRatio;
 /// </summary>
 public class RatioDataCollector : DataCollector
 {
-    private CTRatioParameterForm currentParameterForm;
+    // Typed by its WPF-free base, so this class loads where WPF is missing (Mono).
+    private ParameterForm currentParameterForm;
 
 
 
@@ -340,7 +341,7 @@ public class RatioDataCollector : DataCollector
         currentParameterForm.ShowDialog();
         // The chosen tab is saved for next time. The form may hold a different pyrometer instance,
         // which replaces the device.
-        State.Get().Preferences.LastCTRatioParameterPage = currentParameterForm.SelectedTabControlIndex;
+        State.Get().Preferences.LastCTRatioParameterPage = ((CTRatioParameterForm)currentParameterForm).SelectedTabControlIndex;
         device = currentParameterForm.pyrometer;
         currentParameterForm = null;
     }
@@ -359,7 +360,7 @@ public class RatioDataCollector : DataCollector
         currentValues = loc_Values;
         if (currentParameterForm != null)
         {
-            currentParameterForm.LiveValueDisplay(currentValues);
+            ((CTRatioParameterForm)currentParameterForm).LiveValueDisplay(currentValues);
         }
     }
 

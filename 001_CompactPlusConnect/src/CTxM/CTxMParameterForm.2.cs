@@ -177,7 +177,7 @@ namespace CompactPlusConnect.CTxM
         /// </summary>
         private void SetFahrenheit(bool fahrenheit)
         {
-            Unit meassrand = fahrenheit ? Unit.Fahrenheit : Unit.Celcius;
+            Unit meassrand = fahrenheit ? Unit.Fahrenheit : Unit.Celsius;
 
             foreach (UnitLabel label in temperatureUnitLabels)
             {

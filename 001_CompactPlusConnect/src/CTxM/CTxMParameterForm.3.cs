@@ -39,13 +39,13 @@ namespace CompactPlusConnect.CTxM
                 // The threshold is an absolute temperature, but the hysteresis is a difference, so
                 // it uses the difference conversion with no offset. For example, a hysteresis of
                 // 18 °F becomes 10 °C, while an absolute 18 °F would be about -7.8 °C.
-                ctxMDevice.SetHoldThreshold(CompactPlusConnect.Util.FormUtil.LocalTempUnitToCelsius(this.HoldThresholdNumericUpDown_1.Value), force);
-                ctxMDevice.SetHoldHysteresis(CompactPlusConnect.Util.FormUtil.LocalTempUnitDifferenceToCelsius(this.HoldHysteresisNumericUpDown_1.Value), force);
+                ctxMDevice.SetHoldThreshold(FormUtil.LocalTempUnitToCelsius(this.HoldThresholdNumericUpDown_1.Value), force);
+                ctxMDevice.SetHoldHysteresis(FormUtil.LocalTempUnitDifferenceToCelsius(this.HoldHysteresisNumericUpDown_1.Value), force);
                 ctxMDevice.SetAverageTime((double)this.AveragingTimeNumericUpDown_1.Value, force);
                 // The enum is cast straight from SelectedIndex, so the combo box items must stay
                 // in the same order as AverageMode.
                 ctxMDevice.SetAverageMode((PyrometerCommunication.CTxM.AverageMode)this.AveragingModeComboBox_1.SelectedIndex, force);
-                ctxMDevice.SetSmartAveragingThreshold(CompactPlusConnect.Util.FormUtil.LocalTempUnitToCelsius(this.SmartAveragingThresholdNumericUpDown_1.Value), force);
+                ctxMDevice.SetSmartAveragingThreshold(FormUtil.LocalTempUnitToCelsius(this.SmartAveragingThresholdNumericUpDown_1.Value), force);
             }
             else
             {
@@ -55,11 +55,11 @@ namespace CompactPlusConnect.CTxM
                 double holdTime = this.holdInfiniteTimeCheckBox.Checked ? 65d : (double)this.holdtimeNumericUpDown.Value;
 
                 ctxMDevice.SetHoldTime(holdTime, force);
-                ctxMDevice.SetHoldThreshold(CompactPlusConnect.Util.FormUtil.LocalTempUnitToCelsius(this.HoldThresholdNumericUpDown.Value), force);
-                ctxMDevice.SetHoldHysteresis(CompactPlusConnect.Util.FormUtil.LocalTempUnitDifferenceToCelsius(this.HoldHysteresisNumericUpDown.Value), force);
+                ctxMDevice.SetHoldThreshold(FormUtil.LocalTempUnitToCelsius(this.HoldThresholdNumericUpDown.Value), force);
+                ctxMDevice.SetHoldHysteresis(FormUtil.LocalTempUnitDifferenceToCelsius(this.HoldHysteresisNumericUpDown.Value), force);
                 ctxMDevice.SetAverageTime((double)this.AveragingTimeNumericUpDown.Value, force);
                 ctxMDevice.SetAverageMode((PyrometerCommunication.CTxM.AverageMode)this.AveragingModeComboBox.SelectedIndex, force);
-                ctxMDevice.SetSmartAveragingThreshold(CompactPlusConnect.Util.FormUtil.LocalTempUnitToCelsius(this.SmartAveragingThresholdNumericUpDown.Value), force);
+                ctxMDevice.SetSmartAveragingThreshold(FormUtil.LocalTempUnitToCelsius(this.SmartAveragingThresholdNumericUpDown.Value), force);
             }
         }
 

@@ -269,7 +269,7 @@ namespace CompactPlusConnect.UI
         protected static decimal MiralorDiffToTemperature(decimal d)
         {
             // Example: 50 is divided down to 5 before conversion.
-            return (decimal)FormUtil.LocalTempUnitDifferenceToCelsius(d / 10);
+            return FormUtil.CelsiusDifferenceToLocalTempUnit((double)(d / 10));
         }
 
         /// <summary>

@@ -69,10 +69,16 @@ namespace PyrometerCommunication.CTRatio
         public static readonly Command<byte> ModebusNodeID = new Command<byte>(new byte[] { 0x55 }, ByteConverter.OneByteConverter, 1, "ModebusNodeID");
         public static readonly Command<byte> ModbusBaudrate = new Command<byte>(new byte[] { 0x56 }, ByteConverter.OneByteConverter, 1, "ModbusBaudrate");
 
+        public static readonly IndexedCommand<IOPinFunction> IOPinFunction = new IndexedCommand<IOPinFunction>(i => new byte[] { 0x90, (byte)i }, RatioConverter.IOPinFunctionConverter, 2, i => "IOPinFunction" + i);
+        public static readonly IndexedCommand<Source> IOPinAlarmSource = new IndexedCommand<Source>(i => new byte[] { 0x91, (byte)i }, RatioConverter.SourceConverter, 2, i => "IOPinAlarmSource" + i);
+        public static readonly IndexedCommand<double> IOPinAlarmThreshold = new IndexedCommand<double>(i => new byte[] { 0x92, (byte)i }, ByteConverter.TemperatureConverter, 2, i => "IOPinAlarmThreshold" + i);
+        public static readonly IndexedCommand<double> IOPinAlarmHysteresis = new IndexedCommand<double>(i => new byte[] { 0x93, (byte)i }, ByteConverter.Decimal10Converter, 2, i => "IOPinAlarmHysteresis" + i);
+        public static readonly IndexedCommand<Normally> IOPinAlarmNormally = new IndexedCommand<Normally>(i => new byte[] { 0x94, (byte)i }, RatioConverter.NormallyConverter, 2, i => "IOPinAlarmNormally" + i);
+
         /// <summary>
-        /// Test value of an analog output in mA, held while loop maintenance is open.
+        /// Index: pin number * 256 + <see cref="CTRatio.IOPinParameter"/>; mV, °C or factors, times 1000.
         /// </summary>
-        public static readonly IndexedCommand<double> LoopMaintenance = new IndexedCommand<double>(i => new byte[] { 0x57, (byte)i }, ByteConverter.Decimal1000Converter, 2, i => "LoopMaintenance" + i);
+        public static readonly IndexedCommand<double> IOPinParameter = new IndexedCommand<double>(i => new byte[] { 0x95, (byte)(i >> 8), (byte)i }, FourByteConverter.Double1000Converter, 4, i => "IOPin" + (i >> 8) + "_" + (CTRatio.IOPinParameter)(i & 0xFF));
 
         public static readonly Command<double> TRefForDynamicSlope = new Command<double>(new byte[] { 0x58 }, ByteConverter.TemperatureConverter, 2, "TRefForDynamicSlope");
         public static readonly Command<double> DynamicSlopeAverageTime = new Command<double>(new byte[] { 0x59 }, ByteConverter.Decimal1000Converter, 2, "DynamicSlopeAverageTime");

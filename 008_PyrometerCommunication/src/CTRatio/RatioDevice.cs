@@ -25,7 +25,6 @@ namespace PyrometerCommunication.CTRatio
         /// </summary>
         public FieldCalibration LastDistiFieldCalibration { get; private set; } = new FieldCalibration();
 
-        private readonly double[] loopMaintenance = new double[2];
         private double tRefForDynamicSlope;
         private double dynamicSlopeAverageTime;
 
@@ -139,6 +138,20 @@ namespace PyrometerCommunication.CTRatio
                 entries.Add(E(RatioCommands.AlarmNormally[i], c => c.Outputs[i].Alarm.Normally, (c, v) => c.Outputs[i].Alarm.Normally = v));
                 entries.Add(E(RatioCommands.AlarmDifferenceMode[i], c => c.Outputs[i].Alarm.DifferenceMode, (c, v) => c.Outputs[i].Alarm.DifferenceMode = v));
             }
+            for (int p = 0; p < ratioConfiguration.IOPins.Length; p++)
+            {
+                int i = p;
+                entries.Add(E(RatioCommands.IOPinFunction[i], c => c.IOPins[i].Function, (c, v) => c.IOPins[i].Function = v));
+                entries.Add(E(RatioCommands.IOPinAlarmSource[i], c => c.IOPins[i].Alarm.Source, (c, v) => c.IOPins[i].Alarm.Source = v));
+                entries.Add(E(RatioCommands.IOPinAlarmThreshold[i], c => c.IOPins[i].Alarm.Threshold, (c, v) => c.IOPins[i].Alarm.Threshold = v));
+                entries.Add(E(RatioCommands.IOPinAlarmHysteresis[i], c => c.IOPins[i].Alarm.Hysteresis, (c, v) => c.IOPins[i].Alarm.Hysteresis = v));
+                entries.Add(E(RatioCommands.IOPinAlarmNormally[i], c => c.IOPins[i].Alarm.Normally, (c, v) => c.IOPins[i].Alarm.Normally = v));
+                foreach (IOPinParameter parameter in Enum.GetValues(typeof(IOPinParameter)))
+                {
+                    IOPinParameter q = parameter;
+                    entries.Add(E(RatioCommands.IOPinParameter[i << 8 | (int)q], c => c.IOPins[i].Get(q), (c, v) => c.IOPins[i].Set(q, v)));
+                }
+            }
             foreach (Source s in Enum.GetValues(typeof(Source)))
             {
                 Source source = s;
@@ -191,26 +204,6 @@ namespace PyrometerCommunication.CTRatio
         public double GetEpsilonBottomForDynamicSlope()
         {
             return Get(RatioCommands.EpsilonBottomForDynamicSlope, double.NaN, v => { });
-        }
-
-        public double GetLoopMaintenance1()
-        {
-            return Get(RatioCommands.LoopMaintenance[0], loopMaintenance[0], v => loopMaintenance[0] = v);
-        }
-
-        public double GetLoopMaintenance2()
-        {
-            return Get(RatioCommands.LoopMaintenance[1], loopMaintenance[1], v => loopMaintenance[1] = v);
-        }
-
-        public bool SetLoopMaintenance1(double value, bool force = false)
-        {
-            return Set(RatioCommands.LoopMaintenance[0], value, loopMaintenance[0], force, v => loopMaintenance[0] = v);
-        }
-
-        public bool SetLoopMaintenance2(double value, bool force = false)
-        {
-            return Set(RatioCommands.LoopMaintenance[1], value, loopMaintenance[1], force, v => loopMaintenance[1] = v);
         }
 
         #endregion
@@ -417,6 +410,42 @@ namespace PyrometerCommunication.CTRatio
         {
             CTRatioAlarm a = ratioConfiguration.Outputs[output].Alarm;
             return Set(RatioCommands.AlarmDifferenceMode[output], mode, a.DifferenceMode, force, v => a.DifferenceMode = v);
+        }
+
+        public bool SetIOPinFunction(int index, IOPinFunction function, bool force = false)
+        {
+            IOPin pin = ratioConfiguration.IOPins[index];
+            return Set(RatioCommands.IOPinFunction[index], function, pin.Function, force, v => pin.Function = v);
+        }
+
+        public bool SetIOPinAlarmSource(int index, Source source, bool force = false)
+        {
+            IOAlarm a = ratioConfiguration.IOPins[index].Alarm;
+            return Set(RatioCommands.IOPinAlarmSource[index], source, a.Source, force, v => a.Source = v);
+        }
+
+        public bool SetIOPinAlarmThreshold(int index, double threshold, bool force = false)
+        {
+            IOAlarm a = ratioConfiguration.IOPins[index].Alarm;
+            return Set(RatioCommands.IOPinAlarmThreshold[index], threshold, a.Threshold, force, v => a.Threshold = v);
+        }
+
+        public bool SetIOPinAlarmHysteresis(int index, double hysteresis, bool force = false)
+        {
+            IOAlarm a = ratioConfiguration.IOPins[index].Alarm;
+            return Set(RatioCommands.IOPinAlarmHysteresis[index], hysteresis, a.Hysteresis, force, v => a.Hysteresis = v);
+        }
+
+        public bool SetIOPinAlarmNormally(int index, Normally normally, bool force = false)
+        {
+            IOAlarm a = ratioConfiguration.IOPins[index].Alarm;
+            return Set(RatioCommands.IOPinAlarmNormally[index], normally, a.Normally, force, v => a.Normally = v);
+        }
+
+        public bool SetIOPinParameter(int index, IOPinParameter parameter, double value, bool force = false)
+        {
+            IOPin pin = ratioConfiguration.IOPins[index];
+            return Set(RatioCommands.IOPinParameter[index << 8 | (int)parameter], value, pin.Get(parameter), force, v => pin.Set(parameter, v));
         }
 
         public bool SetMainDisplaySource(Source source, bool force = false)

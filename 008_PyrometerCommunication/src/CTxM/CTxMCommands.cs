@@ -42,6 +42,17 @@ namespace PyrometerCommunication.CTxM
         public static readonly Command<int> HeadCode = new Command<int>(new byte[] { 0x72 }, ByteConverter.HeadCodeConverter, 0, 6, "HeadCode");
         public static readonly IndexedCommand<IOPinFunction> IOPinFunction = new IndexedCommand<IOPinFunction>(i => new byte[] { 0x73, (byte)i }, CTxMConverter.IOPinFunctionConverter, 2, i => "IOPinFunction" + i);
 
+        public static readonly IndexedCommand<Source> IOPinAlarmSource = new IndexedCommand<Source>(i => new byte[] { 0xB0, (byte)i }, CTxMConverter.SourceConverter, 2, i => "IOPinAlarmSource" + i);
+        public static readonly IndexedCommand<double> IOPinAlarmThreshold = new IndexedCommand<double>(i => new byte[] { 0xB1, (byte)i }, ByteConverter.TemperatureConverter, 2, i => "IOPinAlarmThreshold" + i);
+        public static readonly IndexedCommand<double> IOPinAlarmHysteresis = new IndexedCommand<double>(i => new byte[] { 0xB2, (byte)i }, ByteConverter.Decimal10Converter, 2, i => "IOPinAlarmHysteresis" + i);
+        public static readonly IndexedCommand<Normally> IOPinAlarmNormally = new IndexedCommand<Normally>(i => new byte[] { 0xB3, (byte)i }, CTxMConverter.NormallyConverter, 2, i => "IOPinAlarmNormally" + i);
+        public static readonly IndexedCommand<DifferenceMode> IOPinAlarmDifferenceMode = new IndexedCommand<DifferenceMode>(i => new byte[] { 0xB4, (byte)i }, CTxMConverter.DifferenceModeConverter, 2, i => "IOPinAlarmDifferenceMode" + i);
+
+        /// <summary>
+        /// Index: pin number * 256 + <see cref="CTxM.IOPinParameter"/>; mV, °C or factors, times 1000.
+        /// </summary>
+        public static readonly IndexedCommand<double> IOPinParameter = new IndexedCommand<double>(i => new byte[] { 0xB5, (byte)(i >> 8), (byte)i }, FourByteConverter.Double1000Converter, 4, i => "IOPin" + (i >> 8) + "_" + (CTxM.IOPinParameter)(i & 0xFF));
+
         public static readonly Command<bool> MaterialTableActive = new Command<bool>(new byte[] { 0x74 }, ByteConverter.OneByteBoolConverter, 1, "MaterialTableActive");
         public static readonly IndexedCommand<MaterialTable.Entry> MaterialTableEntry = new IndexedCommand<MaterialTable.Entry>(i => new byte[] { 0x75, (byte)i }, CTxMConverter.MaterialEntryConverter, 12, i => "MaterialTableEntry" + i);
 

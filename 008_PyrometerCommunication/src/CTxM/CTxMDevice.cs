@@ -114,6 +114,16 @@ namespace PyrometerCommunication.CTxM
             {
                 int i = p;
                 entries.Add(E(CTxMCommands.IOPinFunction[i], c => c.IOPins[i].Function, (c, v) => c.IOPins[i].Function = v));
+                entries.Add(E(CTxMCommands.IOPinAlarmSource[i], c => c.IOPins[i].Alarm.Source, (c, v) => c.IOPins[i].Alarm.Source = v));
+                entries.Add(E(CTxMCommands.IOPinAlarmThreshold[i], c => c.IOPins[i].Alarm.Threshold, (c, v) => c.IOPins[i].Alarm.Threshold = v));
+                entries.Add(E(CTxMCommands.IOPinAlarmHysteresis[i], c => c.IOPins[i].Alarm.Hysteresis, (c, v) => c.IOPins[i].Alarm.Hysteresis = v));
+                entries.Add(E(CTxMCommands.IOPinAlarmNormally[i], c => c.IOPins[i].Alarm.Normally, (c, v) => c.IOPins[i].Alarm.Normally = v));
+                entries.Add(E(CTxMCommands.IOPinAlarmDifferenceMode[i], c => c.IOPins[i].Alarm.DifferenceMode, (c, v) => c.IOPins[i].Alarm.DifferenceMode = v));
+                foreach (IOPinParameter parameter in Enum.GetValues(typeof(IOPinParameter)))
+                {
+                    IOPinParameter q = parameter;
+                    entries.Add(E(CTxMCommands.IOPinParameter[i << 8 | (int)q], c => c.IOPins[i].Get(q), (c, v) => c.IOPins[i].Set(q, v)));
+                }
             }
             for (int m = 0; m < ctxMConfiguration.MaterialTable.Entries.Length; m++)
             {
@@ -393,6 +403,42 @@ namespace PyrometerCommunication.CTxM
                 return true;
             }
             return Set(CTxMCommands.IOPinFunction[index], function, pin.Function, true, v => pin.Function = v);
+        }
+
+        public bool SetIOPinAlarmSource(int index, Source source, bool force = false)
+        {
+            IOAlarm a = ctxMConfiguration.IOPins[index].Alarm;
+            return Set(CTxMCommands.IOPinAlarmSource[index], source, a.Source, force, v => a.Source = v);
+        }
+
+        public bool SetIOPinAlarmThreshold(int index, double threshold, bool force = false)
+        {
+            IOAlarm a = ctxMConfiguration.IOPins[index].Alarm;
+            return Set(CTxMCommands.IOPinAlarmThreshold[index], threshold, a.Threshold, force, v => a.Threshold = v);
+        }
+
+        public bool SetIOPinAlarmHysteresis(int index, double hysteresis, bool force = false)
+        {
+            IOAlarm a = ctxMConfiguration.IOPins[index].Alarm;
+            return Set(CTxMCommands.IOPinAlarmHysteresis[index], hysteresis, a.Hysteresis, force, v => a.Hysteresis = v);
+        }
+
+        public bool SetIOPinAlarmNormally(int index, Normally normally, bool force = false)
+        {
+            IOAlarm a = ctxMConfiguration.IOPins[index].Alarm;
+            return Set(CTxMCommands.IOPinAlarmNormally[index], normally, a.Normally, force, v => a.Normally = v);
+        }
+
+        public bool SetIOPinAlarmDifferenceMode(int index, DifferenceMode mode, bool force = false)
+        {
+            IOAlarm a = ctxMConfiguration.IOPins[index].Alarm;
+            return Set(CTxMCommands.IOPinAlarmDifferenceMode[index], mode, a.DifferenceMode, force, v => a.DifferenceMode = v);
+        }
+
+        public bool SetIOPinParameter(int index, IOPinParameter parameter, double value, bool force = false)
+        {
+            IOPin pin = ctxMConfiguration.IOPins[index];
+            return Set(CTxMCommands.IOPinParameter[index << 8 | (int)parameter], value, pin.Get(parameter), force, v => pin.Set(parameter, v));
         }
 
         public bool SetMainDisplaySource(Source source, bool force = false)

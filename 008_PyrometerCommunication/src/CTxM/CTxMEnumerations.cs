@@ -58,19 +58,13 @@ namespace PyrometerCommunication.CTxM
     public enum BusMode
     {
         Default = 0,
-        RS232_CT = 4,
-        USB_CT = 5,
-        RS422_CT = 6,
-        RS485_CT = 7,
-        Ethernet_CT = 8,
-        Modbus_CT = 9,
-        ModulBus = Default,
-        RS232 = RS232_CT,
-        USB = USB_CT,
-        RS422 = RS422_CT,
-        RS485 = RS485_CT,
-        Ethernet = Ethernet_CT,
-        Modbus = Modbus_CT
+        RS232 = 4,
+        USB = 5,
+        RS422 = 6,
+        RS485 = 7,
+        Ethernet = 8,
+        Modbus = 9,
+        ModulBus = Default
     }
 
     public enum ExBarrierMode

@@ -44,6 +44,7 @@ namespace PyrometerCommunication.Devices
         private CommunicationMode communicationMode = CommunicationMode.Standard;
         private bool streaming;
         private bool loaded;
+        private readonly double[] loopMaintenance = new double[2];
 
         protected Device(Communicator comm, CommunicationInterface communicationInterface)
         {
@@ -496,21 +497,27 @@ namespace PyrometerCommunication.Devices
         {
             // Lets the last frames in flight arrive before the answer is awaited.
             Thread.Sleep(50);
-            bool stopped = true;
             try
             {
+                // The answer may be lost among frames sent before the device stopped.
                 Write(DeviceCommands.BurstMode, false);
+            }
+            catch (Exception)
+            {
+            }
+            // Those frames are dropped; then the device is asked whether it stopped.
+            for (int i = 0; i < 20 && comm.ClearPortBuffers() && communicationInterface == CommunicationInterface.Ethernet; i++)
+            {
+            }
+            try
+            {
+                return !Read(DeviceCommands.BurstMode);
             }
             catch (Exception ex)
             {
                 LastError = ex.Message;
-                stopped = false;
+                return false;
             }
-            // Frames sent before the device stopped are dropped.
-            for (int i = 0; i < 20 && comm.ClearPortBuffers() && communicationInterface == CommunicationInterface.Ethernet; i++)
-            {
-            }
-            return stopped;
         }
 
         /// <summary>
@@ -634,6 +641,26 @@ namespace PyrometerCommunication.Devices
                 return false;
             }
             return Set(DeviceCommands.RelayAlarm[relay << 8 | source], alarm, relays[relay].Alarms[source], force, v => relays[relay].Alarms[source] = v);
+        }
+
+        public double GetLoopMaintenance1()
+        {
+            return Get(DeviceCommands.LoopMaintenance[0], loopMaintenance[0], v => loopMaintenance[0] = v);
+        }
+
+        public double GetLoopMaintenance2()
+        {
+            return Get(DeviceCommands.LoopMaintenance[1], loopMaintenance[1], v => loopMaintenance[1] = v);
+        }
+
+        public bool SetLoopMaintenance1(double value, bool force = false)
+        {
+            return Set(DeviceCommands.LoopMaintenance[0], value, loopMaintenance[0], force, v => loopMaintenance[0] = v);
+        }
+
+        public bool SetLoopMaintenance2(double value, bool force = false)
+        {
+            return Set(DeviceCommands.LoopMaintenance[1], value, loopMaintenance[1], force, v => loopMaintenance[1] = v);
         }
 
         public bool ResetFactoryDefault()

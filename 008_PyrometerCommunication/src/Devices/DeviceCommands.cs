@@ -56,6 +56,11 @@ namespace PyrometerCommunication.Devices
         /// </summary>
         public static readonly IndexedCommand<double> CurrentValue = new IndexedCommand<double>(i => new byte[] { 0x10, (byte)i }, ByteConverter.TemperatureConverter, 2, i => "CurrentValue" + i);
 
+        /// <summary>
+        /// Test value of an analog output (mA or mV), held while loop maintenance is open.
+        /// </summary>
+        public static readonly IndexedCommand<double> LoopMaintenance = new IndexedCommand<double>(i => new byte[] { 0x57, (byte)i }, FourByteConverter.Double1000Converter, 4, i => "LoopMaintenance" + i);
+
         public static readonly Command<byte> MultidropAddress = new Command<byte>(new byte[] { 0x11 }, ByteConverter.OneByteConverter, 1, "MultidropAddress");
         public static readonly Command<bool> PanelLock = new Command<bool>(new byte[] { 0x13 }, ByteConverter.OneByteBoolConverter, 1, "PanelLock");
         public static readonly Command<double> Emissivity = new Command<double>(new byte[] { 0x14 }, ByteConverter.Decimal1000Converter, 2, "Emissivity");

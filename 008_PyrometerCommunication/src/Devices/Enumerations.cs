@@ -57,9 +57,9 @@ namespace PyrometerCommunication.Devices
         /// Fixed at 100, apart from the device types numbered from 0.
         /// </summary>
         None = 100,
+        CTratio1ME = CTRatio,
         Ratio = CTRatio,
         pyrometer = CTRatio,
-        CTratio1ME = CTRatio,
         CTvariable1M = CTxM,
         CTvariable2M = 101,
         CT = 102,

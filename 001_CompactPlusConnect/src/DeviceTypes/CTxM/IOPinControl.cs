@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using PyrometerCommunication.CTxM;
 using PyrometerCommunication.Devices;
@@ -12,8 +11,9 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
 {
     /// <summary>
     /// One IO pin of a CTxM device: its function and the settings that function uses, either an
-    /// alarm, a threshold with hysteresis (valid, hold, laser functions) or the scaling of an
-    /// external voltage input (emissivity, uncommitted value, ambient radiation inputs).
+    /// alarm (output), a switching level with hysteresis of the input voltage (valid, hold and
+    /// laser inputs) or the scaling of an analog input voltage onto a value (emissivity,
+    /// uncommitted value, radiation temperature inputs).
     /// </summary>
     public class IOPinControl : UserControl
     {
@@ -93,8 +93,9 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
         {
             this.fahrenheit = fahrenheit;
             Unit temperature = fahrenheit ? Unit.Fahrenheit : Unit.Celsius;
-            AlarmThresholdUnitLabel.Unit = ThresholdUnitLabel.Unit = temperature;
-            AlarmHysteresisUnitLabel.Unit = HysteresisUnitLabel.Unit = fahrenheit ? Unit.Fahrenheit : Unit.Kelvin;
+            AlarmThresholdUnitLabel.Unit = temperature;
+            AlarmHysteresisUnitLabel.Unit = fahrenheit ? Unit.Fahrenheit : Unit.Kelvin;
+            ThresholdUnitLabel.Unit = HysteresisUnitLabel.Unit = Unit.V;
             Unit valueUnit = ScalesTemperature(function) ? temperature : function == IOPinFunction.UncommittedValue ? Unit.Arb : Unit.None;
             ValueLowUnitLabel.Unit = ValueHighUnitLabel.Unit = valueUnit;
         }
@@ -108,18 +109,11 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
             functions.Clear();
             FunctionComboBox.Items.Clear();
             bool processCharts = modelInfo != null && modelInfo.HasProcesscharts();
-            // Enum members in declaration order; an alias (EMMS for AnalogEmissivity...) adds no
-            // second item.
-            foreach (FieldInfo field in typeof(IOPinFunction).GetFields(BindingFlags.Public | BindingFlags.Static))
-            {
-                var value = (IOPinFunction)field.GetValue(null);
-                if (functions.Contains(value) || (!processCharts && IsRadiationInput(value)))
-                {
-                    continue;
-                }
-                functions.Add(value);
-                FunctionComboBox.Items.Add(State.Get().LocalizedString(EnumSection, "IOPinFunction_" + field.Name, field.Name));
-            }
+            IOPinFunction[] excluded = processCharts ? new IOPinFunction[0] : new[] { IOPinFunction.PC, IOPinFunction.WC, IOPinFunction.SC };
+            // One item per value (an alias such as EMMS for AnalogEmissivity adds none), in the
+            // order of the names.
+            functions.AddRange(Enum.GetValues(typeof(IOPinFunction)).Cast<IOPinFunction>().Distinct().Where(f => !excluded.Contains(f)));
+            FunctionComboBox.Items.AddRange(State.Get().GetItemNames(EnumSection, excluded));
             State.Get().FillComboBox<Source>(AlarmSourceComboBox, EnumSection);
             State.Get().FillComboBox<Normally>(AlarmNormallyComboBox, EnumSection);
             State.Get().FillComboBox<DifferenceMode>(AlarmDifferenceModeComboBox, EnumSection);
@@ -141,20 +135,19 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
         }
 
         /// <summary>
-        /// Temperature limits of the threshold settings; alarms on the two internal sources span
-        /// -50..250.
+        /// Temperature limits of the alarm (the two internal sources span -50..250) and of the
+        /// scaled values.
         /// </summary>
         internal void AdjustBoundaries(ModelInfo modelInfo, Source alarmSource)
         {
             decimal min = FormUtil.CelsiusToLocalTempUnit(modelInfo.minTemp);
             decimal max = FormUtil.CelsiusToLocalTempUnit(modelInfo.maxTemp);
-            ThresholdNumericUpDown.Minimum = ValueLowNumericUpDown.Minimum = ValueHighNumericUpDown.Minimum = Math.Min(min, 0);
-            ThresholdNumericUpDown.Maximum = ValueLowNumericUpDown.Maximum = ValueHighNumericUpDown.Maximum = max;
+            ValueLowNumericUpDown.Minimum = ValueHighNumericUpDown.Minimum = Math.Min(min, 0);
+            ValueLowNumericUpDown.Maximum = ValueHighNumericUpDown.Maximum = max;
             bool internalSource = alarmSource == Source.Bolometer || alarmSource == Source.Ratio;
             AlarmThresholdNumericUpDown.Minimum = internalSource ? -50 : min;
             AlarmThresholdNumericUpDown.Maximum = internalSource ? 250 : max;
-            decimal span = max - min;
-            AlarmHysteresisNumericUpDown.Maximum = HysteresisNumericUpDown.Maximum = span;
+            AlarmHysteresisNumericUpDown.Maximum = max - min;
         }
 
         public IOPinFunction GetIOMode()
@@ -183,20 +176,12 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
                 AlarmNormallyComboBox.SelectedIndex = (int)pin.Alarm.Normally;
                 AlarmDifferenceModeComboBox.SelectedIndex = (int)pin.Alarm.DifferenceMode;
 
-                double threshold, hysteresis;
-                if (GetThreshold(pin, function, out threshold, out hysteresis))
+                IOPinParameter[] parameters = ParametersOf(function);
+                NumericUpDown[] boxes = BoxesOf(parameters);
+                for (int i = 0; i < parameters.Length; i++)
                 {
-                    FormUtil.SetNumericUpDown(ThresholdNumericUpDown, FormUtil.CelsiusToLocalTempUnit(threshold));
-                    FormUtil.SetNumericUpDown(HysteresisNumericUpDown, FormUtil.CelsiusDifferenceToLocalTempUnit(hysteresis));
-                }
-                double[] scaling = GetScaling(pin, function);
-                if (scaling != null)
-                {
-                    FormUtil.SetNumericUpDown(InputLowNumericUpDown, scaling[0]);
-                    FormUtil.SetNumericUpDown(InputHighNumericUpDown, scaling[1]);
-                    bool temperature = ScalesTemperature(function);
-                    FormUtil.SetNumericUpDown(ValueLowNumericUpDown, temperature ? (double)FormUtil.CelsiusToLocalTempUnit(scaling[2]) : scaling[2]);
-                    FormUtil.SetNumericUpDown(ValueHighNumericUpDown, temperature ? (double)FormUtil.CelsiusToLocalTempUnit(scaling[3]) : scaling[3]);
+                    double value = pin.Get(parameters[i]);
+                    FormUtil.SetNumericUpDown(boxes[i], IsScaledTemperature(parameters, i) ? (double)FormUtil.CelsiusToLocalTempUnit(value) : value);
                 }
             }
             finally
@@ -211,72 +196,63 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
         /// </summary>
         internal void Apply(CTxMDevice ctxMDevice, int index, bool force = false)
         {
-            IOPin stored = ctxMDevice.ctxMConfiguration.IOPins[index];
             ctxMDevice.SetIOPinFunction(index, function, syncToDevice: true);
-
-            switch (function)
+            if (function == IOPinFunction.Alarm)
             {
-                case IOPinFunction.Alarm:
-                    Source source = (Source)AlarmSourceComboBox.SelectedIndex;
-                    ctxMDevice.SetIOPinAlarmSource(index, source, force);
-                    ctxMDevice.SetIOPinAlarmThreshold(index, FormUtil.LocalTempUnitToCelsius(AlarmThresholdNumericUpDown.Value), force);
-                    ctxMDevice.SetIOPinAlarmHysteresis(index, FormUtil.LocalTempUnitDifferenceToCelsius(AlarmHysteresisNumericUpDown.Value), force);
-                    ctxMDevice.SetIOPinAlarmNormally(index, (Normally)AlarmNormallyComboBox.SelectedIndex, force);
-                    ctxMDevice.SetIOPinAlarmDifferenceMode(index, (DifferenceMode)AlarmDifferenceModeComboBox.SelectedIndex, force);
-                    break;
-                default:
-                    double threshold, hysteresis;
-                    if (GetThreshold(stored, function, out threshold, out hysteresis))
-                    {
-                        ctxMDevice.SetIOPinThreshold(index, function, FormUtil.LocalTempUnitToCelsius(ThresholdNumericUpDown.Value), force);
-                        ctxMDevice.SetIOPinHysteresis(index, function, FormUtil.LocalTempUnitDifferenceToCelsius(HysteresisNumericUpDown.Value), force);
-                    }
-                    else if (GetScaling(stored, function) != null)
-                    {
-                        bool temperature = ScalesTemperature(function);
-                        ctxMDevice.SetIOPinInputLow(index, function, (double)InputLowNumericUpDown.Value, force);
-                        ctxMDevice.SetIOPinInputHigh(index, function, (double)InputHighNumericUpDown.Value, force);
-                        ctxMDevice.SetIOPinValueLow(index, function, temperature ? FormUtil.LocalTempUnitToCelsius(ValueLowNumericUpDown.Value) : (double)ValueLowNumericUpDown.Value, force);
-                        ctxMDevice.SetIOPinValueHigh(index, function, temperature ? FormUtil.LocalTempUnitToCelsius(ValueHighNumericUpDown.Value) : (double)ValueHighNumericUpDown.Value, force);
-                    }
-                    break;
+                ctxMDevice.SetIOPinAlarmSource(index, (Source)AlarmSourceComboBox.SelectedIndex, force);
+                ctxMDevice.SetIOPinAlarmThreshold(index, FormUtil.LocalTempUnitToCelsius(AlarmThresholdNumericUpDown.Value), force);
+                ctxMDevice.SetIOPinAlarmHysteresis(index, FormUtil.LocalTempUnitDifferenceToCelsius(AlarmHysteresisNumericUpDown.Value), force);
+                ctxMDevice.SetIOPinAlarmNormally(index, (Normally)AlarmNormallyComboBox.SelectedIndex, force);
+                ctxMDevice.SetIOPinAlarmDifferenceMode(index, (DifferenceMode)AlarmDifferenceModeComboBox.SelectedIndex, force);
+                return;
+            }
+            IOPinParameter[] parameters = ParametersOf(function);
+            NumericUpDown[] boxes = BoxesOf(parameters);
+            for (int i = 0; i < parameters.Length; i++)
+            {
+                double value = IsScaledTemperature(parameters, i) ? FormUtil.LocalTempUnitToCelsius(boxes[i].Value) : (double)boxes[i].Value;
+                ctxMDevice.SetIOPinParameter(index, parameters[i], value, force);
             }
         }
 
         /// <summary>
-        /// The threshold and hysteresis that a switching function uses; false for the others.
+        /// The settings a function uses besides the alarm: a switching input has its level and
+        /// hysteresis (in V), an analog input its two input voltages and the values they stand for.
         /// </summary>
-        private static bool GetThreshold(IOPin pin, IOPinFunction function, out double threshold, out double hysteresis)
+        private static IOPinParameter[] ParametersOf(IOPinFunction function)
         {
             switch (function)
             {
-                case IOPinFunction.ValidLow: threshold = pin.ValidLowThreshold; hysteresis = pin.ValidLowHysteresis; return true;
-                case IOPinFunction.ValidHigh: threshold = pin.ValidHighThreshold; hysteresis = pin.ValidHighHysteresis; return true;
-                case IOPinFunction.HoldLoHi: threshold = pin.HoldLoHiThreshold; hysteresis = pin.HoldLoHiHysteresis; return true;
-                case IOPinFunction.HoldHiLo: threshold = pin.HoldHiLoThreshold; hysteresis = pin.HoldHiLoHysteresis; return true;
-                case IOPinFunction.HoldResetLow: threshold = pin.HoldResetLowThreshold; hysteresis = pin.HoldResetLowHysteresis; return true;
-                case IOPinFunction.HoldResetHigh: threshold = pin.HoldResetHighThreshold; hysteresis = pin.HoldResetHighHysteresis; return true;
-                case IOPinFunction.LaserOnLow: threshold = pin.LaserOnLowThreshold; hysteresis = pin.LaserOnLowHysteresis; return true;
-                case IOPinFunction.LaserOnHigh: threshold = pin.LaserOnHighThreshold; hysteresis = pin.LaserOnHighHysteresis; return true;
-                default: threshold = hysteresis = 0; return false;
+                case IOPinFunction.ValidLow: return new[] { IOPinParameter.ValidLowThreshold, IOPinParameter.ValidLowHysteresis };
+                case IOPinFunction.ValidHigh: return new[] { IOPinParameter.ValidHighThreshold, IOPinParameter.ValidHighHysteresis };
+                case IOPinFunction.HoldLoHi: return new[] { IOPinParameter.HoldLoHiThreshold, IOPinParameter.HoldLoHiHysteresis };
+                case IOPinFunction.HoldHiLo: return new[] { IOPinParameter.HoldHiLoThreshold, IOPinParameter.HoldHiLoHysteresis };
+                case IOPinFunction.HoldResetLow: return new[] { IOPinParameter.HoldResetLowThreshold, IOPinParameter.HoldResetLowHysteresis };
+                case IOPinFunction.HoldResetHigh: return new[] { IOPinParameter.HoldResetHighThreshold, IOPinParameter.HoldResetHighHysteresis };
+                case IOPinFunction.LaserOnLow: return new[] { IOPinParameter.LaserOnLowThreshold, IOPinParameter.LaserOnLowHysteresis };
+                case IOPinFunction.LaserOnHigh: return new[] { IOPinParameter.LaserOnHighThreshold, IOPinParameter.LaserOnHighHysteresis };
+                case IOPinFunction.EMMS: return new[] { IOPinParameter.AnalogEmissivitymVLow, IOPinParameter.AnalogEmissivitymVHigh, IOPinParameter.AnalogEmissivityLow, IOPinParameter.AnalogEmissivityHigh };
+                case IOPinFunction.UncommittedValue: return new[] { IOPinParameter.UncommittedValuemVLow, IOPinParameter.UncommittedValuemVHigh, IOPinParameter.UncommittedValueLow, IOPinParameter.UncommittedValueHigh };
+                case IOPinFunction.PC: return new[] { IOPinParameter.ObjectAmbientRadiationmVLow, IOPinParameter.ObjectAmbientRadiationmVHigh, IOPinParameter.ObjectAmbientRadiationLow, IOPinParameter.ObjectAmbientRadiationHigh };
+                case IOPinFunction.WC: return new[] { IOPinParameter.WindowAmbientRadiationmVLow, IOPinParameter.WindowAmbientRadiationmVHigh, IOPinParameter.WindowAmbientRadiationLow, IOPinParameter.WindowAmbientRadiationHigh };
+                case IOPinFunction.SC: return new[] { IOPinParameter.AnalogBackgroundRadiationmVLow, IOPinParameter.AnalogBackgroundRadiationmVHigh, IOPinParameter.AnalogBackgroundRadiationLow, IOPinParameter.AnalogBackgroundRadiationHigh };
+                default: return new IOPinParameter[0];
             }
         }
 
-        /// <summary>
-        /// Input low, input high, value low and value high of an external input; null for the
-        /// other functions.
-        /// </summary>
-        private static double[] GetScaling(IOPin pin, IOPinFunction function)
+        private NumericUpDown[] BoxesOf(IOPinParameter[] parameters)
         {
-            switch (function)
-            {
-                case IOPinFunction.EMMS: return new[] { pin.AnalogEmissivitymVLow, pin.AnalogEmissivitymVHigh, pin.AnalogEmissivityLow, pin.AnalogEmissivityHigh };
-                case IOPinFunction.UncommittedValue: return new[] { pin.UncommittedValuemVLow, pin.UncommittedValuemVHigh, pin.UncommittedValueLow, pin.UncommittedValueHigh };
-                case IOPinFunction.PC: return new[] { pin.ObjectAmbientRadiationmVLow, pin.ObjectAmbientRadiationmVHigh, pin.ObjectAmbientRadiationLow, pin.ObjectAmbientRadiationHigh };
-                case IOPinFunction.WC: return new[] { pin.WindowAmbientRadiationmVLow, pin.WindowAmbientRadiationmVHigh, pin.WindowAmbientRadiationLow, pin.WindowAmbientRadiationHigh };
-                case IOPinFunction.SC: return new[] { pin.AnalogBackgroundRadiationmVLow, pin.AnalogBackgroundRadiationmVHigh, pin.AnalogBackgroundRadiationLow, pin.AnalogBackgroundRadiationHigh };
-                default: return null;
-            }
+            return parameters.Length == 2
+                ? new[] { ThresholdNumericUpDown, HysteresisNumericUpDown }
+                : new[] { InputLowNumericUpDown, InputHighNumericUpDown, ValueLowNumericUpDown, ValueHighNumericUpDown };
+        }
+
+        /// <summary>
+        /// The scaled values (3rd and 4th) of a radiation input are temperatures.
+        /// </summary>
+        private bool IsScaledTemperature(IOPinParameter[] parameters, int i)
+        {
+            return parameters.Length == 4 && i >= 2 && ScalesTemperature(function);
         }
 
         private static bool IsRadiationInput(IOPinFunction function)
@@ -294,10 +270,9 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
 
         private void ShowPanel()
         {
-            double threshold, hysteresis;
             AlarmPanel.Visible = function == IOPinFunction.Alarm;
-            ThresholdPanel.Visible = GetThreshold(new IOPin(), function, out threshold, out hysteresis);
-            ScalingPanel.Visible = GetScaling(new IOPin(), function) != null;
+            ThresholdPanel.Visible = ParametersOf(function).Length == 2;
+            ScalingPanel.Visible = ParametersOf(function).Length == 4;
             // Emissivity needs three decimals, the other values one.
             int places = function == IOPinFunction.EMMS ? 3 : 1;
             ValueLowNumericUpDown.DecimalPlaces = ValueHighNumericUpDown.DecimalPlaces = places;
@@ -367,11 +342,11 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
             this.FunctionLabel.Name = "FunctionLabel";
             this.FunctionLabel.Text = "Function";
             this.FunctionLabel.Location = new Point(4, 7);
-            this.FunctionLabel.Size = new Size(100, 20);
+            this.FunctionLabel.Size = new Size(110, 20);
             this.FunctionComboBox.Name = "FunctionComboBox";
             this.FunctionComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.FunctionComboBox.Location = new Point(106, 4);
-            this.FunctionComboBox.Size = new Size(128, 21);
+            this.FunctionComboBox.Location = new Point(116, 4);
+            this.FunctionComboBox.Size = new Size(130, 21);
             this.FunctionComboBox.SelectedIndexChanged += new EventHandler(this.FunctionComboBox_SelectedIndexChanged);
 
             this.AlarmSourceLabel.Text = "Source";
@@ -385,8 +360,9 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
                 new[] { "AlarmSourceLabel", "AlarmThresholdUnitLabel", "AlarmHysteresisUnitLabel", "AlarmNormallyLabel", "AlarmDifferenceModeLabel" },
                 new[] { "AlarmSourceComboBox", "AlarmThresholdNumericUpDown", "AlarmHysteresisNumericUpDown", "AlarmNormallyComboBox", "AlarmDifferenceModeComboBox" });
 
-            this.ThresholdUnitLabel.InternalText = "Threshold";
+            this.ThresholdUnitLabel.InternalText = "Switching level";
             this.HysteresisUnitLabel.InternalText = "Hysteresis";
+            this.ThresholdUnitLabel.Unit = this.HysteresisUnitLabel.Unit = Unit.V;
             Rows(this.ThresholdPanel, "ThresholdPanel",
                 new Control[] { ThresholdUnitLabel, HysteresisUnitLabel },
                 new Control[] { ThresholdNumericUpDown, HysteresisNumericUpDown },
@@ -395,22 +371,22 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
 
             this.InputLowLabel.Text = "Input low [V]";
             this.InputHighLabel.Text = "Input high [V]";
-            this.ValueLowUnitLabel.InternalText = "Value at input low";
-            this.ValueHighUnitLabel.InternalText = "Value at input high";
+            this.ValueLowUnitLabel.InternalText = "Value low";
+            this.ValueHighUnitLabel.InternalText = "Value high";
             Rows(this.ScalingPanel, "ScalingPanel",
                 new Control[] { InputLowLabel, InputHighLabel, ValueLowUnitLabel, ValueHighUnitLabel },
                 new Control[] { InputLowNumericUpDown, InputHighNumericUpDown, ValueLowNumericUpDown, ValueHighNumericUpDown },
                 new[] { "InputLowLabel", "InputHighLabel", "ValueLowUnitLabel", "ValueHighUnitLabel" },
                 new[] { "InputLowNumericUpDown", "InputHighNumericUpDown", "ValueLowNumericUpDown", "ValueHighNumericUpDown" });
 
-            foreach (NumericUpDown n in new[] { AlarmThresholdNumericUpDown, AlarmHysteresisNumericUpDown, ThresholdNumericUpDown, HysteresisNumericUpDown, ValueLowNumericUpDown, ValueHighNumericUpDown })
+            foreach (NumericUpDown n in new[] { AlarmThresholdNumericUpDown, AlarmHysteresisNumericUpDown, ValueLowNumericUpDown, ValueHighNumericUpDown })
             {
                 n.DecimalPlaces = 1;
                 n.Minimum = -100000;
                 n.Maximum = 100000;
             }
-            AlarmHysteresisNumericUpDown.Minimum = HysteresisNumericUpDown.Minimum = 0;
-            foreach (NumericUpDown n in new[] { InputLowNumericUpDown, InputHighNumericUpDown })
+            AlarmHysteresisNumericUpDown.Minimum = 0;
+            foreach (NumericUpDown n in new[] { ThresholdNumericUpDown, HysteresisNumericUpDown, InputLowNumericUpDown, InputHighNumericUpDown })
             {
                 n.DecimalPlaces = 3;
                 n.Increment = 0.1m;
@@ -424,7 +400,7 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
             this.Controls.Add(this.ThresholdPanel);
             this.Controls.Add(this.ScalingPanel);
             this.Name = "IOPinControl";
-            this.Size = new Size(240, 180);
+            this.Size = new Size(248, 170);
             this.ResumeLayout(false);
         }
 
@@ -435,16 +411,16 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
         {
             panel.Name = name;
             panel.Location = new Point(0, 32);
-            panel.Size = new Size(240, captions.Length * 26 + 4);
+            panel.Size = new Size(248, captions.Length * 26 + 4);
             panel.Visible = false;
             for (int i = 0; i < captions.Length; i++)
             {
                 captions[i].Name = captionNames[i];
                 captions[i].Location = new Point(4, 5 + i * 26);
-                captions[i].Size = new Size(100, 20);
+                captions[i].Size = new Size(110, 20);
                 inputs[i].Name = inputNames[i];
-                inputs[i].Location = new Point(106, 2 + i * 26);
-                inputs[i].Size = new Size(inputs[i] is ComboBox ? 128 : 90, 20);
+                inputs[i].Location = new Point(116, 2 + i * 26);
+                inputs[i].Size = new Size(inputs[i] is ComboBox ? 130 : 90, 20);
                 var combo = inputs[i] as ComboBox;
                 if (combo != null)
                 {

@@ -275,14 +275,14 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
         /// </summary>
         internal void Fill(CTxMConfiguration ctxMConfiguration)
         {
-            // Uses the device's single baud setting as the item index in every baud combo box, so
-            // enum order must equal item order. An index outside the item range throws. Each
-            // assignment also fires SelectedIndexChanged, raising ValueChanged during Fill.
-            ModulBaudrate_combobox_CT.SelectedIndex = (byte)ctxMConfiguration.BaudRateConfig;
-            RS232Baudrate_combobox_CT.SelectedIndex = (byte)ctxMConfiguration.BaudRateConfig;
-            RS485Baudrate_comboBox_CT.SelectedIndex = (byte)ctxMConfiguration.BaudRateConfig;
-            RS422Baudrate_comboBox_CT.SelectedIndex = (byte)ctxMConfiguration.BaudRateConfig;
-            USBBaudrate_combobox_CT.SelectedIndex = (byte)ctxMConfiguration.BaudRateConfig;
+            // Uses the device's single baud setting, without the permanent bit 0x80, as the item
+            // index in every baud combo box, so enum order must equal item order. Each assignment
+            // also fires SelectedIndexChanged, raising ValueChanged during Fill.
+            ModulBaudrate_combobox_CT.SelectedIndex = (byte)ctxMConfiguration.BaudRateConfig & ~0x80;
+            RS232Baudrate_combobox_CT.SelectedIndex = (byte)ctxMConfiguration.BaudRateConfig & ~0x80;
+            RS485Baudrate_comboBox_CT.SelectedIndex = (byte)ctxMConfiguration.BaudRateConfig & ~0x80;
+            RS422Baudrate_comboBox_CT.SelectedIndex = (byte)ctxMConfiguration.BaudRateConfig & ~0x80;
+            USBBaudrate_combobox_CT.SelectedIndex = (byte)ctxMConfiguration.BaudRateConfig & ~0x80;
 
             // Assigning an out-of-range Value to a NumericUpDown throws. An out-of-range address
             // therefore leaves the previous value in place. This control's range is 0..79.
