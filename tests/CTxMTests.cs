@@ -28,8 +28,6 @@ namespace Tests
 
         public CTxMTests()
         {
-            if (!File.Exists("/run/pyrometer-standin/pyro-ctxm.pid"))
-                return;
             // The Ethernet part of the program's scan (DeviceScanner), then MainForm.SelectDevice
             // and LoadDeviceConfigFunc.
             var devices = new List<Device>();
@@ -72,8 +70,6 @@ namespace Tests
         [Fact]
         public void CollectorDeliversTheDecodedValuesOfItsBurstString()
         {
-            if (device == null)
-                return;
             Assert.True(device.SetEmissivity(0.85));
             var collector = new CTxMDataCollector(device);
             var rows = new List<double[]>();
@@ -108,8 +104,6 @@ namespace Tests
         [InlineData(0, null)]
         public void InformationFormShowsTheIdentityAndHeadCode(int headCode, string shown)
         {
-            if (device == null)
-                return;
             Assert.Equal(1234567, device.ctxMConfiguration.HeadCode);
             device.ctxMConfiguration.HeadCode = headCode;
 
@@ -130,8 +124,6 @@ namespace Tests
         [Fact]
         public void OutputSettingsAppliedReachTheStandIn()
         {
-            if (device == null)
-                return;
             var outputs = new[] { new OutputControl(), new OutputControl() };
             for (int o = 0; o < 2; o++)
             {
@@ -164,8 +156,6 @@ namespace Tests
         [Fact]
         public void InterfaceAndIOPinSettingsAppliedReachTheStandIn()
         {
-            if (device == null)
-                return;
             var interfaceControl = new CompactPlusConnect.DeviceTypes.CTxM.InterfaceControl();
             Call(interfaceControl, "BindEnumsToComboBoxes", device);
             Call(interfaceControl, "Fill", device.ctxMConfiguration);
@@ -196,8 +186,6 @@ namespace Tests
         [Fact]
         public void MaterialTableWrittenIsReadBack()
         {
-            if (device == null)
-                return;
             // What CTxMParameterForm.ApplyMaterialTable sends for a row of the table.
             Assert.True(device.SetMaterialTableActive(true));
             Assert.True(device.SetMaterialEmission(3, 0.72));
@@ -232,8 +220,6 @@ namespace Tests
         [InlineData(0, 5, -10, 40, -10, 90)]
         public void ArbitraryValueAxisFollowsTheIOPinScaling(double mVLow, double mVHigh, double low, double high, double min, double max)
         {
-            if (device == null)
-                return;
             foreach (IOPin pin in device.ctxMConfiguration.IOPins)
             {
                 pin.Function = IOPinFunction.UncommittedValue;
@@ -255,8 +241,6 @@ namespace Tests
         [InlineData(8, true)]
         public void UncommittedValueIsCollectedFromFirmware8(int firmware, bool collected)
         {
-            if (device == null)
-                return;
             device.Info.FirmwareRevision = firmware;
 
             GraphName[] names = new CTxMDataCollector(device).GetMaxGraphNames();

@@ -310,26 +310,18 @@ namespace Tests
         }
 
         /// <summary>
-        /// The ratio stand-in runs (stubs/standin.sh keeps its process id) and is reachable: this
-        /// machine holds the host end of its /31 link.
+        /// Takes the stand-ins' links (stubs/standins.txt) down or up, so that a scan finds none.
         /// </summary>
-        static bool StandInsRunning()
+        static void StandInLinks(string state)
         {
-            string pidFile = "/run/pyrometer-standin/pyro-ratio.pid";
-            if (!File.Exists(pidFile) || !Directory.Exists("/proc/" + File.ReadAllText(pidFile).Trim()))
-                return false;
-            byte[] hostEnd = System.Net.IPAddress.Parse(StandIn.Get("pyro-ratio").Address).GetAddressBytes();
-            hostEnd[3] ^= 1;
-            return System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
-                .SelectMany(i => i.GetIPProperties().UnicastAddresses)
-                .Any(a => a.Address.GetAddressBytes().SequenceEqual(hostEnd));
+            foreach (string nameSpace in new[] { "pyro-ratio", "pyro-ctxm" })
+                using (var ip = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("ip", "link set " + nameSpace + " " + state) { UseShellExecute = false }))
+                    ip.WaitForExit();
         }
 
         [Fact]
         public void SelectDeviceReturnsThePickedDeviceAndDisconnectsTheOthers()
         {
-            if (!StandInsRunning())
-                return;
             string address = StandIn.Get("pyro-ratio").Address;
             var others = new List<Device>();
             WhenShown<DeviceSelectionForm>(form =>
@@ -365,28 +357,32 @@ namespace Tests
         [Fact]
         public void SelectDeviceReturnsNullWhenNoDeviceIsFound()
         {
-            if (StandInsRunning())
-                return;
-            WhenShown<DeviceSelectionForm>(form =>
+            StandInLinks("down");
+            try
             {
-                Button scan = Find<Button>(form, "ScanButton");
-                WaitUntil(() => scan.Enabled, 60000);
-                Find<CheckBox>(form, "AllSerialPortsCheckBox").Checked = true;
-                Click(form, "ScanButton");
-                WaitUntil(() => scan.Enabled, 60000);
-                Assert.Equal(0, Find<ListBox>(form, "DevicesListBox").Items.Count);
-                Assert.False(Find<Button>(form, "OKButton").Enabled);
-                Click(form, "CancelButton_");
-            });
+                WhenShown<DeviceSelectionForm>(form =>
+                {
+                    Button scan = Find<Button>(form, "ScanButton");
+                    WaitUntil(() => scan.Enabled, 60000);
+                    Find<CheckBox>(form, "AllSerialPortsCheckBox").Checked = true;
+                    Click(form, "ScanButton");
+                    WaitUntil(() => scan.Enabled, 60000);
+                    Assert.Equal(0, Find<ListBox>(form, "DevicesListBox").Items.Count);
+                    Assert.False(Find<Button>(form, "OKButton").Enabled);
+                    Click(form, "CancelButton_");
+                });
 
-            Assert.Null(DeviceSelectionForm.SelectDevice(null));
+                Assert.Null(DeviceSelectionForm.SelectDevice(null));
+            }
+            finally
+            {
+                StandInLinks("up");
+            }
         }
 
         [Fact]
         public void DebugTimesShowsHowTheConnectedDeviceIsRead()
         {
-            if (!StandInsRunning())
-                return;
             string address = StandIn.Get("pyro-ratio").Address;
             List<Device> devices = DeviceScanner.GetAvailablePyrometers(false, null, true);
             Device device = devices.Single(d => d.PortName.Contains(address));

@@ -4,8 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using CompactPlusConnect;
+using CompactPlusConnect.CTRatio;
 using CompactPlusConnect.UI;
 using PyrometerCommunication;
+using PyrometerCommunication.CTRatio;
+using PyrometerCommunication.Devices;
 using Xunit;
 
 namespace Tests
@@ -17,7 +20,7 @@ namespace Tests
 
     /// <summary>
     /// The main program's start and state: start arguments, the settings file of an instance,
-    /// the language files (read, applied to a form, exported).
+    /// the language files (read, applied to a form, exported), the data buffer of the collectors.
     /// </summary>
     [Collection("MainProgramState")]
     public class MainProgramTests : IDisposable
@@ -81,6 +84,30 @@ namespace Tests
         }
 
         [Fact]
+        public void TheRunningGraphKeepsEveryBurstInTheDataBuffer()
+        {
+            State.Start(new string[0], folder);
+            var comm = new LoopbackCommunicator();
+            var device = new RatioDevice(comm, CommunicationInterface.CDC);
+            device.ratioConfiguration.BurstString = new byte[20];
+            var collector = new RatioDataCollector(device) { AddDiagramDataPoint = (values, time, snapshot) => { } };
+            collector.SetReadingFormat(new[] { GraphName.TProc, GraphName.THead });
+
+            comm.SendTemperatures(700, 25);
+            collector.StartGraph();
+            comm.SendTemperatures(800, 25);
+            comm.SendTemperatures(810, 26);
+            collector.StopGraph();
+            comm.SendTemperatures(820, 27);
+
+            // Debug > Save data buffer and Debug times read this buffer.
+            Assert.Equal(2, collector.GraphDataPosition);
+            Assert.Equal(new[] { 800.0, 810.0 }, collector.GraphData[GraphName.TProc].Take(2).Select(p => p.value));
+            Assert.Equal(26.0, collector.GraphData[GraphName.THead][1].value);
+            Assert.Null(collector.GraphData[GraphName.TProc][2]);
+        }
+
+        [Fact]
         public void ALanguageFileIsAppliedToTheCaptionsOfAForm()
         {
             State state = State.Start(new string[0], folder);
@@ -91,7 +118,7 @@ namespace Tests
                 "[CompactPlusConnect.General]\nDeviceState_Disconnected=Getrennt\nDeviceState_Measuring=Messung\n");
             state.ReadLanguageFile(language);
 
-            using (var form = new CompactPlusConnect.CTRatio.InformationForm())
+            using (var form = new InformationForm())
             {
                 Assert.Equal("Geräteinformation", form.Text);
                 Assert.Equal("Firmware-Stand", form.Controls.Find("FirmwareLabel", true).Single().Text);
@@ -119,7 +146,7 @@ namespace Tests
             State state = State.Start(new string[0], folder);
             string export = Path.Combine(folder, "NewLanguage.lng");
             string firmwareCaption;
-            using (var form = new CompactPlusConnect.CTRatio.InformationForm())
+            using (var form = new InformationForm())
             {
                 firmwareCaption = form.Controls.Find("FirmwareLabel", true).Single().Text;
                 form.Controls.Find("FirmwareTextbox", true).Single().Text = "10030";

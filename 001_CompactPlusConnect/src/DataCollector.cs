@@ -789,6 +789,23 @@ namespace CompactPlusConnect
       InterbufferSnapshotidentifier[currentInterbufferAddress] = currentTimeStamp;
       currentInterbufferAddress++;
       currentInterbufferAddress %= InterbufferDataSize;
+
+      // While the graph runs, every burst is also kept in GraphData at GraphDataPosition (the
+      // next slot to write), with the time since StartGraph; the ring overwrites its oldest row.
+      lock (graphData)
+      {
+        if (GraphActive)
+        {
+          TimeSpan time = stopwatch.Elapsed;
+          for (i = 0; i < values.Length; i++)
+          {
+            TimeValuePoint[] points;
+            if (graphData.TryGetValue(graphNames[i], out points))
+              points[GraphDataPosition] = new TimeValuePoint(time, values[i], currentTimeStamp);
+          }
+          GraphDataPosition = (GraphDataPosition + 1) % GraphDataLength;
+        }
+      }
     }
 
     /// <summary>
@@ -862,8 +879,8 @@ namespace CompactPlusConnect
         return false;
 
       GraphType type = GraphNameUtil.GetGraphType(graphName);
-      // Only these four temperature types are converted to Fahrenheit.
-      if (type == GraphType.FunctionTemperature || type == GraphType.CalibratedTemperature || type == GraphType.TopTemperature || type == GraphType.BottomTemperature)
+      // Only the four temperature types are converted to Fahrenheit.
+      if (type == GraphType.ObjectTemperature || type == GraphType.AmbientTemperature || type == GraphType.TopTemperature || type == GraphType.BottomTemperature)
       {
         return true;
       }

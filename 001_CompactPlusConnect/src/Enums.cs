@@ -44,7 +44,6 @@ namespace CompactPlusConnect
     [Flags]
     public enum GraphType
     {
-        None = 0x00,
         /// <summary>
         /// Each value is a separate bit, so several series can be combined with bitwise OR, for
         /// example ObjectTemperature | Attenuation gives 0x05.
@@ -55,8 +54,6 @@ namespace CompactPlusConnect
         TopTemperature = 0x08,
         BottomTemperature = 0x10,
         ArbitraryValue = 0x20,
-        FunctionTemperature = 0x40,
-        CalibratedTemperature = 0x80,
     }
 
     public enum Unit

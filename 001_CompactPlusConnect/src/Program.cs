@@ -26,6 +26,8 @@ namespace CompactPlusConnect
                 new FileTarget("logfile")
                 {
                     FileName = state.LogFileName,
+                    // Every instance writes to this file.
+                    KeepFileOpen = false,
                     Layout = "${longdate} ${level:uppercase=true} [" + state.currentUserSettingsXMLfileName + "] ${logger} ${message} ${exception:format=tostring}",
                 });
             LogManager.Configuration = configuration;

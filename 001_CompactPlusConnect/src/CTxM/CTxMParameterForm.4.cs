@@ -275,7 +275,7 @@ namespace CompactPlusConnect.CTxM
             // The gain and offset are copied only when the dialog returns OK. A cancel leaves the
             // current values untouched.
             DistiFieldCalibrationGainNumericUpDown.Value = (decimal)old.Gain;
-            DistiFieldCalibrationOffsetNumericUpDown.Value = (decimal)old.Offset;
+            DistiFieldCalibrationOffsetNumericUpDown.Value = FormUtil.CelsiusDifferenceToLocalTempUnit(old.Offset);
         }
 
 

@@ -119,6 +119,7 @@ namespace CompactPlusConnect.CTxM
                 if (j == 10)
                 {
                     SetlabelOversatturationMessage(true);
+                    currentCalculateEmisivionProcess_ON = false;
                     return;
                 }
 
@@ -162,6 +163,7 @@ namespace CompactPlusConnect.CTxM
                 if (j == 10)
                 {
                     SetlabelOversatturationMessage(true);
+                    currentCalculateEmisivionProcess_ON = false;
                     return;
                 }
             }

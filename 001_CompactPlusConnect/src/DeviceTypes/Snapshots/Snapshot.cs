@@ -103,8 +103,8 @@ namespace CompactPlusConnect.DeviceTypes.Snapshots
 		{
 			// True only when no shown graph uses the secondary axis.
 			bool isSecondarySpaceUsed = true;
-			GraphType primaryActiveAxesGraphTypes = GraphType.None;
-			GraphType secondaryActiveAxesGraphTypes = GraphType.None;
+			GraphType primaryActiveAxesGraphTypes = 0;
+			GraphType secondaryActiveAxesGraphTypes = 0;
 			foreach (KeyValuePair<GraphName, GraphOptions> kv in State.Get().Preferences.GetActiveGraphOptions())				
 			{
 				GraphOptions graphOptions = kv.Value;
