@@ -47,9 +47,9 @@ namespace Tests
         }
 
         /// <summary>Sends a COM-port arrival or removal (DEV_BROADCAST_PORT) to the monitor's window.</summary>
-        static void PortNotice(int deviceEvent, string port)
+        void PortNotice(int deviceEvent, string port)
         {
-            WndMessageReceiver window = Application.OpenForms.OfType<WndMessageReceiver>().Single();
+            var window = (WndMessageReceiver)typeof(UsbMonitor).GetField("currentWndMessageReceiver", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(monitor);
             byte[] name = System.Text.Encoding.Unicode.GetBytes(port + "\0");
             IntPtr notice = Marshal.AllocHGlobal(12 + name.Length);
             Marshal.WriteInt32(notice, 0, 12 + name.Length);
