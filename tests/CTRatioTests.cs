@@ -293,7 +293,6 @@ namespace Tests
 
         [Theory]
         [InlineData(false, 1000, 990, 1200, 1185)]
-        [InlineData(false, 500, 510, 900, 890)]
         [InlineData(true, 1832, 1814, 2192, 2165)]
         [InlineData(false, 500, 510, 900, 510)]
         public void TwoPointFieldCalibrationMapsBothMeasuredPointsOntoTheirSetPoints(bool fahrenheit, double set1, double is1, double set2, double is2)

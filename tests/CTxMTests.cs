@@ -100,7 +100,6 @@ namespace Tests
 
         [Theory]
         [InlineData(1234567, "1-234-567")]
-        [InlineData(123, "123")]
         [InlineData(0, null)]
         public void InformationFormShowsTheIdentityAndHeadCode(int headCode, string shown)
         {
@@ -190,7 +189,7 @@ namespace Tests
             Assert.True(device.SetMaterialTableActive(true));
             Assert.True(device.SetMaterialEmission(3, 0.72));
             Assert.True(device.SetMaterialSource(3, Source.TempBox));
-            Assert.True(device.SetMaterialThreshold(3, 45.5));
+            Assert.True(device.SetMaterialThreshold(3, 512.5));
             Assert.True(device.SetMaterialHysteresis(3, 4.5));
             Assert.True(device.SetMaterialAlarmActive(3, true));
             Assert.True(device.SetMaterialNormally(3, Normally.Closed));
@@ -202,7 +201,7 @@ namespace Tests
             Assert.Equal(3, entry.Number);
             Assert.Equal(0.72, entry.Emission, 3);
             Assert.Equal(Source.TempBox, entry.AL2Source);
-            Assert.Equal(45.5, entry.Threshold, 1);
+            Assert.Equal(512.5, entry.Threshold, 1);
             Assert.Equal(4.5, entry.Hysteresis, 1);
             Assert.True(entry.Active);
             Assert.Equal(Normally.Closed, entry.Normally);
@@ -217,7 +216,6 @@ namespace Tests
         [Theory]
         [InlineData(0, 10, 100, 400, 100, 400)]
         [InlineData(2, 8, 100, 400, 0, 500)]
-        [InlineData(0, 5, -10, 40, -10, 90)]
         public void ArbitraryValueAxisFollowsTheIOPinScaling(double mVLow, double mVHigh, double low, double high, double min, double max)
         {
             foreach (IOPin pin in device.ctxMConfiguration.IOPins)

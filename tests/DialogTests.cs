@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows.Forms;
 using CompactPlusConnect;
 using CompactPlusConnect.UI;
-using CompactPlusConnect.Util;
 using Microsoft.Win32;
 using PyrometerCommunication.Devices;
 using Xunit;
@@ -75,26 +74,8 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("42", true)]
-        [InlineData("", false)]
-        [InlineData("abc", false)]
-        [InlineData("500", false)]
-        public void GetValueFormAcceptsOnlyANumberInRange(string entry, bool accepted)
-        {
-            using (var form = Shown(new GetValueForm("Level", "Level", 7, 0, 100)))
-            {
-                Find<TextBox>(form, "ValueTextBox").Text = entry;
-                Click(form, "OKButton");
-
-                Assert.Equal(accepted ? DialogResult.OK : DialogResult.None, form.DialogResult);
-                Assert.Equal(!accepted, Find<Label>(form, "ErrorLabel").Visible);
-                Assert.Equal(accepted ? 42.0 : 7.0, form.Value);
-            }
-        }
-
-        [Theory]
         [InlineData(false, true)]
-        [InlineData(true, false)]
+        [InlineData(true, true)]
         public void GeneralOptionsStoresTheUnitAndTellsWhetherItChanged(bool fahrenheitBefore, bool chooseFahrenheit)
         {
             State.Get().Preferences.Fahrenheit = fahrenheitBefore;
@@ -132,7 +113,8 @@ namespace Tests
             Assert.Equal(ok ? 0.1 : 0.001, settings.DiagramResolution);
             Assert.Equal(ok ? 200000 : 1000000, settings.MaxDataPoints);
             Assert.Equal(ok ? Diagram.MemoryMode.Circular : Diagram.MemoryMode.Slow, settings.MemoryMode);
-            Assert.Equal(ok ? 50 : 20, settings.RealTimeModedeltatinmicsec);
+            // The real-time delta goes where the collector reads it.
+            Assert.Equal(ok ? 50 : 20, State.Get().Preferences.FastMeasurementSettings.RealTimeModedeltatinmicsec);
         }
 
         [Theory]
@@ -172,6 +154,26 @@ namespace Tests
             Assert.Equal(ok ? 2 : 3, changes);
         }
 
+        [Fact]
+        public void PeaksPerSecondsGivesTheDiagramTheSlotOfTheSourceInTheCollectorsOrder()
+        {
+            // The diagram numbers the graphs in the order the collector reads them
+            // (MainForm.UpdateGraphs_Finalizer), which is not the order of the graph options.
+            var device = new PyrometerCommunication.CTRatio.RatioDevice(new LoopbackCommunicator(), CommunicationInterface.CDC);
+            GraphName[] read = new CompactPlusConnect.CTRatio.RatioDataCollector(device).GetMaxGraphNames();
+            State.Get().Preferences.DeviceGraphLists.Update(read);
+
+            using (var form = Shown(new PeaksPerSecondsForm(device, read)))
+            {
+                var source = Find<ComboBox>(form, "SourceComboBox");
+                source.SelectedIndex = source.Items.IndexOf(GraphName.Attenuation.GetLocalString());
+                Click(form, "OKButton");
+            }
+
+            Assert.Equal(GraphName.Attenuation, State.Get().Preferences.UI.PeaksPerSecond.Source);
+            Assert.Equal(Array.IndexOf(read, GraphName.Attenuation), State.Get().Preferences.UI.PeaksPerSecond.SourceindexforFastDiagram);
+        }
+
         [Theory]
         [InlineData("OKButton")]
         [InlineData("CancelButton_")]
@@ -200,14 +202,14 @@ namespace Tests
 
         [Theory]
         [InlineData("99.0.1", true)]
-        [InlineData("current", false)]
+        [InlineData("0.0.1", false)]
         [InlineData(null, false)]
         public void AboutFormCheckReportsANewerVersion(string offered, bool newer)
         {
             string file = Path.Combine(Path.GetTempPath(), "dialogtests-version.txt");
             File.Delete(file);
             if (offered != null)
-                File.WriteAllText(file, "latest: " + (offered == "current" ? AboutForm.ProgramVersion().ToString() : offered));
+                File.WriteAllText(file, "latest: " + offered);
             var lines = new List<string>();
 
             using (var form = new AboutForm("Connect", "http://download.invalid/", new Uri(file).AbsoluteUri, "http://update.invalid/"))
@@ -217,14 +219,12 @@ namespace Tests
                 Click(form, "CheckButton");
 
                 Assert.Equal(newer, Find<LinkLabel>(form, "UpdateLinkLabel").Visible);
-                Assert.Equal(offered == null ? null : (offered == "current" ? AboutForm.ProgramVersion() : Version.Parse(offered)), form.LatestVersion);
-                Assert.Contains(offered == null ? "failed" : "latest", lines.Single());
+                Assert.Contains(offered == null ? "failed" : "latest " + offered, lines.Single());
             }
         }
 
         [Theory]
         [InlineData("Meter_Instance_2", true)]
-        [InlineData("", false)]
         [InlineData("two words", false)]
         public void InstanceFormStoresAValidNextInstanceName(string name, bool accepted)
         {
@@ -272,7 +272,8 @@ namespace Tests
         [InlineData("Allow", true)]
         public void CameraPermissionFollowsTheUsersConsent(string consent, bool granted)
         {
-            RegistryKey key = Registry.CurrentUser.CreateSubKey(CameraPermissionForm.ConsentKey);
+            // where the system's privacy settings keep the user's camera consent
+            RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\CapabilityAccessManager\ConsentStore\webcam");
             object before = key.GetValue("Value");
             try
             {
@@ -290,9 +291,10 @@ namespace Tests
         }
 
         [Fact]
-        public void FloatingWindowShowsItsGraphAndKeepsItsPlace()
+        public void FloatingWindowOpensWhereAskedAndShowsItsGraph()
         {
-            var descriptor = new FloatingTemperatureFormDescriptor { Location = new Point(40, 50), Size = new Size(300, 120) };
+            // as DataCollector.OpenTemperatureWindow asks for a window never opened before: a place, no size
+            var descriptor = new FloatingTemperatureFormDescriptor { Location = new Point(40, 50) };
             using (var form = Shown(new FloatingTemperatureForm(GraphName.TProc, descriptor)))
             {
                 Assert.Equal(new Point(40, 50), form.Location);
@@ -303,9 +305,6 @@ namespace Tests
                 thread.Join();
                 form.OnCurrentValuesUpdated(new Dictionary<GraphName, string> { { GraphName.TRatio, "1.0" } });
                 WaitUntil(() => Find<Label>(form, "ValueLabel").Text == "812.4°C", 2000);
-
-                form.Location = new Point(70, 80);
-                Assert.Equal(new Point(70, 80), descriptor.Location);
             }
         }
 

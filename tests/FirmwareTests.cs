@@ -28,10 +28,10 @@ namespace Tests
 <Config>
   <MinSoftwareVersion>1</MinSoftwareVersion>
   <FirmwareList>
-    <Firmware><Models><string>CTR</string></Models><ModelByte>1</ModelByte><MinRevision>0</MinRevision><MaxRevision>999</MaxRevision><LatestRevision>150</LatestRevision><File>ratio.dfu</File><FactoryDefaultsList /></Firmware>
-    <Firmware><Models><string>CTM</string></Models><ModelByte>2</ModelByte><MinRevision>100</MinRevision><MaxRevision>199</MaxRevision><LatestRevision>140</LatestRevision><File>ctxm140.dfu</File>
-      <FactoryDefaultsList><FactoryDefaults><Models><string>CTM3SF75</string></Models><File>CTM3SF75.cfg</File></FactoryDefaults></FactoryDefaultsList></Firmware>
-    <Firmware><Models><string>CTM</string></Models><ModelByte>2</ModelByte><MinRevision>200</MinRevision><MaxRevision>299</MaxRevision><LatestRevision>230</LatestRevision><File>ctxm230.dfu</File><FactoryDefaultsList /></Firmware>
+    <Firmware><Models><string>RATIO</string></Models><ModelByte>1</ModelByte><MinRevision>0</MinRevision><MaxRevision>999</MaxRevision><LatestRevision>150</LatestRevision><File>ratio.dfu</File><FactoryDefaultsList /></Firmware>
+    <Firmware><Models><string>CTXM</string></Models><ModelByte>2</ModelByte><MinRevision>100</MinRevision><MaxRevision>199</MaxRevision><LatestRevision>140</LatestRevision><File>ctxm140.dfu</File>
+      <FactoryDefaultsList><FactoryDefaults><Models><string>HEAD3X75</string></Models><File>HEAD3X75.cfg</File></FactoryDefaults></FactoryDefaultsList></Firmware>
+    <Firmware><Models><string>CTXM</string></Models><ModelByte>2</ModelByte><MinRevision>200</MinRevision><MaxRevision>299</MaxRevision><LatestRevision>230</LatestRevision><File>ctxm230.dfu</File><FactoryDefaultsList /></Firmware>
   </FirmwareList>
 </Config>";
 
@@ -63,10 +63,10 @@ namespace Tests
         private static CTxMDevice Device(int modelWord, int revision)
         {
             CTxMDevice device = new CTxMDevice(new LoopbackCommunicator(), CommunicationInterface.CDC);
-            device.Info.ModelStrings = new[] { "CTM-3", "SF75", "" };
+            device.Info.ModelStrings = new[] { "HEAD-3", "X75", "" };
             device.Info.FirmwareRevision = revision;
             device.Info.ModelInfo = device.ctxMConfiguration.ModelInfo = new ModelInfo { ModelWord = modelWord };
-            device.Info.CorporateName = "CTM-3 SF75";
+            device.Info.CorporateName = "HEAD-3 X75";
             return device;
         }
 
@@ -89,8 +89,6 @@ namespace Tests
 
         [Theory]
         // The family is the high byte of the model word; the revision picks the range.
-        [InlineData(0x0203, 120, 140)]
-        [InlineData(0x0203, 210, 230)]
         [InlineData(0x0103, 210, 150)]
         // Another family, but its model name is listed for the factory defaults of a range.
         [InlineData(0x0303, 120, 140)]

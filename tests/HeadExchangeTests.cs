@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using CompactPlusConnect;
 using CompactPlusConnect.CTxM;
 using CompactPlusConnect.HeadCaliexchange;
 using CompactPlusConnect.UI;
@@ -22,7 +23,7 @@ namespace Tests
         // One entry of each table: 3 + 8 + 7 = 18 table lines after the nine header lines.
         internal static readonly string[] CalibrationFileLines =
         {
-            "1 4660", "31337 CTM-3SF75", "-50 120", "975.5 60", "-20 3", "85 2", "1", "1", "1",
+            "1 4660", "31337 HEAD-3X75", "-50 120", "975.5 60", "-20 3", "85 2", "1", "1", "1",
             "0.5", "1.25", "-3", "100", "200.5", "300", "400", "500", "600", "700", "800",
             "0.001", "0.002", "0.003", "0.004", "0.005", "0.006", "0.007"
         };
@@ -44,7 +45,7 @@ namespace Tests
 
                 Assert.Equal(4660, data.ModelWord);
                 Assert.Equal(31337, data.HeadSerialNumber);
-                Assert.Equal("CTM-3SF75", data.ModelString);
+                Assert.Equal("HEAD-3X75", data.ModelString);
                 Assert.Equal(975.5f, data.MaxObjTemp);
                 Assert.Equal(60, data.LaserTHeadMax);
                 Assert.Equal(3, data.HeadFastOffset);
@@ -78,8 +79,9 @@ namespace Tests
         }
     
         /// <summary>
-        /// The CTxM stand-in (stubs/standins.txt) starts with the calibration of head 7654321;
-        /// the exchange keeps it as 7654321.cal and writes the file's calibration into the device.
+        /// The CTxM stand-in (stubs/standins.txt) reads head code 1234567 and starts with the
+        /// calibration of head 7654321: the exchanger keeps that as 7654321.cal and writes the
+        /// calibration it finds as 1234567.cal; exchanging back keeps the one written.
         /// </summary>
         [Fact]
         public void HeadExchangeWritesTheCalibrationIntoTheDeviceAndKeepsTheOldOne()
@@ -87,20 +89,21 @@ namespace Tests
             string address = StandIn.Get("pyro-ctxm").Address;
             List<Device> devices = new List<Device>();
             CTDeviceDecider.GetEthernetDevice(devices, null);
-            string file = Path.Combine(Path.GetTempPath(), "HeadExchangeTests_" + Guid.NewGuid().ToString("N") + ".cal");
             CTxMDevice device = devices.OfType<CTxMDevice>().Single(d => d.PortName.Contains(address));
-            CTv2CalibrationData before = Headexchanger.ReadCalibrationFromDevice(device);
-            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            string folder = Path.Combine(State.Get().SettingsFolder, "HeadCalibration");
+            string headFile = Path.Combine(folder, "1234567.cal");
+            string backup = Path.Combine(folder, "7654321.cal");
             try
             {
-                File.WriteAllLines(file, CalibrationFileLines);
+                Directory.CreateDirectory(folder);
+                File.WriteAllLines(headFile, CalibrationFileLines);
 
-                string backup = Headexchanger.ExchangeCalibration(device, new CTv2CalibrationData(file));
-
-                Assert.Equal(Path.Combine(Headexchanger.CalibrationFolder, "7654321.cal"), backup);
+                Exchange(device);
                 Assert.Equal(new[] { 1.5f, 2.5f, 3.5f }, new CTv2CalibrationData(backup).CaliTable);
-                Headexchanger.ReadCalibrationFromDevice(device).SaveCTv2CalibrationDataDatatoFile(file);
-                Assert.Equal(CalibrationFileLines, File.ReadAllLines(file));
+
+                File.Copy(backup, headFile, true);
+                Exchange(device);
+                Assert.Equal(CalibrationFileLines, File.ReadAllLines(Path.Combine(folder, "31337.cal")));
 
                 // Preferences > Set default software settings removes the kept calibrations.
                 Headexchanger.DeleteallCalifiles();
@@ -108,11 +111,37 @@ namespace Tests
             }
             finally
             {
-                Headexchanger.WriteCalibrationToDevice(device, before);
-                Thread.CurrentThread.CurrentCulture = culture;
-                File.Delete(file);
                 devices.ForEach(d => d.Disconnect());
             }
+        }
+
+        /// <summary>
+        /// Read head, then Write calibration, as a person does; the exchanger reports 1000 when done.
+        /// </summary>
+        private static void Exchange(CTxMDevice device)
+        {
+            bool written = false;
+            using (Headexchanger form = new Headexchanger(new CTxMDataCollector(device), "", "", false, null))
+            {
+                form.InstallCallback((index, commands, text) => { if (index == 1000) written = true; });
+                form.Show();
+                Button write = (Button)form.Controls.Find("WriteButton", true).Single();
+                ((Button)form.Controls.Find("ReadHeadButton", true).Single()).PerformClick();
+                Pump(() => write.Enabled);
+                write.PerformClick();
+                Pump(() => written);
+            }
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
         }
 
         /// <summary>

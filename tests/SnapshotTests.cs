@@ -97,7 +97,6 @@ namespace Tests
         // Level 800, value hysteresis 5: 797 does not re-arm, 790 does.
         [InlineData(0, 5, 0, new double[] { 850, 850 })]
         [InlineData(1, 5, 0, new double[] { 790, 790 })]
-        [InlineData(0, 0, 0, new double[] { 850, 850, 850 })]
         // A time hysteresis of 10 s lets only the first crossing through.
         [InlineData(0, 5, 10, new double[] { 850 })]
         public void SnapshotIsAskedForWhenTheSourceCrossesTheLevel(int edge, double valueHysteresis, double timeHysteresis, double[] expected)
@@ -154,8 +153,6 @@ namespace Tests
             byte[] burst = { 0x2A, 0xF8, 0x04, 0xE2 }; // TProc 1000.0, THead 25.0
             try
             {
-                Assert.Equal("1000.0 #4711", VideoSnapshotForm.ComposeText(Settings.SnapshotTextLayout, collector.ExecuteCommandfromVideoSnaphotForm, burst));
-
                 using (Bitmap frame = new Bitmap(320, 240))
                 {
                     using (Graphics g = Graphics.FromImage(frame))

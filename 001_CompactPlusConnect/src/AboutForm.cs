@@ -19,15 +19,9 @@ namespace CompactPlusConnect
 
         private CommandReceiver commandReceiver;
 
-        public string ApplicationName { get; private set; }
-        public string DownloadURL { get; private set; }
-        public string CheckURL { get; private set; }
-        public string SoftwareUpdateURL { get; private set; }
-
-        /// <summary>
-        /// The version found at CheckURL by the last check; null before a check or after a failed one.
-        /// </summary>
-        public Version LatestVersion { get; private set; }
+        private string downloadURL;
+        private string checkURL;
+        private string softwareUpdateURL;
 
         public AboutForm()
         {
@@ -39,10 +33,9 @@ namespace CompactPlusConnect
         public AboutForm(string applicationName, string downloadURL, string checkURL, string softwareUpdateURL)
             : this()
         {
-            ApplicationName = applicationName;
-            DownloadURL = downloadURL;
-            CheckURL = checkURL;
-            SoftwareUpdateURL = softwareUpdateURL;
+            this.downloadURL = downloadURL;
+            this.checkURL = checkURL;
+            this.softwareUpdateURL = softwareUpdateURL;
             Text = Text + " " + applicationName;
             ApplicationNameLabel.Text = applicationName;
             DownloadLinkLabel.Text = downloadURL;
@@ -66,7 +59,7 @@ namespace CompactPlusConnect
         /// <summary>
         /// The product version of this program's file, as MainForm shows it in its title.
         /// </summary>
-        public static Version ProgramVersion()
+        private static Version ProgramVersion()
         {
             Assembly assembly = typeof(AboutForm).Assembly;
             Version version;
@@ -82,11 +75,11 @@ namespace CompactPlusConnect
         /// <returns>true when a newer version is offered; false when up to date or the check failed.</returns>
         public bool CheckForUpdate()
         {
-            LatestVersion = null;
+            Version latestVersion;
             UpdateLinkLabel.Visible = false;
             try
             {
-                WebRequest request = WebRequest.Create(CheckURL);
+                WebRequest request = WebRequest.Create(checkURL);
                 request.Timeout = 10000;
                 string text;
                 using (WebResponse response = request.GetResponse())
@@ -96,8 +89,8 @@ namespace CompactPlusConnect
                 }
                 Match match = Regex.Match(text, @"\d+(\.\d+){1,3}");
                 if (!match.Success)
-                    throw new FormatException("No version number at " + CheckURL);
-                LatestVersion = Version.Parse(match.Value);
+                    throw new FormatException("No version number at " + checkURL);
+                latestVersion = Version.Parse(match.Value);
             }
             catch (Exception ex)
             {
@@ -106,17 +99,17 @@ namespace CompactPlusConnect
                 return false;
             }
 
-            bool newer = LatestVersion > ProgramVersion();
+            bool newer = latestVersion > ProgramVersion();
             if (newer)
             {
-                StatusLabel.Text = string.Format(State.Get().LocalizedString(typeof(AboutForm).FullName, "NewVersion", "Version {0} is available."), LatestVersion);
-                UpdateLinkLabel.Visible = !string.IsNullOrEmpty(SoftwareUpdateURL);
+                StatusLabel.Text = string.Format(State.Get().LocalizedString(typeof(AboutForm).FullName, "NewVersion", "Version {0} is available."), latestVersion);
+                UpdateLinkLabel.Visible = !string.IsNullOrEmpty(softwareUpdateURL);
             }
             else
             {
                 StatusLabel.Text = State.Get().LocalizedString(typeof(AboutForm).FullName, "UpToDate", "The program is up to date.");
             }
-            SendText("Update check: latest " + LatestVersion + ", running " + ProgramVersion());
+            SendText("Update check: latest " + latestVersion + ", running " + ProgramVersion());
             return newer;
         }
 
@@ -129,12 +122,12 @@ namespace CompactPlusConnect
 
         private void DownloadLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            OpenUrl(DownloadURL);
+            OpenUrl(downloadURL);
         }
 
         private void UpdateLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            OpenUrl(SoftwareUpdateURL);
+            OpenUrl(softwareUpdateURL);
         }
 
         private void OpenUrl(string url)

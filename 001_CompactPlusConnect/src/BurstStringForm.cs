@@ -20,11 +20,7 @@ namespace CompactPlusConnect
 
         private readonly GraphName[] available;
 
-        public BurstStringForm() : this(new GraphName[0], new GraphName[0])
-        {
-        }
-
-        public BurstStringForm(GraphName[] current, GraphName[] available)
+        private BurstStringForm(GraphName[] current, GraphName[] available)
         {
             InitializeComponent();
             ApplyLanguage();
@@ -43,7 +39,7 @@ namespace CompactPlusConnect
         /// <summary>
         /// The checked names after OK, in the order of the list.
         /// </summary>
-        public GraphName[] Names
+        private GraphName[] Names
         {
             get
             {

@@ -11,7 +11,7 @@ namespace CompactPlusConnect
     /// </summary>
     public partial class CameraPermissionForm : Form
     {
-        public const string ConsentKey = @"Software\Microsoft\Windows\CurrentVersion\CapabilityAccessManager\ConsentStore\webcam";
+        private const string ConsentKey = @"Software\Microsoft\Windows\CurrentVersion\CapabilityAccessManager\ConsentStore\webcam";
 
         public CameraPermissionForm()
         {

@@ -22,13 +22,13 @@ namespace CompactPlusConnect
         /// <summary>
         /// The device picked with OK; null when the dialog was cancelled or nothing was found.
         /// </summary>
-        public Device SelectedDevice { get; private set; }
+        private Device SelectedDevice { get; set; }
 
         public DeviceSelectionForm() : this(null)
         {
         }
 
-        public DeviceSelectionForm(DeviceScanner.SetTextDelegate setText)
+        private DeviceSelectionForm(DeviceScanner.SetTextDelegate setText)
         {
             InitializeComponent();
             ApplyLanguage();

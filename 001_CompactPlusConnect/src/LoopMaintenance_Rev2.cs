@@ -26,7 +26,7 @@ namespace CompactPlusConnect
         private Button OKButton;
         private Button CancelButton_;
 
-        public LoopMaintenance_Rev2()
+        private LoopMaintenance_Rev2()
         {
             InitializeComponent();
             State.Get().ApplyLanguage(this, typeof(LoopMaintenance_Rev2).FullName);
@@ -99,9 +99,6 @@ namespace CompactPlusConnect
 
         private void LoopMaintenance_Rev2_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // The parameterless form (language export) has no device.
-            if (getValue == null)
-                return;
             ReadValues();
         }
 

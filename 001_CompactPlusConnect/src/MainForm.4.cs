@@ -328,7 +328,7 @@ namespace CompactPlusConnect
         private void configurePeaksPerSecondsToolStripMenuItem_Click(object sender, EventArgs e)
         {
             PeaksPerSecondsForm peaksPerSecondsForm = new PeaksPerSecondsForm(
-                dataCollector.GetDevice());
+                dataCollector.GetDevice(), dataCollector.GetMaxGraphNames());
             // Changes made in the dialog are applied to the fast diagram at once through this
             // event, before the dialog is closed with OK.
             peaksPerSecondsForm.ValueChanged_Ext+=UpdatePeakspersecondSetup_FastDiagarm;

@@ -5,8 +5,9 @@ namespace CompactPlusConnect
 {
     /// <summary>
     /// Edits the measurement settings it is given in place: communication mode, diagram time step,
-    /// buffer size and memory mode, and the real-time delta. Nothing is written before OK, so the
-    /// caller can compare the buffer settings it read beforehand.
+    /// buffer size and memory mode; the real-time delta goes into the fast settings, where it is
+    /// read. Nothing is written before OK, so the caller can compare the buffer settings it read
+    /// beforehand.
     /// </summary>
     public partial class MeasurementForm : Form
     {
@@ -34,7 +35,7 @@ namespace CompactPlusConnect
             ResolutionComboBox.SelectedIndex = MeasurementSettings.DiagramResolutionToIndex[settings.DiagramResolution];
             FormUtil.SetNumericUpDown(MaxDataPointsNumericUpDown, (decimal)settings.MaxDataPoints);
             MemoryModeComboBox.SelectedIndex = settings.MemoryMode == Diagram.MemoryMode.Circular ? 1 : 0;
-            FormUtil.SetNumericUpDown(RealTimeDeltaNumericUpDown, (decimal)settings.RealTimeModedeltatinmicsec);
+            FormUtil.SetNumericUpDown(RealTimeDeltaNumericUpDown, (decimal)State.Get().Preferences.FastMeasurementSettings.RealTimeModedeltatinmicsec);
         }
 
         private void ApplyLanguage()
@@ -50,7 +51,7 @@ namespace CompactPlusConnect
                 settings.DiagramResolution = MeasurementSettings.DiagramIndexToResolution(ResolutionComboBox.SelectedIndex);
                 settings.MaxDataPoints = (int)MaxDataPointsNumericUpDown.Value;
                 settings.MemoryMode = MemoryModeComboBox.SelectedIndex == 1 ? Diagram.MemoryMode.Circular : Diagram.MemoryMode.Slow;
-                settings.RealTimeModedeltatinmicsec = (int)RealTimeDeltaNumericUpDown.Value;
+                State.Get().Preferences.FastMeasurementSettings.RealTimeModedeltatinmicsec = (int)RealTimeDeltaNumericUpDown.Value;
             }
             DialogResult = DialogResult.OK;
         }

@@ -28,7 +28,9 @@ namespace CompactPlusConnect
         {
         }
 
-        public PeaksPerSecondsForm(Device device)
+        /// <param name="diagramGraphs">The graphs in the order the diagram numbers them (the collector's
+        /// reading order, MainForm.UpdateGraphs_Finalizer); without it, the order of the graph options.</param>
+        public PeaksPerSecondsForm(Device device, GraphName[] diagramGraphs = null)
         {
             InitializeComponent();
             ApplyLanguage();
@@ -39,6 +41,8 @@ namespace CompactPlusConnect
 
             // The sources are the graphs the diagram draws, with the slot index it gives them.
             sourceIndexes = State.Get().Preferences.DeviceGraphLists.GetActiveGraphIndexes();
+            if (diagramGraphs != null)
+                sourceIndexes = diagramGraphs.Where(sourceIndexes.ContainsKey).Select((name, slot) => new { name, slot }).ToDictionary(g => g.name, g => g.slot);
             sources = sourceIndexes.Keys.ToList();
             foreach (GraphName name in sources)
             {

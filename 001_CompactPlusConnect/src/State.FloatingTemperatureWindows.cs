@@ -38,9 +38,18 @@ namespace CompactPlusConnect
                 WindowState = information.WindowState,
             };
             window = new UI.FloatingTemperatureForm(graphName, descriptor);
-            MainForm.CurrentValuesUpdatedCallback update = window.OnCurrentValuesUpdated;
-            mainForm.CurrentValuesUpdated += update;
             UI.FloatingTemperatureForm shown = window;
+            // The main window passes the texts of the value display's graphs only; a graph not
+            // shown there takes its value from the collector.
+            MainForm.CurrentValuesUpdatedCallback update = values =>
+            {
+                double value;
+                if (!graphOptions.ShowInDisplay && dataCollector.GetCurrentValue(graphName, out value))
+                    shown.SetValue(FormUtil.FormatDouble(value) + GraphNameUtil.Sign(GraphNameUtil.GetUnit(graphName)));
+                else
+                    shown.OnCurrentValuesUpdated(values);
+            };
+            mainForm.CurrentValuesUpdated += update;
             shown.FormClosed += (sender, e) =>
             {
                 mainForm.CurrentValuesUpdated -= update;

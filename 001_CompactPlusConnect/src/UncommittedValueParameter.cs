@@ -9,8 +9,6 @@ namespace CompactPlusConnect
     [SettingsSerializeAs(SettingsSerializeAs.Xml)]
     public class UncommittedValueParameter
     {
-        public const int Channels = 3;
-
         public string[] Name { get; set; } = { "UncommittedValue", "UncommittedValue", "UncommittedValue" };
         public string[] Unit { get; set; } = { "", "", "" };
         public int ActiveChannel { get; set; }

@@ -1016,7 +1016,7 @@ namespace Pyro
                 }
                 // Released before re-arming, so the next callback can take the mutex.
                 BurstReceiverAccess.ReleaseMutex();
-                // Get the rest of the data, unless reading has been stopped.
+                // Get the rest of the data.
                 if (readingActive)
                 ((StateObject)ar.AsyncState).workSocket.BeginReceive(((StateObject)ar.AsyncState).buffer, 0, StateObject.BufferSize, 0,
                                                                      OnEthernetDataReceivedDelegate2, ((StateObject)ar.AsyncState));
@@ -1170,7 +1170,7 @@ namespace Pyro
 
                 }
                 BurstReceiverAccess.ReleaseMutex();
-                // Get the rest of the data, unless reading has been stopped.
+                // Get the rest of the data.
                 if (readingActive)
                 ((StateObject)ar.AsyncState).workSocket.BeginReceive(((StateObject)ar.AsyncState).buffer, 0, StateObject.BufferSize, 0,
                                                                       OnEthernetDataReceivedDelegate1, ((StateObject)ar.AsyncState));

@@ -23,8 +23,6 @@ namespace ColorSlider
             Size = new Size(200, 30);
         }
 
-        public event EventHandler ValueChanged;
-
         public decimal Minimum
         {
             get { return minimum; }
@@ -48,7 +46,6 @@ namespace ColorSlider
                     return;
                 this.value = value;
                 Invalidate();
-                ValueChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 

@@ -224,16 +224,21 @@ class Program
         {
             while (open)
             {
-                byte[] frame = null;
-                lock (Device)
+                // Under sendLock, so a frame never goes out between the answer that turns the
+                // stream on and that answer's own send.
+                lock (sendLock)
                 {
-                    if (Device.Streaming)
-                        frame = Device.NextBurstFrame();
-                }
-                if (frame != null)
-                {
-                    try { lock (sendLock) client.Send(frame); }
-                    catch (Exception) { return; }
+                    byte[] frame = null;
+                    lock (Device)
+                    {
+                        if (Device.Streaming)
+                            frame = Device.NextBurstFrame();
+                    }
+                    if (frame != null)
+                    {
+                        try { client.Send(frame); }
+                        catch (Exception) { return; }
+                    }
                 }
                 Thread.Sleep(10);
             }
@@ -255,8 +260,14 @@ class Program
                         return false;
                     byte[] command = request.Skip(12).Take(length - 4).ToArray();
                     int replySize = request[request.Length - 3];
-                    lock (Device)
-                        reply = Device.Answer(command, replySize);
+                    lock (sendLock)
+                    {
+                        lock (Device)
+                            reply = Device.Answer(command, replySize);
+                        if (reply != null && reply.Length > 0)
+                            client.Send(reply);
+                    }
+                    return true;
                 }
                 if (reply != null && reply.Length > 0)
                 {

@@ -14,7 +14,7 @@ namespace CompactPlusConnect.CTRatio
     /// the top and the bottom channel (the same steps as the slope calculation of the parameter
     /// form). The points (x = reference temperature in Celsius, y = top epsilon, z = bottom
     /// epsilon) are kept sorted by temperature; writing them sets emissivity and slope of the
-    /// device from their mean, and they can be saved to and loaded from a text file.
+    /// device from their mean, and they can be saved to a text file (the parameter form loads one).
     /// </summary>
     public class SmartRatioMeasurementForm : Form
     {
@@ -39,9 +39,7 @@ namespace CompactPlusConnect.CTRatio
         private NumericUpDown TRefNumericUpDown;
         private Button TeachInPointButton;
         private DataGridView PointsDataGridView;
-        private Button RemovePointButton;
         private Button SaveToFileButton;
-        private Button LoadFromFileButton;
         private Button WriteToDeviceButton;
         private Button CloseButton;
         private Label StatusLabel;
@@ -60,7 +58,7 @@ namespace CompactPlusConnect.CTRatio
             TRefLabel.Unit = FormUtil.GetUnit(Source.TRatio);
             TRefNumericUpDown.Minimum = FormUtil.CelsiusToLocalTempUnit(modelInfo.minTemp);
             TRefNumericUpDown.Maximum = FormUtil.CelsiusToLocalTempUnit(modelInfo.maxTemp);
-            FormUtil.SetNumericUpDown(TRefNumericUpDown, FormUtil.CelsiusToLocalTempUnit(State.Get().Preferences.SmartRatioMeasurement.TRefForDynamicSlope));
+            FormUtil.SetNumericUpDown(TRefNumericUpDown, State.Get().Preferences.SmartRatioMeasurement.TRefForDynamicSlope);
             this.FormClosing += (s, e) => FinishMeasurement(false);
         }
 
@@ -94,7 +92,7 @@ namespace CompactPlusConnect.CTRatio
         /// Emissivity is the mean top epsilon and slope the mean of top / bottom epsilon over all
         /// points. Returns false (and writes nothing) for an empty table.
         /// </summary>
-        public static bool WriteTableToDevice(RatioDevice ratioDevice, List<D3Point> table)
+        private static bool WriteTableToDevice(RatioDevice ratioDevice, List<D3Point> table)
         {
             if (table.Count == 0)
             {
@@ -113,12 +111,12 @@ namespace CompactPlusConnect.CTRatio
         /// One point per line: reference temperature in Celsius, top and bottom epsilon, separated
         /// by ';' in invariant culture.
         /// </summary>
-        public static void SaveTable(string fileName, List<D3Point> table)
+        private static void SaveTable(string fileName, List<D3Point> table)
         {
             File.WriteAllLines(fileName, table.Select(p => string.Format(CultureInfo.InvariantCulture, "{0};{1};{2}", p.x, p.y, p.z)));
         }
 
-        public static List<D3Point> LoadTable(string fileName)
+        private static List<D3Point> LoadTable(string fileName)
         {
             List<D3Point> table = new List<D3Point>();
             foreach (string line in File.ReadAllLines(fileName))
@@ -199,16 +197,6 @@ namespace CompactPlusConnect.CTRatio
             }
         }
 
-        private void RemovePointButton_Click(object sender, EventArgs e)
-        {
-            if (PointsDataGridView.CurrentRow == null || PointsDataGridView.CurrentRow.Index >= points.Count)
-            {
-                return;
-            }
-            points.RemoveAt(PointsDataGridView.CurrentRow.Index);
-            ShowPoints();
-        }
-
         private void SaveToFileButton_Click(object sender, EventArgs e)
         {
             SaveFileDialog saveFileDialog = new SaveFileDialog { Filter = FileFilter, DefaultExt = "srm" };
@@ -216,18 +204,6 @@ namespace CompactPlusConnect.CTRatio
             {
                 SaveTable(saveFileDialog.FileName, points);
             }
-        }
-
-        private void LoadFromFileButton_Click(object sender, EventArgs e)
-        {
-            OpenFileDialog openFileDialog = new OpenFileDialog { Filter = FileFilter };
-            if (openFileDialog.ShowDialog() != DialogResult.OK)
-            {
-                return;
-            }
-            points.Clear();
-            points.AddRange(LoadTable(openFileDialog.FileName));
-            ShowPoints();
         }
 
         private void WriteToDeviceButton_Click(object sender, EventArgs e)
@@ -246,9 +222,7 @@ namespace CompactPlusConnect.CTRatio
             this.TRefNumericUpDown = new NumericUpDown();
             this.TeachInPointButton = new Button();
             this.PointsDataGridView = new DataGridView();
-            this.RemovePointButton = new Button();
             this.SaveToFileButton = new Button();
-            this.LoadFromFileButton = new Button();
             this.WriteToDeviceButton = new Button();
             this.CloseButton = new Button();
             this.StatusLabel = new Label();
@@ -285,21 +259,11 @@ namespace CompactPlusConnect.CTRatio
             this.PointsDataGridView.Columns.Add("Slope", "Slope");
             this.PointsDataGridView.Location = new Point(12, 45);
             this.PointsDataGridView.Size = new Size(498, 200);
-            this.RemovePointButton.Name = "RemovePointButton";
-            this.RemovePointButton.Text = "Remove point";
-            this.RemovePointButton.Location = new Point(12, 255);
-            this.RemovePointButton.Size = new Size(95, 23);
-            this.RemovePointButton.Click += new EventHandler(this.RemovePointButton_Click);
             this.SaveToFileButton.Name = "SaveToFileButton";
             this.SaveToFileButton.Text = "Save to file";
-            this.SaveToFileButton.Location = new Point(113, 255);
+            this.SaveToFileButton.Location = new Point(12, 255);
             this.SaveToFileButton.Size = new Size(95, 23);
             this.SaveToFileButton.Click += new EventHandler(this.SaveToFileButton_Click);
-            this.LoadFromFileButton.Name = "LoadFromFileButton";
-            this.LoadFromFileButton.Text = "Load from file";
-            this.LoadFromFileButton.Location = new Point(214, 255);
-            this.LoadFromFileButton.Size = new Size(95, 23);
-            this.LoadFromFileButton.Click += new EventHandler(this.LoadFromFileButton_Click);
             this.WriteToDeviceButton.Name = "WriteToDeviceButton";
             this.WriteToDeviceButton.Text = "Write to device";
             this.WriteToDeviceButton.Location = new Point(315, 255);
@@ -315,9 +279,7 @@ namespace CompactPlusConnect.CTRatio
             this.Controls.Add(this.TeachInPointButton);
             this.Controls.Add(this.StatusLabel);
             this.Controls.Add(this.PointsDataGridView);
-            this.Controls.Add(this.RemovePointButton);
             this.Controls.Add(this.SaveToFileButton);
-            this.Controls.Add(this.LoadFromFileButton);
             this.Controls.Add(this.WriteToDeviceButton);
             this.Controls.Add(this.CloseButton);
             this.CancelButton = this.CloseButton;

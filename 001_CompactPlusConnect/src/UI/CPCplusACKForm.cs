@@ -12,10 +12,6 @@ namespace CompactPlusConnect.UI
     /// </summary>
     public partial class CPCplusACKForm : Form
     {
-        public CPCplusACKForm() : this("", false)
-        {
-        }
-
         public CPCplusACKForm(string instanceName, bool setup)
         {
             InitializeComponent();

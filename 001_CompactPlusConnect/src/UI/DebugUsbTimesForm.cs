@@ -12,10 +12,6 @@ namespace CompactPlusConnect.UI
     {
         private readonly DataCollector dataCollector;
 
-        public DebugUsbTimesForm() : this(null)
-        {
-        }
-
         public DebugUsbTimesForm(DataCollector dataCollector)
         {
             InitializeComponent();

@@ -52,7 +52,6 @@ namespace CompactPlusConnect.UI
             this.ShowInTaskbar = false;
             this.TopMost = true;
             this.Resize += new System.EventHandler(this.FloatingTemperatureForm_Resize);
-            this.Move += new System.EventHandler(this.FloatingTemperatureForm_Move);
             this.ResumeLayout(false);
         }
 

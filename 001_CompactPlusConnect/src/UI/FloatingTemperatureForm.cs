@@ -7,31 +7,28 @@ namespace CompactPlusConnect.UI
 {
     /// <summary>
     /// A small window that shows the current value of one graph in large digits, e.g. on a second
-    /// screen. Its place, size and state are kept in the descriptor, which State stores in the
-    /// preferences so the window comes back where it was.
+    /// screen. It opens where the descriptor says (State keeps the place in the preferences).
     /// </summary>
     public partial class FloatingTemperatureForm : Form
     {
-        public GraphName Graph { get; private set; }
-        public FloatingTemperatureFormDescriptor Descriptor { get; private set; }
-
-        public FloatingTemperatureForm() : this(GraphName.TProc, new FloatingTemperatureFormDescriptor())
-        {
-        }
+        private readonly GraphName graph;
 
         public FloatingTemperatureForm(GraphName graph, FloatingTemperatureFormDescriptor descriptor)
         {
             InitializeComponent();
             ApplyLanguage();
-            Graph = graph;
-            Descriptor = descriptor;
+            this.graph = graph;
             Text = graph.GetLocalString();
             NameLabel.Text = graph.GetLocalString();
 
-            if (descriptor.Size.Width > 0 && descriptor.Size.Height > 0)
+            // A window never placed before opens where it was asked for (DataCollector.OpenTemperatureWindow).
+            if (descriptor.Location != Point.Empty)
             {
                 StartPosition = FormStartPosition.Manual;
                 Location = descriptor.Location;
+            }
+            if (descriptor.Size.Width > 0 && descriptor.Size.Height > 0)
+            {
                 Size = descriptor.Size;
                 if (descriptor.WindowState != FormWindowState.Minimized)
                     WindowState = descriptor.WindowState;
@@ -72,7 +69,7 @@ namespace CompactPlusConnect.UI
         public void OnCurrentValuesUpdated(Dictionary<GraphName, string> values)
         {
             string value;
-            if (values != null && values.TryGetValue(Graph, out value))
+            if (values != null && values.TryGetValue(graph, out value))
                 SetValue(value);
         }
 
@@ -86,24 +83,6 @@ namespace CompactPlusConnect.UI
         private void FloatingTemperatureForm_Resize(object sender, EventArgs e)
         {
             ScaleValueFont();
-            StoreDescriptor();
-        }
-
-        private void FloatingTemperatureForm_Move(object sender, EventArgs e)
-        {
-            StoreDescriptor();
-        }
-
-        private void StoreDescriptor()
-        {
-            if (Descriptor == null)
-                return;
-            Descriptor.WindowState = WindowState;
-            if (WindowState == FormWindowState.Normal)
-            {
-                Descriptor.Location = Location;
-                Descriptor.Size = Size;
-            }
         }
     }
 }

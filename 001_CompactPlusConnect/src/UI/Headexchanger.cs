@@ -45,7 +45,7 @@ namespace CompactPlusConnect.UI
         /// <summary>
         /// The folder of the head calibration files (below the settings folder).
         /// </summary>
-        public static string CalibrationFolder
+        private static string CalibrationFolder
         {
             get { return Path.Combine(State.Get().SettingsFolder, "HeadCalibration"); }
         }
@@ -261,7 +261,7 @@ namespace CompactPlusConnect.UI
         /// Saves the device's calibration as &lt;head serial number&gt;.cal in the calibration folder,
         /// writes the new one and lets the device take it over. Returns the saved file.
         /// </summary>
-        public static string ExchangeCalibration(CTxMDevice device, CTv2CalibrationData calibration)
+        private static string ExchangeCalibration(CTxMDevice device, CTv2CalibrationData calibration)
         {
             CTv2CalibrationData old = ReadCalibrationFromDevice(device);
             Directory.CreateDirectory(CalibrationFolder);
@@ -272,7 +272,7 @@ namespace CompactPlusConnect.UI
             return backup;
         }
 
-        public static CTv2CalibrationData ReadCalibrationFromDevice(CTxMDevice device)
+        private static CTv2CalibrationData ReadCalibrationFromDevice(CTxMDevice device)
         {
             CTv2CalibrationData data = new CTv2CalibrationData(device.ReadCalibration(HeadCalibrationCommands.ModelWord));
             data.HeadSerialNumber = (int)device.ReadCalibration(HeadCalibrationCommands.HeadSerialNumber);
@@ -304,7 +304,7 @@ namespace CompactPlusConnect.UI
             return data;
         }
 
-        public static void WriteCalibrationToDevice(CTxMDevice device, CTv2CalibrationData data)
+        private static void WriteCalibrationToDevice(CTxMDevice device, CTv2CalibrationData data)
         {
             device.WriteCalibration(HeadCalibrationCommands.ModelWord, data.ModelWord);
             device.WriteCalibration(HeadCalibrationCommands.HeadSerialNumber, (uint)data.HeadSerialNumber);

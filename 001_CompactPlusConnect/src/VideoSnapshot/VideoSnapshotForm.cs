@@ -80,7 +80,7 @@ namespace CompactPlusConnect.VideoSnapshot
         /// Replaces every known command of the layout by the collector's text for it; unknown
         /// commands stay as they are written.
         /// </summary>
-        public static string ComposeText(string layout, DelegateExecuteStringCommand executeCommand, byte[] burstData)
+        private static string ComposeText(string layout, DelegateExecuteStringCommand executeCommand, byte[] burstData)
         {
             if (string.IsNullOrEmpty(layout) || executeCommand == null)
             {

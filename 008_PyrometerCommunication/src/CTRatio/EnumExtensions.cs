@@ -12,7 +12,7 @@ namespace PyrometerCommunication.CTRatio
         /// <returns>If is an output or an alarm <c>false</c> otherwise <c>true</c>.</returns>
         public static bool IsInput(this IOPinFunction function)
         {
-            // Only Alarm, EmissivityAnalog and SlopeAnalog count as non-inputs. Every other
+            // Only Alarm, AnalogEmissivity and AnalogSlope count as non-inputs. Every other
             // IOPinFunction value, including any added to the enum later, is treated as an input.
             return function == IOPinFunction.Alarm || function == IOPinFunction.AnalogEmissivity || function == IOPinFunction.AnalogSlope ? false : true;
         }

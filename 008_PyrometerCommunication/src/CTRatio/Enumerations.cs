@@ -146,8 +146,7 @@ namespace PyrometerCommunication.CTRatio
         LaserOnLow = 0x0B,
         LaserOnHigh = 0x0C,
         SRMerror_no = 0x0D,
-        SRMerror_nc = 0x0E,
-        UserParameter = UncommittedValue
+        SRMerror_nc = 0x0E
     }
 
     public enum ProcessSource

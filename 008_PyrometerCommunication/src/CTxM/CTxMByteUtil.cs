@@ -45,7 +45,7 @@ namespace PyrometerCommunication.CTxM
                 Emission = ByteUtil.BytesToDouble1000(ByteUtil.GetTwoBytes(bytes, 1)),
                 AL2Source = ByteUtil.BytesToEnum<Source>(ByteUtil.GetTwoBytes(bytes, 3)),
                 Threshold = ByteUtil.BytesToTemperature(ByteUtil.GetTwoBytes(bytes, 5)),
-                Hysteresis = ByteUtil.BytesToDouble10(ByteUtil.GetTwoBytes(bytes, 7)),
+                Hysteresis = ByteUtil.BytesToDouble1000(ByteUtil.GetTwoBytes(bytes, 7)),
                 Active = ByteUtil.BytesToBool(ByteUtil.GetSubArray(bytes, 9, 1)),
                 DifferenceMode = (Devices.DifferenceMode)bytes[10],
                 Normally = (Devices.Normally)bytes[11]
@@ -62,7 +62,7 @@ namespace PyrometerCommunication.CTxM
             ByteUtil.Copy(result, 1, ByteUtil.Double1000ToBytes(entry.Emission));
             ByteUtil.Copy(result, 3, ByteUtil.EnumToBytes(entry.AL2Source));
             ByteUtil.Copy(result, 5, ByteUtil.TemperatureToBytes(entry.Threshold));
-            ByteUtil.Copy(result, 7, ByteUtil.Double10ToBytes(entry.Hysteresis));
+            ByteUtil.Copy(result, 7, ByteUtil.Double1000ToBytes(entry.Hysteresis));
             result[9] = (byte)(entry.Active ? 1 : 0);
             result[10] = (byte)entry.DifferenceMode;
             result[11] = (byte)entry.Normally;

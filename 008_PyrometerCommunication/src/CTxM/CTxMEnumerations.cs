@@ -139,7 +139,6 @@ namespace PyrometerCommunication.CTxM
         WindowsReflectedRadiation,
         Invalid = None,
         EMMS = AnalogEmissivity,
-        UserParameter = UncommittedValue,
         PC = ObjectReflectedRadiation,
         SC = BackgroundRadiation,
         WC = WindowsReflectedRadiation

@@ -35,7 +35,7 @@ namespace PyrometerCommunication.Devices
         }
 
         /// <summary>
-        /// Name and serial number, usable as a file name, e.g. "CT ratio_12345".
+        /// Name and serial number, usable as a file name, e.g. "RATIO 2C STANDIN_12345".
         /// </summary>
         public string GetUniqueName()
         {

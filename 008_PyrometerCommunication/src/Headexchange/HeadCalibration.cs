@@ -16,18 +16,18 @@ namespace PyrometerCommunication.Headexchange
     /// </summary>
     public static class HeadCalibrationCommands
     {
-        public static readonly ByteConverter<float> FloatConverter = new ByteConverter<float>(
+        private static readonly ByteConverter<float> FloatConverter = new ByteConverter<float>(
             bytes => BitConverter.ToSingle(BigEndian(bytes.Take(4).ToArray()), 0),
             value => BigEndian(BitConverter.GetBytes(value)), "FloatConverter");
 
-        public static readonly ByteConverter<float[]> QuadrupleConverter = new ByteConverter<float[]>(
+        private static readonly ByteConverter<float[]> QuadrupleConverter = new ByteConverter<float[]>(
             bytes => Enumerable.Range(0, 4).Select(i => FloatConverter.FromBytes(bytes.Skip(i * 4).Take(4).ToArray())).ToArray(),
             values => values.SelectMany(FloatConverter.ToBytes).ToArray(), "QuadrupleConverter");
 
         /// <summary>
         /// ASCII, padded with zeros to 16 bytes.
         /// </summary>
-        public static readonly ByteConverter<string> ModelStringConverter = new ByteConverter<string>(
+        private static readonly ByteConverter<string> ModelStringConverter = new ByteConverter<string>(
             bytes => Encoding.ASCII.GetString(bytes).TrimEnd('\0'),
             text => Encoding.ASCII.GetBytes((text ?? string.Empty).PadRight(16, '\0').Substring(0, 16)), "ModelStringConverter");
 
