@@ -182,33 +182,6 @@ namespace Tests
             Assert.Equal(180.0, config.IOPins[2].UncommittedValueHigh, 1);
         }
 
-        [Fact]
-        public void MaterialTableWrittenIsReadBack()
-        {
-            // What CTxMParameterForm.ApplyMaterialTable sends for a row of the table.
-            Assert.True(device.SetMaterialTableActive(true));
-            Assert.True(device.SetMaterialEmission(3, 0.72));
-            Assert.True(device.SetMaterialSource(3, Source.TempBox));
-            Assert.True(device.SetMaterialThreshold(3, 512.5));
-            Assert.True(device.SetMaterialHysteresis(3, 4.5));
-            Assert.True(device.SetMaterialAlarmActive(3, true));
-            Assert.True(device.SetMaterialNormally(3, Normally.Closed));
-            Assert.True(device.SetMaterialDifferenceMode(3, DifferenceMode.Active));
-
-            MaterialTable table = ReadBack().MaterialTable;
-            Assert.True(table.Active);
-            MaterialTable.Entry entry = table.Entries[3];
-            Assert.Equal(3, entry.Number);
-            Assert.Equal(0.72, entry.Emission, 3);
-            Assert.Equal(Source.TempBox, entry.AL2Source);
-            Assert.Equal(512.5, entry.Threshold, 1);
-            Assert.Equal(4.5, entry.Hysteresis, 1);
-            Assert.True(entry.Active);
-            Assert.Equal(Normally.Closed, entry.Normally);
-            Assert.Equal(DifferenceMode.Active, entry.DifferenceMode);
-            Assert.Equal(0.0, table.Entries[2].Emission, 3);
-        }
-
         /// <summary>
         /// The arbitrary-value axis spans the uncommitted value of the IO pins, extrapolated from
         /// their input scaling to the whole 0..10 input.

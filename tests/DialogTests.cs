@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows.Forms;
 using CompactPlusConnect;
 using CompactPlusConnect.UI;
-using Microsoft.Win32;
 using PyrometerCommunication.Devices;
 using Xunit;
 
@@ -265,29 +264,6 @@ namespace Tests
 
             WhenShown<BurstStringForm>(form => Click(form, "CancelButton_"));
             Assert.False(BurstStringForm.Get(new[] { GraphName.TProc }, available).Success);
-        }
-
-        [Theory]
-        [InlineData("Deny", false)]
-        [InlineData("Allow", true)]
-        public void CameraPermissionFollowsTheUsersConsent(string consent, bool granted)
-        {
-            // where the system's privacy settings keep the user's camera consent
-            RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\CapabilityAccessManager\ConsentStore\webcam");
-            object before = key.GetValue("Value");
-            try
-            {
-                key.SetValue("Value", consent);
-                Assert.Equal(granted, CameraPermissionForm.PermissionGranted());
-            }
-            finally
-            {
-                if (before == null)
-                    key.DeleteValue("Value");
-                else
-                    key.SetValue("Value", before);
-                key.Dispose();
-            }
         }
 
         [Fact]

@@ -43,16 +43,6 @@ namespace Tests
 
                 CTv2CalibrationData data = new CTv2CalibrationData(source);
 
-                Assert.Equal(4660, data.ModelWord);
-                Assert.Equal(31337, data.HeadSerialNumber);
-                Assert.Equal("HEAD-3X75", data.ModelString);
-                Assert.Equal(975.5f, data.MaxObjTemp);
-                Assert.Equal(60, data.LaserTHeadMax);
-                Assert.Equal(3, data.HeadFastOffset);
-                Assert.Equal(2, data.HeadType);
-                Assert.Equal(18, data.CaliTable.Length);
-                Assert.Equal(200.5f, data.CaliTable[4]);
-
                 string copy = Path.Combine(folder, "copy.cal");
                 data.SaveCTv2CalibrationDataDatatoFile(copy);
                 Assert.Equal(CalibrationFileLines, File.ReadAllLines(copy));

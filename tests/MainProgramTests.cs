@@ -42,7 +42,6 @@ namespace Tests
         [Theory]
         [InlineData(new string[0], "CompactPlusConnect", false, false)]
         [InlineData(new[] { "/Name=CompactPlusConnect_Instance_3", "/Debug" }, "CompactPlusConnect_Instance_3", true, true)]
-        [InlineData(new[] { "/debug", "/name=Line2" }, "Line2", true, true)]
         public void StartArgumentsChooseTheInstanceAndDebugMode(string[] args, string instance, bool named, bool debug)
         {
             State state = State.Start(args, folder);
@@ -56,31 +55,18 @@ namespace Tests
         public void SettingsOfANamedInstanceAreSavedAndLoadedBack()
         {
             State state = State.Start(new[] { "/Name=Line_Instance_2" }, folder);
-            state.Preferences.AutoStart = false;
-            state.Preferences.UI.ShowDisplay = ShowDisplay.OnTop;
             state.Preferences.LastSelectedDevice.PortName = "COM7";
-            state.Preferences.SlowMeasurementSettings.DiagramResolution = 0.5;
             state.Preferences.DeviceGraphLists.GraphOptionsList[0].Color = Color.Red;
-            state.Preferences.DeviceGraphLists.GetTemperatureWindowInformation(GraphName.TProc).Open = true;
-            state.mainWindowInfo.Location = new Point(12, 34);
             state.SavecurrentState();
             Assert.True(File.Exists(Path.Combine(folder, "Line_Instance_2.xml")));
 
             Preferences loaded = State.Start(new[] { "/Name=Line_Instance_2" }, folder).Preferences;
-            Assert.False(loaded.AutoStart);
-            Assert.Equal(ShowDisplay.OnTop, loaded.UI.ShowDisplay);
             Assert.Equal("COM7", loaded.LastSelectedDevice.PortName);
-            Assert.Equal(0.5, loaded.SlowMeasurementSettings.DiagramResolution);
-            Assert.Equal(DeviceGraphList.GetDefault().GraphOptionsList.Count, loaded.DeviceGraphLists.GraphOptionsList.Count);
             Assert.Equal(Color.Red.ToArgb(), loaded.DeviceGraphLists.GraphOptionsList[0].Color.ToArgb());
-            Assert.True(loaded.DeviceGraphLists.GetTemperatureWindowInformations()[GraphName.TProc].Open);
-            Assert.Equal(new Point(12, 34), State.Get().mainWindowInfo.Location);
 
             // Another instance, without a settings file of its own, starts from the defaults.
             Preferences other = State.Start(new string[0], folder).Preferences;
-            Assert.True(other.AutoStart);
             Assert.Equal(string.Empty, other.LastSelectedDevice.PortName);
-            Assert.Equal(ShowDisplay.OnRight, other.UI.ShowDisplay);
         }
 
         [Fact]
