@@ -351,7 +351,7 @@ namespace CompactPlusConnect
     public byte[] GraphNamesToBurstString(GraphName[] names)
     {
       // The burst string is always 20 bytes. Slots that are not used stay 0, which ends decoding
-      // in BurstStringToGraphNames when None is 0. Passing more than 20 names throws.
+      // in BurstStringToGraphNames. Passing more than 20 names throws.
       byte[] burstString = new byte[20];
       for (int i = 0; i < names.Length; ++i)
       {

@@ -164,8 +164,9 @@ namespace CompactPlusConnect
                 display.AddDisplay(displayValue, graphOptions);
             }
 
-            // This handler is subscribed on every call and never unsubscribed here, so each call
-            // adds one more subscription to CurrentValuesUpdated.
+            // Both panels are unsubscribed first, so only the chosen one is subscribed, once.
+            CurrentValuesUpdated -= rightPanel.OnCurrentValuesUpdated;
+            CurrentValuesUpdated -= topPanel.OnCurrentValuesUpdated;
             CurrentValuesUpdated += display.OnCurrentValuesUpdated;
 
             SetVideoShow();
@@ -649,9 +650,10 @@ namespace CompactPlusConnect
                 }
 
                 // If the user asks the launch to stop while it waits, this returns before a new
-                // process is started and without clearing LaunchCPCplusProcess_ON.
+                // process is started; LaunchCPCplusProcess_ON is cleared, as the shutdown waits on it.
                 if (LaunchCPCplusProcess_AskforOff == true)  //just in case, that the user change his mind while waiting to release USB-interface e.g
                 {
+                    LaunchCPCplusProcess_ON = false;
                     return;
                 }
             }

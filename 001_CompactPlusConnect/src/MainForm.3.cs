@@ -623,8 +623,8 @@ namespace CompactPlusConnect
         private void diagramToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             ShowDiagram(diagramToolStripMenuItem1.Checked);
-            // Changing the width by one pixel and back forces a relayout after the splitter panel
-            // is collapsed or expanded.
+            // Changing the width by one pixel and back forces a relayout after the diagram is
+            // shown or hidden.
             this.Width = this.Width + 1;
             this.Width = this.Width - 1;
         }
@@ -633,9 +633,6 @@ namespace CompactPlusConnect
         {
             State.Get().Preferences.UI.ShowDiagram = showDiagram;
             fastDiagram.Visible= showDiagram ;
-            // The collapse state always follows the menu item, even when this is called from the
-            // context menu item with a different check state.
-            this.diagramSplitContainer.Panel2Collapsed = this.diagramToolStripMenuItem1.Checked;
         }
         private void toolStripMenuItem9_Click(object sender, EventArgs e)
         {

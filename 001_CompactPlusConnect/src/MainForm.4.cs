@@ -60,9 +60,9 @@ namespace CompactPlusConnect
             string defaultFileName = Path.GetDirectoryName(Application.ExecutablePath)
                 + "\\" + dataCollector.GetType().Name + "DataCollector.dat";
             oFD.FileName = defaultFileName;
-            // The dialog result is not checked; if the user cancels, FileName keeps the default
-            // name and the dump is still written there.
-            oFD.ShowDialog();
+            // On cancel nothing is written.
+            if (oFD.ShowDialog() != DialogResult.OK)
+                return;
             string fileName = oFD.FileName;
 
             // delete existing file with the name
@@ -108,9 +108,9 @@ namespace CompactPlusConnect
                     sw.WriteLine(
                         time.ToString("ssffffff")  + "\t"
                         + (time - lastTimeDiff).ToString("ssffffff") + "\t" + dataString);
-                    // The first row's interval is measured from a zero TimeSpan, so it equals that
-                    // row's absolute time and is usually the largest interval recorded.
-                    maxDiff.add(time - lastTimeDiff);
+                    // The first row has no row before it, so it gives no interval.
+                    if (lastTimeDiff != TimeSpan.Zero)
+                        maxDiff.add(time - lastTimeDiff);
                     lastTimeDiff = time;
                 }
 
@@ -134,7 +134,8 @@ namespace CompactPlusConnect
                     sw.WriteLine(
                         time.ToString("ssffffff") + "\t"
                         + (time - lastTimeDiff).ToString("ssffffff") + "\t" + dataString);
-                    maxDiff.add(time - lastTimeDiff);
+                    if (lastTimeDiff != TimeSpan.Zero)
+                        maxDiff.add(time - lastTimeDiff);
                     lastTimeDiff = time;
                 }
                 sw.WriteLine("Max Time Diff: " + maxDiff.ToString());
@@ -288,14 +289,14 @@ namespace CompactPlusConnect
         }
         private void configureBurstStringToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // Both menu entries open the same burst string configuration; each throws when no
-            // collector exists.
-            dataCollector.ConfigureBurstString();
+            // Both menu entries open the same burst string configuration; without a collector
+            // they do nothing.
+            dataCollector?.ConfigureBurstString();
         }
 
         private void burstModeToolStripMenuItem_Click_1(object sender, EventArgs e)
         {
-            dataCollector.ConfigureBurstString();
+            dataCollector?.ConfigureBurstString();
         }
 
         private void toolStripMenuItem16_Click(object sender, EventArgs e)
@@ -405,7 +406,7 @@ namespace CompactPlusConnect
                 // The graph is stopped before the exchanger takes over the collector.
                 StopGraph();
                 AboutForm aboutform=
-                new AboutForm(Corporate.ApplicationName, Corporate.DownloadURL,Corporate.SoftwareUpdateURL,Corporate.SoftwareUpdateURL);
+                new AboutForm(Corporate.ApplicationName, Corporate.DownloadURL,Corporate.CheckURL,Corporate.SoftwareUpdateURL);
                 aboutform.InstallCallback(
                new AboutForm.CommandReceiver(CommandReceiver_AboutForm));
 
@@ -914,9 +915,8 @@ namespace CompactPlusConnect
             newInstancename=filetag + "_Instance_" + new Random().Next(100, 999);
 
             var m_dir = new DirectoryInfo(Path.Combine(APPDATAdir, filetag));
-            // This throws if the settings folder does not exist.
             var filesOnly = m_dir.GetFiles("*.xml");
-            int[] SuffixArray = new int[filesOnly.Length];
+            int[] SuffixArray = new int[Math.Max(filesOnly.Length, 1)];
             bool xmlInstanceidentifier_ok=true;
             int i=0;
             for (i=0; i<filesOnly.Length; i++)
@@ -950,7 +950,7 @@ namespace CompactPlusConnect
             {
                 // Sorting then reversing puts the largest suffix first; the new name gets that
                 // value plus one. Files without digits leave 0 entries, and with no xml files at
-                // all SuffixArray[0] throws.
+                // all the one 0 entry gives "_Instance_1".
                 Array.Sort(SuffixArray);
                 Array.Reverse(SuffixArray);
                 newInstancename=filetag+"_Instance_"+(SuffixArray[0]+1);

@@ -323,9 +323,7 @@ namespace CompactPlusConnect
             }
 
 
-            // Languages must be loaded and applied before the title is composed below, because
-            // ApplyLanguage also rewrites Text and would otherwise drop the instance name appended
-            // afterwards.
+            // Languages must be loaded and applied before the title is composed below.
             InitLanguages(State.Get().Preferences.languageFileName);
             ApplyLanguage();
 
@@ -521,9 +519,12 @@ namespace CompactPlusConnect
 
             string productVersion = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).ProductVersion;
             productVersion = productVersion.Substring(0, productVersion.LastIndexOf("."));
-            // This resets the title to name and version only; any instance name appended in the
-            // constructor is lost once the language is applied.
+            // The title keeps the instance name of a /Name start, as the constructor sets it.
             Text = Corporate.ApplicationName + " " + productVersion;
+            if (State.Get().userdefinedInstanceNameStart)
+            {
+                Text += " " + State.Get().currentUserSettingsXMLfileName;
+            }
 
             Dictionary<string, ToolStripMenuItem> dic = new Dictionary<string, ToolStripMenuItem>();
             State.GetToolStripMenuItems(dic, GraphContextMenuStrip);
@@ -618,6 +619,8 @@ namespace CompactPlusConnect
             ShowToolBarCaptions(uiPrefs.ShowToolBarCaptions);
             statusStrip1.Visible = uiPrefs.ShowStatusBar;
             fastDiagram.Visible = uiPrefs.ShowDiagram;
+            ShowTitle(uiPrefs.ShowTitle);
+            AlwaysOnTop(uiPrefs.AlwaysOnTop);
             // show & hide of DisplayPanel in office-look
             diagramSplitContainer.Panel2Collapsed = (uiPrefs.ShowDisplay == ShowDisplay.OnTop);
             diagramSplitContainer.SplitterDistance = uiPrefs.DiagramSplitContainer_SplitterDistance;
@@ -909,9 +912,7 @@ namespace CompactPlusConnect
                 return;
             }
             
-            // The text inside the quotes is one literal, so the embedded "); // in 5 sec..." is
-            // printed as part of the message rather than acting as a comment.
-            SetText("Reconnecting known device...); // in 5 sec...");
+            SetText("Reconnecting known device...");
             // Set before SelectDefaultDevice so that a reconnection does not launch the next
             // application instance a second time.
             SuppressAutoStartNextInstance = true;
