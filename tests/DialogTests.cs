@@ -158,12 +158,14 @@ namespace Tests
         public void PeaksPerSecondsGivesTheDiagramTheSlotOfTheSourceInTheCollectorsOrder()
         {
             // The diagram numbers the graphs in the order the collector reads them
-            // (MainForm.UpdateGraphs_Finalizer), which is not the order of the graph options.
+            // (MainForm.UpdateGraphs_Finalizer), which is not the order of the graph options;
+            // MainForm passes the device only.
             var device = new PyrometerCommunication.CTRatio.RatioDevice(new LoopbackCommunicator(), CommunicationInterface.CDC);
-            GraphName[] read = new CompactPlusConnect.CTRatio.RatioDataCollector(device).GetMaxGraphNames();
+            var collector = new CompactPlusConnect.CTRatio.RatioDataCollector(device);
+            GraphName[] read = collector.GetMaxGraphNames();
             State.Get().Preferences.DeviceGraphLists.Update(read);
 
-            using (var form = Shown(new PeaksPerSecondsForm(device, read)))
+            using (var form = Shown(new PeaksPerSecondsForm(device)))
             {
                 var source = Find<ComboBox>(form, "SourceComboBox");
                 source.SelectedIndex = source.Items.IndexOf(GraphName.Attenuation.GetLocalString());
@@ -172,6 +174,8 @@ namespace Tests
 
             Assert.Equal(GraphName.Attenuation, State.Get().Preferences.UI.PeaksPerSecond.Source);
             Assert.Equal(Array.IndexOf(read, GraphName.Attenuation), State.Get().Preferences.UI.PeaksPerSecond.SourceindexforFastDiagram);
+            // The running collector keeps the bursts of its device.
+            Assert.Same(collector, ((LoopbackCommunicator)device.comm).Burst.Target);
         }
 
         [Theory]

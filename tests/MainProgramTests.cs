@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -81,6 +82,48 @@ namespace Tests
             Assert.True(other.AutoStart);
             Assert.Equal(string.Empty, other.LastSelectedDevice.PortName);
             Assert.Equal(ShowDisplay.OnRight, other.UI.ShowDisplay);
+        }
+
+        [Fact]
+        public void OnAFirstRunTheFolderAddInstanceScansHasNoSettingsFile()
+        {
+            // Devices > Add instance numbers the new instance after the *.xml files in
+            // <application data>\<app>; with none there, it is <app>_Instance_1. Mono takes the
+            // application data from XDG_CONFIG_HOME.
+            string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
+            try
+            {
+                State state = State.Start(new string[0]);
+                string scanned = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), state.currentApplicationNameforInstanceUserSettings);
+                Assert.Empty(Directory.GetFiles(scanned, "*.xml"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+            }
+        }
+
+        [Fact]
+        public void TheProgramLogsASettingsFileItCannotReadAndMakesTheSnapshotFolder()
+        {
+            // Mono takes the application data from XDG_CONFIG_HOME and the documents from HOME.
+            string settings = Path.Combine(folder, "config", "CompactPlusConnect");
+            Directory.CreateDirectory(settings);
+            File.WriteAllText(Path.Combine(settings, "Line2.xml"), "<SavedOptions>");
+            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CompactPlusConnect.exe") + "\" /Name=Line2") { UseShellExecute = false };
+            start.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(folder, "config");
+            start.EnvironmentVariables["HOME"] = Path.Combine(folder, "home");
+            using (Process program = Process.Start(start))
+            {
+                // Here it ends at the main window, which needs WPF.
+                if (!program.WaitForExit(60000))
+                    program.Kill();
+            }
+
+            Assert.Contains("Line2.xml could not be read", File.ReadAllText(Path.Combine(settings, "CompactPlusConnect.log")));
+            // SetVideoShow's write test on a fresh machine needs the default snapshot folder.
+            Assert.True(Directory.Exists(Path.Combine(folder, "home", "CompactPlusConnect", "Snapshots")));
         }
 
         [Fact]

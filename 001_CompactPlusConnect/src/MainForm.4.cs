@@ -329,7 +329,7 @@ namespace CompactPlusConnect
         private void configurePeaksPerSecondsToolStripMenuItem_Click(object sender, EventArgs e)
         {
             PeaksPerSecondsForm peaksPerSecondsForm = new PeaksPerSecondsForm(
-                dataCollector.GetDevice(), dataCollector.GetMaxGraphNames());
+                dataCollector.GetDevice());
             // Changes made in the dialog are applied to the fast diagram at once through this
             // event, before the dialog is closed with OK.
             peaksPerSecondsForm.ValueChanged_Ext+=UpdatePeakspersecondSetup_FastDiagarm;

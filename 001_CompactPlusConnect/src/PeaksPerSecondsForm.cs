@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Pyro;
+using PyrometerCommunication.CTRatio;
+using PyrometerCommunication.CTxM;
 using PyrometerCommunication.Devices;
 
 namespace CompactPlusConnect
@@ -28,9 +31,7 @@ namespace CompactPlusConnect
         {
         }
 
-        /// <param name="diagramGraphs">The graphs in the order the diagram numbers them (the collector's
-        /// reading order, MainForm.UpdateGraphs_Finalizer); without it, the order of the graph options.</param>
-        public PeaksPerSecondsForm(Device device, GraphName[] diagramGraphs = null)
+        public PeaksPerSecondsForm(Device device)
         {
             InitializeComponent();
             ApplyLanguage();
@@ -41,6 +42,7 @@ namespace CompactPlusConnect
 
             // The sources are the graphs the diagram draws, with the slot index it gives them.
             sourceIndexes = State.Get().Preferences.DeviceGraphLists.GetActiveGraphIndexes();
+            GraphName[] diagramGraphs = DiagramGraphs(device);
             if (diagramGraphs != null)
                 sourceIndexes = diagramGraphs.Where(sourceIndexes.ContainsKey).Select((name, slot) => new { name, slot }).ToDictionary(g => g.name, g => g.slot);
             sources = sourceIndexes.Keys.ToList();
@@ -62,6 +64,29 @@ namespace CompactPlusConnect
             FormUtil.SetNumericUpDown(FactorNumericUpDown, pps.Factor);
             UnitTextBox.Text = pps.Unit;
             loading = false;
+        }
+
+        /// <summary>
+        /// The graphs in the order the diagram numbers them: the order a collector of the device's
+        /// family reads them in (MainForm.UpdateGraphs_Finalizer); null without a device, which
+        /// leaves the order of the graph options. The collector is made for a copy of the device
+        /// on an idle link, since a collector takes over the bursts of its device.
+        /// </summary>
+        private static GraphName[] DiagramGraphs(Device device)
+        {
+            var idle = new CommunicatorCDC(null, null);
+            if (device is RatioDevice ratio)
+            {
+                var copy = new RatioDevice(idle, ratio.communicationInterface) { ratioConfiguration = ratio.ratioConfiguration };
+                return new CTRatio.RatioDataCollector(copy).GetMaxGraphNames();
+            }
+            if (device is CTxMDevice ctxm)
+            {
+                var copy = new CTxMDevice(idle, ctxm.communicationInterface) { ctxMConfiguration = ctxm.ctxMConfiguration };
+                copy.Info.FirmwareRevision = ctxm.Info.FirmwareRevision;
+                return new CTxM.CTxMDataCollector(copy).GetMaxGraphNames();
+            }
+            return null;
         }
 
         private void ApplyLanguage()

@@ -20,7 +20,19 @@ namespace CompactPlusConnect
             Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
             AppDomain.CurrentDomain.UnhandledException += ErrorHandler.CurrentDomain_UnhandledException;
 
-            State state = State.Start(args);
+            // The log is set up before the settings file is read, and again with the Debug
+            // setting read from it.
+            State state = State.Start(args, null, ConfigureLog);
+            ConfigureLog(state);
+            LogManager.GetCurrentClassLogger().Info("Start, instance " + state.currentUserSettingsXMLfileName);
+
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            RunMainForm();
+        }
+
+        private static void ConfigureLog(State state)
+        {
             var configuration = new LoggingConfiguration();
             configuration.AddRule(state.Preferences.Debug ? LogLevel.Debug : LogLevel.Info, LogLevel.Fatal,
                 new FileTarget("logfile")
@@ -31,11 +43,6 @@ namespace CompactPlusConnect
                     Layout = "${longdate} ${level:uppercase=true} [" + state.currentUserSettingsXMLfileName + "] ${logger} ${message} ${exception:format=tostring}",
                 });
             LogManager.Configuration = configuration;
-            LogManager.GetCurrentClassLogger().Info("Start, instance " + state.currentUserSettingsXMLfileName);
-
-            Application.EnableVisualStyles();
-            Application.SetCompatibleTextRenderingDefault(false);
-            RunMainForm();
         }
 
         /// <summary>

@@ -73,9 +73,10 @@ namespace CompactPlusConnect
         /// <summary>
         /// Builds the state from the start arguments (/Name=&lt;instance&gt;, /Debug): corporate
         /// settings, the instance's preferences and window position (or defaults), the language.
-        /// settingsFolder replaces the application-data folder (tests).
+        /// settingsFolder replaces the application-data folder (tests); configureLog is given the
+        /// state before its settings file is read, so that what the reading logs is kept.
         /// </summary>
-        public static State Start(string[] args, string settingsFolder = null)
+        public static State Start(string[] args, string settingsFolder = null, Action<State> configureLog = null)
         {
             string instanceName = null;
             bool debug = false;
@@ -92,7 +93,7 @@ namespace CompactPlusConnect
             }
 
             instance = new State(instanceName, debug, settingsFolder ?? Path.Combine(
-                Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ApplicationName));
+                Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ApplicationName), configureLog);
             Directory.CreateDirectory(instance.SettingsFolder);
             return instance;
         }
@@ -102,7 +103,7 @@ namespace CompactPlusConnect
             get { return typeof(State).Assembly.GetName().Name; }
         }
 
-        private State(string instanceName, bool debug, string settingsFolder)
+        private State(string instanceName, bool debug, string settingsFolder, Action<State> configureLog = null)
         {
             currentApplicationNameforInstanceUserSettings = ApplicationName;
             userdefinedInstanceNameStart = !string.IsNullOrEmpty(instanceName);
@@ -120,6 +121,7 @@ namespace CompactPlusConnect
                 return;
             }
 
+            configureLog?.Invoke(this);
             LoadSettings();
             if (debug)
             {

@@ -12,8 +12,24 @@ namespace CompactPlusConnect
     [SettingsSerializeAs(SettingsSerializeAs.Xml)]
     public class VidepSnapshotSettings
     {
-        public string FilePath { get; set; } = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), typeof(VidepSnapshotSettings).Assembly.GetName().Name, "Snapshots");
+        public string FilePath { get; set; } = DefaultFilePath();
+
+        /// <summary>
+        /// Documents\&lt;program&gt;\Snapshots, made here, so that the write test of SetVideoShow
+        /// finds it on a fresh machine; where it may not be made (controlled folder access), that
+        /// test reports it.
+        /// </summary>
+        private static string DefaultFilePath()
+        {
+            string path = Path.Combine(
+                Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), typeof(VidepSnapshotSettings).Assembly.GetName().Name, "Snapshots");
+            try
+            {
+                Directory.CreateDirectory(path);
+            }
+            catch (Exception) { }
+            return path;
+        }
 
         /// <summary>Folder of the snapshots of the diagram file on display (null while recording).</summary>
         public string FilePath_DiagramLoaded { get; set; }
