@@ -21,7 +21,7 @@ namespace Tests
     {
         /// <summary>
         /// Two tracks at 0.1 s resolution, filled row by row through Insert as LoadData does:
-        /// TProc 10..14 and Emissivity 50..54 at 0.0 .. 0.4 s.
+        /// TProc 612.3..616.3 and Emissivity 0.91..0.95 at 0.0 .. 0.4 s.
         /// </summary>
         private static DiagramControl Filled()
         {
@@ -31,8 +31,8 @@ namespace Tests
             diagram.Clear(0, 10, ScaleMode.Local);
             for (int i = 0; i < 5; i++)
             {
-                diagram.Insert(0, i * 0.1, 10 + i, null);
-                diagram.Insert(1, i * 0.1, 50 + i, null);
+                diagram.Insert(0, i * 0.1, 612.3 + i, null);
+                diagram.Insert(1, i * 0.1, 0.91 + i / 100.0, null);
             }
             return diagram;
         }
@@ -79,18 +79,18 @@ namespace Tests
         private static void SaveAndLoadText()
         {
             string first = Path.GetTempFileName(), second = Path.GetTempFileName();
-            Filled().SaveData(first, 1, DateTime.Now, "°C", "");
+            Filled().SaveData(first, 2, DateTime.Now, "°C", "");
             string[] rows = DataRows(first);
 
             Assert.Equal("[Connect DataFile][1.2]", File.ReadLines(first).First());
             Assert.Equal(5, rows.Length);
-            Assert.Equal(new[] { 14.0, 54.0 }, rows[4].Split('\t').Skip(1).Take(2)
+            Assert.Equal(new[] { 616.3, 0.95 }, rows[4].Split('\t').Skip(1).Take(2)
                 .Select(v => double.Parse(v.Replace(',', '.'), CultureInfo.InvariantCulture)));
 
             DiagramControl loaded = new DiagramControl { GraphCount = 2 };
             using (FileStream stream = File.OpenRead(first))
                 Assert.True(loaded.LoadData(stream, "°C"));
-            loaded.SaveData(second, 1, DateTime.Now, "°C", "");
+            loaded.SaveData(second, 2, DateTime.Now, "°C", "");
             Assert.Equal(rows, DataRows(second));
         }
 
@@ -103,6 +103,8 @@ namespace Tests
             Assert.True(Filled().SaveDataToBinary(first, start, ids));
             // version, start, 128 pad bytes, column count, 1, two IDs, then 5 rows of time + 2 values
             Assert.Equal(2 + 8 + 128 + 2 + 2 + 2 * 2 + 5 * (8 + 2 * 2), new FileInfo(first).Length);
+            // the first TProc, 612.3 (a float a little below it), as 6123 + 1000
+            Assert.Equal(7123, BitConverter.ToUInt16(File.ReadAllBytes(first), 2 + 8 + 128 + 2 + 2 + 2 * 2 + 8));
 
             DiagramControl loaded = new DiagramControl { GraphCount = 2 };
             loaded.CopyGraphProps(0, new DiagramControl.GraphProperties(), "TProc");

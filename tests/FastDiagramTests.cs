@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using FastDiagram;
@@ -39,12 +40,12 @@ namespace Tests
             }
 
             /// <summary>
-            /// As MainForm.UpdateGraphs and its finalizer: Y zoom offsets 2, TProc on the left axis,
-            /// Emissivity on the right one, then PeakDetector and Start.
+            /// As MainForm.UpdateGraphs and its finalizer: the preferences' Y zoom factors (1.0),
+            /// TProc on the left axis, Emissivity on the right one, then PeakDetector and Start.
             /// </summary>
             public void Start(int dataSize, bool stopWhenFull, Graph.AutorangeMode mode, bool emissivityVisible = true, bool peaks = false)
             {
-                Diagram.InitDefaultSetup(2, dataSize, stopWhenFull, 1.0, new[] { 2.0, 2.0 }, null);
+                Diagram.InitDefaultSetup(2, dataSize, stopWhenFull, 1.0, new[] { 1.0, 1.0 }, null);
                 Diagram.SpecifyGraphProperties(0, "T", "TProc", "°C", Color.Red, 2, 0, mode, true, 0, 1000);
                 Diagram.SpecifyGraphProperties(1, "E", "Emissivity", "", Color.Blue, 2, 1, mode, emissivityVisible, 0, 1);
                 Diagram.PeakDetector(peaks, 0, 50, 5, false);
@@ -143,8 +144,79 @@ namespace Tests
                 Assert.Equal(new[] { "TProc", "Emissivity" }, offline.Diagram.currentGraphDictionary.Keys);
                 offline.Diagram.SaveDataRequest(second, 1, DateTime.Now, "°C", "");
                 Assert.True(offline.WaitFor(1300));
+                // a file of an older version is refused
+                File.WriteAllLines(second + ".old", File.ReadLines(first, Encoding.Default).Select((l, i) => i == 0 ? "[Connect DataFile][1.0]" : l), Encoding.Default);
+                offline.Diagram.LoadDataRequest(second + ".old");
+                Assert.True(offline.WaitFor(10, t => t.Contains("can only be read")));
             }
             Assert.Equal(rows, DataRows(second));
+            // colours, widths, axes, units and visibility of the graphs
+            Assert.Equal(File.ReadLines(first, Encoding.Default).Where(l => l.StartsWith("Graph")), File.ReadLines(second, Encoding.Default).Where(l => l.StartsWith("Graph")));
+        }
+
+        /// <summary>
+        /// The pictures go beside the saved file, into a folder named after it; a diagram loaded
+        /// from such a file takes them from there when it is saved again.
+        /// </summary>
+        [Fact]
+        public void SavingALoadedDiagramCopiesItsPictures()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "FastDiagramTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "snapshots"));
+            File.WriteAllBytes(Path.Combine(folder, "snapshots", "s1.jpg"), new byte[] { 1, 2, 3 });
+            foreach (string name in new[] { "first", "second" })
+            {
+                using (LiveDiagram live = new LiveDiagram())
+                {
+                    // MainForm's picture folder of the preferences
+                    live.Diagram.GetSnapshotPath = (ref string path) => path = Path.Combine(folder, "snapshots");
+                    if (name == "first")
+                    {
+                        live.Start(1000, true, Graph.AutorangeMode.PerPackage);
+                        live.Feed(5, i => 20 + i);
+                        live.Diagram.AddData(new[] { 30.0, 0.5 }, DateTime.Now.Ticks, "s1");
+                        live.Feed(5, i => 20 + i);
+                        live.Diagram.Stop();
+                        live.Pump(300);
+                    }
+                    else
+                    {
+                        File.Delete(Path.Combine(folder, "snapshots", "s1.jpg"));
+                        live.Diagram.LoadDataRequest(Path.Combine(folder, "first.dat"));
+                        Assert.True(live.WaitFor(1400));
+                    }
+                    live.Diagram.SaveDataRequest(Path.Combine(folder, name + ".dat"), 1, DateTime.Now, "°C", "SnapshotRootFolder=\"" + name + "\"\n");
+                    Assert.True(live.WaitFor(1300));
+                }
+                Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(folder, name, "s1.jpg")));
+            }
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// The label of a grid line is the time the axis has there, also when the plot's width is
+        /// a whole number of grid cells (736 px: 8 cells of 92 px at 96 DPI).
+        /// </summary>
+        [Fact]
+        public void TimeLabelsOfTheGridLinesMatchTheAxis()
+        {
+            using (LiveDiagram live = new LiveDiagram())
+            {
+                live.Start(1000, true, Graph.AutorangeMode.PerPackage);
+                live.Pump(5000, () => Field<Rectangle>(live.Diagram, "currentGraphDrawingArea").Width > 0);
+                live.Form.Width += 736 - Field<Rectangle>(live.Diagram, "currentGraphDrawingArea").Width;
+                live.Feed(30, i => 20 + i);
+
+                Assert.Equal(736, Field<Rectangle>(live.Diagram, "currentGraphDrawingArea").Width);
+                Graph time = Field<Graph>(live.Diagram, "currentTimeGraph");
+                double cells = 736 / (time.AuxlineSpace_in_cm / 2.54 * Field<double>(live.Diagram, "dpi_X"));
+                Assert.Equal((time.PeakAmp_max - time.PeakAmp_min) / 1e7, time.div_as_Value_per_cm * cells, 6);
+            }
+        }
+
+        private static T Field<T>(FastDiagramControl diagram, string name)
+        {
+            return (T)typeof(FastDiagramControl).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(diagram);
         }
 
         [Fact]
@@ -204,8 +276,8 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(true, 497, 513)]
-        [InlineData(false, -12, 112)]
+        [InlineData(true, 499, 511)]
+        [InlineData(false, -10, 110)]
         public void AutoRangeAsTheMainProgramSetsIt(bool autoRange, double min, double max)
         {
             using (LiveDiagram live = new LiveDiagram())
@@ -214,7 +286,7 @@ namespace Tests
                 live.Feed(30, i => 500 + i % 11);
                 live.Pump(300);
 
-                Graph axis = ((Graph[])typeof(FastDiagramControl).GetField("currentOrdinateGraph", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(live.Diagram))[0];
+                Graph axis = Field<Graph[]>(live.Diagram, "currentOrdinateGraph")[0];
                 Assert.Equal(min, axis.PeakAmp_min, 6);
                 Assert.Equal(max, axis.PeakAmp_max, 6);
             }

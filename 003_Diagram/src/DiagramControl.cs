@@ -3394,7 +3394,7 @@ namespace Diagram
                     // track wins.
                     for (i = 0; i < GraphCount; i++)
                     {
-                        sw.Write(GetData(i, j, ref snapshotFilename).ToString("0.0") + "\t");
+                        sw.Write(GetData(i, j, ref snapshotFilename).ToString("F" + TemprangeDecimal) + "\t");
                         if (snapshotFilename != null)
                         {
                             snapshotName = snapshotFilename;
@@ -3549,7 +3549,7 @@ namespace Diagram
                     {
                         // Stored as value × 10 + 1000. Example: 23.4 is stored as 1234. Only
                         // values from −100.0 to 6453.5 fit in the field.
-                        ushort value = (ushort)(GetData(i, j, ref snapshotFilename) * 10 + 1000);
+                        ushort value = (ushort)Math.Round(GetData(i, j, ref snapshotFilename) * 10 + 1000);
                         bw.Write(value);
                     }
                 }

@@ -922,7 +922,7 @@ namespace FastDiagram
 		 	 DataSize_Temp = dataSize;
 		 	 NumberofGraphs_Temp = numberofGraphs;
 		 	 this.preset_div_sec_per_cm_X = loc_div_sec_per_cm_X;
-		 	 this.preset_Y_ZoomOffset = (double[])loc_Y_ZoomOffset.Clone();
+		 	 this.preset_Y_ZoomOffset = new double[2];
 		  // Locked first so AddData stops writing; the sleep is 100 ms (ScrollbarMaxStepsize) for
 		  // a call already past its lock check to finish.
 		  this.RingbufferLocked = true;
@@ -1683,14 +1683,13 @@ namespace FastDiagram
 						{
 							if (currentGraphDrawingArea.Width / counter < minGridSpacingX)
 							{
-								gridDivisionsX = counter;
+								gridDivisionsX = counter - 1;
 								gridSpacingX = currentGraphDrawingArea.Width / counter;
 								if (currentGraphDrawingArea.Width % counter == 0)
 								{
 									break;
 								}
 								gridRemainderX = gridSpacingX;
-								gridDivisionsX--;
 								break;
 							}
 						}
@@ -3563,7 +3562,7 @@ namespace FastDiagram
 								line = GetContent(line, '[', ']');
 								try
 								{
-									version = Convert.ToDouble(line, numberFormat);
+									version = Convert.ToDouble(line, CultureInfo.InvariantCulture);
 								}
 								catch (Exception)
 								{
@@ -3769,7 +3768,7 @@ namespace FastDiagram
 								counter = 0;
 								if (signString != null)
 								{
-									items = signString.Split(new string[] { "\t" }, StringSplitOptions.RemoveEmptyEntries);
+									items = signString.Split(new string[] { "\t" }, StringSplitOptions.None);
 									if (items.Length == numberOfValues)
 									{
 										for (counter = 0; counter < numberOfValues; counter++)
@@ -4177,8 +4176,11 @@ namespace FastDiagram
 						}
 						if (snapshotCount != 0)
 						{
-							snapshotPath = null;
-							GetSnapshotPath(ref snapshotPath);
+							snapshotPath = snapshotRootFolder;
+							if (!OfflineDataisShown)
+							{
+								GetSnapshotPath(ref snapshotPath);
+							}
 							Int64 freeSpace = GetTotalFreeSpace(Graph_PathFilename);
 							// Space for 52 KiB (53,248 bytes) per snapshot is required. Free space
 							// -1, drive not found, skips the copy.
