@@ -996,7 +996,7 @@ namespace Pyro
                             ((StateObject)ar.AsyncState).HeaderFilterHB = burstBuffer[BurstBufferOutAdress];
                         }
                         // A header was found. The rewind point is set to the position before its
-                        // first byte. When the read position is 0, -1 % size stays -1 in C#.
+                        // first byte. When the read position is 0, it wraps to the ring's end.
                         if ((((StateObject)ar.AsyncState).HeaderFilterLB + (ushort)(((StateObject)ar.AsyncState).HeaderFilterHB << 8)) == BURST_HEADER)
                         {
                             ((StateObject)ar.AsyncState).HeaderFilterLB = (byte)0;
@@ -1004,7 +1004,7 @@ namespace Pyro
                             ((StateObject)ar.AsyncState).SingleBurstON = true;
                             ((StateObject)ar.AsyncState).current_OutAddress = BurstBufferOutAdress;
                             ((StateObject)ar.AsyncState).current_OutAddress = ((StateObject)ar.AsyncState).current_OutAddress - 1;
-                            ((StateObject)ar.AsyncState).current_OutAddress = ((StateObject)ar.AsyncState).current_OutAddress % BurstBufferSize;
+                            ((StateObject)ar.AsyncState).current_OutAddress = (((StateObject)ar.AsyncState).current_OutAddress + BurstBufferSize) % BurstBufferSize;
                         }
                     }
 
@@ -1159,7 +1159,7 @@ namespace Pyro
                             ((StateObject)ar.AsyncState).SingleBurstON = true;
                             ((StateObject)ar.AsyncState).current_OutAddress = BurstBufferOutAdress;
                             ((StateObject)ar.AsyncState).current_OutAddress = ((StateObject)ar.AsyncState).current_OutAddress - 1;
-                            ((StateObject)ar.AsyncState).current_OutAddress = ((StateObject)ar.AsyncState).current_OutAddress % BurstBufferSize;
+                            ((StateObject)ar.AsyncState).current_OutAddress = (((StateObject)ar.AsyncState).current_OutAddress + BurstBufferSize) % BurstBufferSize;
                         }
                     }
 

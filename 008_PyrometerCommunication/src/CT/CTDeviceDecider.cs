@@ -53,6 +53,12 @@ namespace PyrometerCommunication.CT
                     setText?.Invoke("Connect failed: " + comm.PortName);
                     continue;
                 }
+                // A device that still streams (its link was lost in burst mode) would answer among
+                // its frames: the stream is stopped and its frames dropped before it is identified.
+                comm.Request(DeviceCommands.BurstMode.Cmd.Concat(DeviceCommands.BurstMode.converter.ToBytes(false)).ToArray(), DeviceCommands.BurstMode.AnswerLength, Communicator.DEFAULT_TIMEOUT);
+                for (int i = 0; i < 20 && comm.ClearPortBuffers(); i++)
+                {
+                }
                 Device device = Identify(comm, CommunicationInterface.Ethernet);
                 if (device == null || !device.LoadDeviceInfo())
                 {
