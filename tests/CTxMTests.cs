@@ -182,6 +182,35 @@ namespace Tests
             Assert.Equal(180.0, config.IOPins[2].UncommittedValueHigh, 1);
         }
 
+        /// <summary>
+        /// The laser levels of an IO pin are temperatures of the model's range (-50..975 °C), the
+        /// hysteresis a difference, both in the unit of the preferences, as the ratio's.
+        /// </summary>
+        [Fact]
+        public void LaserLevelsOfAnIOPinAreTemperatures()
+        {
+            Assert.True(device.SetIOPinFunction(1, IOPinFunction.LaserOnHigh, true));
+            Assert.True(device.SetIOPinParameter(1, IOPinParameter.LaserOnHighThreshold, 500));
+            Assert.True(device.SetIOPinParameter(1, IOPinParameter.LaserOnHighHysteresis, 5));
+            State.Get().Preferences.Fahrenheit = true;
+            try
+            {
+                var pin = new IOPinControl();
+                Call(pin, "BindEnumsToComboBoxes", device.ctxMConfiguration.ModelInfo);
+                Call(pin, "AdjustBoundaries", device.ctxMConfiguration.ModelInfo, device.ctxMConfiguration.IOPins[1].Alarm.Source);
+                Call(pin, "Fill", device.ctxMConfiguration, 1);
+                Assert.Equal(932m, Find<NumericUpDown>(pin, "ThresholdNumericUpDown").Value);
+                Assert.Equal(9m, Find<NumericUpDown>(pin, "HysteresisNumericUpDown").Value);
+                Find<NumericUpDown>(pin, "ThresholdNumericUpDown").Value = 1112;
+                Call(pin, "Apply", device, 1, false);
+            }
+            finally
+            {
+                State.Get().Preferences.Fahrenheit = false;
+            }
+            Assert.Equal(600.0, ReadBack().IOPins[1].LaserOnHighThreshold, 1);
+        }
+
         [Fact]
         public void MaterialTableWrittenIsReadBack()
         {

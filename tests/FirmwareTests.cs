@@ -113,7 +113,8 @@ namespace Tests
         /// <summary>
         /// The form searches on opening and shows the newest revision; the update stays locked
         /// while the checks of the connection (one pyrometer on its own USB socket, no device in
-        /// DFU mode) do not pass; a device on a loopback link has no USB socket.
+        /// DFU mode) do not pass, and the status keeps telling why; a device on a loopback link
+        /// has no USB socket.
         /// </summary>
         [Fact]
         public void FormShowsTheNewestRevisionAndLocksTheUpdateWhenTheChecksFail()
@@ -123,6 +124,7 @@ namespace Tests
             {
                 Label latest = (Label)typeof(FirmwareUpdateForm).GetField("LatestRevisionValueLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                 Button update = (Button)typeof(FirmwareUpdateForm).GetField("UpdateButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                Label status = (Label)typeof(FirmwareUpdateForm).GetField("StatusLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                 form.Show();
                 DateTime end = DateTime.Now.AddSeconds(20);
                 while (latest.Text != "140" && DateTime.Now < end)
@@ -133,6 +135,7 @@ namespace Tests
 
                 Assert.Equal("140", latest.Text);
                 Assert.False(update.Enabled);
+                Assert.Equal(typeof(FirmwareUpdateForm).GetMethod("CheckPreconditions", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null), status.Text);
             }
         }
     }

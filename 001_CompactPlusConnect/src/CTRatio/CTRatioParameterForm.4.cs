@@ -517,10 +517,10 @@ namespace CompactPlusConnect.CTRatio
                     if ( (s != null) && (s.Length > 0))
                     {
                         // Maps the display text of the burst-string row back to a measurement
-                        // name. Text that is not in the map throws, and a name absent from
-                        // currentValues throws on the indexer.
+                        // name. Text that is not in the map throws; a name absent from
+                        // currentValues (the empty slot, a value the model lacks) shows nothing.
                         GraphName graphname = currentLocalStringtoGraphname[s];
-                        if (graphname != GraphName.None)
+                        if (currentValues.ContainsKey(graphname))
                         {
                             row.Cells[3].Value = currentValues[graphname].ToString("0.00") + " " + GraphNameUtil.Sign(GraphNameUtil.GetUnit(graphname));
                         }

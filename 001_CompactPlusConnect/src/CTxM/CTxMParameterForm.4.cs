@@ -719,7 +719,7 @@ namespace CompactPlusConnect.CTxM
                         {
                             //string to graphname
                             selection = currentLocalStringtoGraphname[selectionstring];
-                            if(selection != GraphName.None)
+                            if(currentValues.ContainsKey(selection))
                             {
                                 row.Cells[3].Value = currentValues[selection].ToString("0.00")+" "+ GraphNameUtil.Sign(GraphNameUtil.GetUnit(selection)); ;
                             }

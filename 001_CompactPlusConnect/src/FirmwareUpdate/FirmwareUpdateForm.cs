@@ -18,6 +18,11 @@ namespace CompactPlusConnect
 
         private const string Section = "CompactPlusConnect.FirmwareUpdateForm";
 
+        // The text of each FirmwareUpdater.ProgressStep, in the order of its members.
+        private static readonly string[] StepTexts = { "Searching for firmware...", "Search finished.", "Downloading the firmware...",
+            "Downloading the factory defaults...", "Saving the device configuration...", "Writing the firmware...", "Reopening the port...",
+            "Writing the factory defaults...", "Loading the device configuration...", "Restoring the device configuration...", "Finished." };
+
         private readonly FirmwareUpdater updater;
         private bool checksPassed;
         private volatile bool updateRunning;
@@ -129,8 +134,11 @@ namespace CompactPlusConnect
                     break;
 
                 default:
-                    StatusLabel.Text = Localized(step.ToString(), step.ToString())
-                        + (result == FirmwareUpdater.ProgressResult.Failure ? " - " + Localized("Failure", "failed, retrying") : "");
+                    if (checksPassed)
+                    {
+                        StatusLabel.Text = Localized(step.ToString(), StepTexts[(int)step])
+                            + (result == FirmwareUpdater.ProgressResult.Failure ? " - " + Localized("Failure", "failed, retrying") : "");
+                    }
                     break;
             }
         }

@@ -11,9 +11,9 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
 {
     /// <summary>
     /// One IO pin of a CTxM device: its function and the settings that function uses, either an
-    /// alarm (output), a switching level with hysteresis of the input voltage (valid, hold and
-    /// laser inputs) or the scaling of an analog input voltage onto a value (emissivity,
-    /// uncommitted value, radiation temperature inputs).
+    /// alarm (output), a switching level with hysteresis of the input voltage (valid and hold
+    /// inputs) or of the temperature (laser inputs) or the scaling of an analog input voltage onto
+    /// a value (emissivity, uncommitted value, radiation temperature inputs).
     /// </summary>
     public class IOPinControl : UserControl
     {
@@ -41,6 +41,7 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
         private IOPinFunction function = IOPinFunction.Invalid;
         private bool filling;
         private bool fahrenheit;
+        private decimal minTemp, maxTemp;
 
         private Label FunctionLabel;
         private ComboBox FunctionComboBox;
@@ -95,7 +96,8 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
             Unit temperature = fahrenheit ? Unit.Fahrenheit : Unit.Celsius;
             AlarmThresholdUnitLabel.Unit = temperature;
             AlarmHysteresisUnitLabel.Unit = fahrenheit ? Unit.Fahrenheit : Unit.Kelvin;
-            ThresholdUnitLabel.Unit = HysteresisUnitLabel.Unit = Unit.V;
+            ThresholdUnitLabel.Unit = IsLaser(function) ? temperature : Unit.V;
+            HysteresisUnitLabel.Unit = IsLaser(function) ? AlarmHysteresisUnitLabel.Unit : Unit.V;
             Unit valueUnit = ScalesTemperature(function) ? temperature : function == IOPinFunction.UncommittedValue ? Unit.Arb : Unit.None;
             ValueLowUnitLabel.Unit = ValueHighUnitLabel.Unit = valueUnit;
         }
@@ -135,13 +137,13 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
         }
 
         /// <summary>
-        /// Temperature limits of the alarm (the two internal sources span -50..250) and of the
-        /// scaled values.
+        /// Temperature limits of the alarm (the two internal sources span -50..250), of the
+        /// scaled values and of the laser levels.
         /// </summary>
         internal void AdjustBoundaries(ModelInfo modelInfo, Source alarmSource)
         {
-            decimal min = FormUtil.CelsiusToLocalTempUnit(modelInfo.minTemp);
-            decimal max = FormUtil.CelsiusToLocalTempUnit(modelInfo.maxTemp);
+            decimal min = minTemp = FormUtil.CelsiusToLocalTempUnit(modelInfo.minTemp);
+            decimal max = maxTemp = FormUtil.CelsiusToLocalTempUnit(modelInfo.maxTemp);
             ValueLowNumericUpDown.Minimum = ValueHighNumericUpDown.Minimum = Math.Min(min, 0);
             ValueLowNumericUpDown.Maximum = ValueHighNumericUpDown.Maximum = max;
             bool internalSource = alarmSource == Source.Bolometer || alarmSource == Source.Ratio;
@@ -181,7 +183,8 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
                 for (int i = 0; i < parameters.Length; i++)
                 {
                     double value = pin.Get(parameters[i]);
-                    FormUtil.SetNumericUpDown(boxes[i], IsScaledTemperature(parameters, i) ? (double)FormUtil.CelsiusToLocalTempUnit(value) : value);
+                    FormUtil.SetNumericUpDown(boxes[i], IsScaledTemperature(parameters, i) ? (double)FormUtil.CelsiusToLocalTempUnit(value)
+                        : IsLaser(function) ? (double)FormUtil.CelsiusDifferenceToLocalTempUnit(value) : value);
                 }
             }
             finally
@@ -210,14 +213,16 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
             NumericUpDown[] boxes = BoxesOf(parameters);
             for (int i = 0; i < parameters.Length; i++)
             {
-                double value = IsScaledTemperature(parameters, i) ? FormUtil.LocalTempUnitToCelsius(boxes[i].Value) : (double)boxes[i].Value;
+                double value = IsScaledTemperature(parameters, i) ? FormUtil.LocalTempUnitToCelsius(boxes[i].Value)
+                    : IsLaser(function) ? FormUtil.LocalTempUnitDifferenceToCelsius(boxes[i].Value) : (double)boxes[i].Value;
                 ctxMDevice.SetIOPinParameter(index, parameters[i], value, force);
             }
         }
 
         /// <summary>
         /// The settings a function uses besides the alarm: a switching input has its level and
-        /// hysteresis (in V), an analog input its two input voltages and the values they stand for.
+        /// hysteresis (in V, the laser's in the temperature unit), an analog input its two input
+        /// voltages and the values they stand for.
         /// </summary>
         private static IOPinParameter[] ParametersOf(IOPinFunction function)
         {
@@ -248,11 +253,17 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
         }
 
         /// <summary>
-        /// The scaled values (3rd and 4th) of a radiation input are temperatures.
+        /// The scaled values (3rd and 4th) of a radiation input and the laser level (1st; its
+        /// hysteresis is a temperature difference) are temperatures.
         /// </summary>
         private bool IsScaledTemperature(IOPinParameter[] parameters, int i)
         {
-            return parameters.Length == 4 && i >= 2 && ScalesTemperature(function);
+            return parameters.Length == 4 && i >= 2 && ScalesTemperature(function) || i == 0 && IsLaser(function);
+        }
+
+        private static bool IsLaser(IOPinFunction function)
+        {
+            return function == IOPinFunction.LaserOnLow || function == IOPinFunction.LaserOnHigh;
         }
 
         private static bool IsRadiationInput(IOPinFunction function)
@@ -276,6 +287,11 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
             // Emissivity needs three decimals, the other values one.
             int places = function == IOPinFunction.EMMS ? 3 : 1;
             ValueLowNumericUpDown.DecimalPlaces = ValueHighNumericUpDown.DecimalPlaces = places;
+            // The laser levels lie in the model's temperature range, the other levels in 0..10 V.
+            ThresholdNumericUpDown.DecimalPlaces = HysteresisNumericUpDown.DecimalPlaces = IsLaser(function) ? 1 : 3;
+            ThresholdNumericUpDown.Minimum = IsLaser(function) ? minTemp : 0;
+            ThresholdNumericUpDown.Maximum = IsLaser(function) ? maxTemp : 10;
+            HysteresisNumericUpDown.Maximum = IsLaser(function) ? maxTemp - minTemp : 10;
             SetFahrenheit(fahrenheit);
         }
 
