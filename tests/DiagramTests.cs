@@ -92,6 +92,13 @@ namespace Tests
                 Assert.True(loaded.LoadData(stream, "°C"));
             loaded.SaveData(second, 2, DateTime.Now, "°C", "");
             Assert.Equal(rows, DataRows(second));
+
+            // SaveDataandgetSnapshots writes the same rows, with the decimals it is asked for
+            List<string> snapshots = null;
+            int snapshotCount = 0;
+            string third = Path.GetTempFileName();
+            loaded.SaveDataandgetSnapshots(third, 2, DateTime.Now, "°C", "", ref snapshots, ref snapshotCount);
+            Assert.Equal(rows, DataRows(third));
         }
 
         [Fact]

@@ -3480,7 +3480,7 @@ namespace Diagram
                     snapshotName = null;
                     for (i = 0; i < GraphCount; i++)
                     {
-                        sw.Write(GetData(i, j, ref snapshotFilename).ToString("0.0") + "\t");
+                        sw.Write(GetData(i, j, ref snapshotFilename).ToString("F" + TemprangeDecimal) + "\t");
                         if (snapshotFilename != null)
                         {
                             snapshotName = snapshotFilename;
