@@ -110,7 +110,7 @@ namespace Tests
             using (var form = new CompactPlusConnect.CTRatio.InformationForm(device))
             {
                 Assert.Equal(device.Info.CorporateName, Find<TextBox>(form, "DeviceTypeTextbox").Text);
-                Assert.Equal(StandIn.Get("pyro-ratio").Args.TryGetValue("--serial", out string serial) ? serial : "12345", Find<TextBox>(form, "SerialTextbox").Text);
+                Assert.Equal("12345", Find<TextBox>(form, "SerialTextbox").Text);
                 Assert.Equal("10030", Find<TextBox>(form, "FirmwareTextbox").Text);
                 Assert.Equal("700 - 1800", Find<TextBox>(form, "TemperatureRangeTextbox").Text);
                 Assert.Equal("Temperature range [°C]", Find<UnitLabel>(form, "TemperatureRangeLabel").Text);

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Xml.Serialization;
+using PyrometerCommunication.Devices;
 
 namespace CompactPlusConnect
 {
@@ -25,8 +25,7 @@ namespace CompactPlusConnect
         /// </summary>
         public string GetPyrometerName(string[] modelStrings)
         {
-            string name = string.Join(" ", (modelStrings ?? new string[0])
-                .Where(s => s != null).Select(s => s.Trim('\0', ' ')).Where(s => s.Length > 0));
+            string name = new DeviceInfo { ModelStrings = modelStrings }.GetModelName();
             return name.Length > 0 ? name : "Pyrometer";
         }
 

@@ -17,7 +17,6 @@ namespace CompactPlusConnect
         private readonly List<Device> devices = new List<Device>();
         private readonly object closeLock = new object();
         private bool closed;
-        private bool scanning;
 
         /// <summary>
         /// The device picked with OK; null when the dialog was cancelled or nothing was found.
@@ -74,9 +73,6 @@ namespace CompactPlusConnect
         /// </summary>
         private void Scan()
         {
-            if (scanning)
-                return;
-            scanning = true;
             DisconnectAllBut(null);
             DevicesListBox.Items.Clear();
             ScanButton.Enabled = false;
@@ -116,7 +112,6 @@ namespace CompactPlusConnect
 
         private void ScanFinished(List<Device> found, Exception error)
         {
-            scanning = false;
             ScanButton.Enabled = true;
             devices.AddRange(found);
 
@@ -180,8 +175,6 @@ namespace CompactPlusConnect
             {
                 closed = true;
             }
-            if (DialogResult != DialogResult.OK)
-                SelectedDevice = null;
             DisconnectAllBut(SelectedDevice);
         }
     }

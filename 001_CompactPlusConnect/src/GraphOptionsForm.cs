@@ -22,8 +22,8 @@ namespace CompactPlusConnect
             InitializeComponent();
             ApplyLanguage();
 
-            AxisComboBox.Items.Add(AxisText("GraphOptionsForm.PrimaryAxis", "Primary Axis"));
-            AxisComboBox.Items.Add(AxisText("GraphOptionsForm.SecondaryAxis", "Secondary Axis"));
+            AxisComboBox.Items.Add(State.Get().LocalizedString(typeof(GraphOptionsForm).FullName, "GraphOptionsForm.PrimaryAxis", "Primary Axis"));
+            AxisComboBox.Items.Add(State.Get().LocalizedString(typeof(GraphOptionsForm).FullName, "GraphOptionsForm.SecondaryAxis", "Secondary Axis"));
 
             originals = State.Get().Preferences.GetAllActiveGraphOptionsList();
             foreach (GraphOptions options in originals)
@@ -42,12 +42,6 @@ namespace CompactPlusConnect
         private void ApplyLanguage()
         {
             State.Get().ApplyLanguage(this, typeof(GraphOptionsForm).FullName);
-        }
-
-        private static string AxisText(string key, string defaultText)
-        {
-            var ini = State.Get().LanguageIni;
-            return ini == null ? defaultText : ini.GetString(typeof(GraphOptionsForm).FullName, key, defaultText);
         }
 
         private GraphOptions Selected

@@ -113,6 +113,29 @@ namespace CompactPlusConnect
             if (new GeneralOptionsForm().ShowDialog() == DialogResult.OK)
                 SetYAxisBoundariesAndUnits(dataCollector);
         }
+        /// <summary>
+        /// The text of a current value, as the value display and the floating windows show it.
+        /// </summary>
+        internal static string FormatCurrentValue(GraphName graphName, double temperatureValue)
+        {
+            var sign = GraphNameUtil.Sign(GraphNameUtil.GetUnit(graphName));
+            string strValue;
+            // These channels are not temperatures, so they are formatted with FormatDoubleEps
+            // and get no unit sign appended.
+            if (graphName == GraphName.Attenuation ||
+                graphName == GraphName.TActWB ||
+                graphName == GraphName.TActNB ||
+                graphName == GraphName.uP ||
+                graphName == GraphName.Slope)
+            {
+                strValue = FormUtil.FormatDoubleEps(temperatureValue);
+            }
+            else
+            {
+                strValue = FormUtil.FormatDouble(temperatureValue) + sign;
+            }
+            return strValue;
+        }
         private void CurrentValuesMainForm(double[] values,double peaksPerSecond)
         {
             // The burst string layout and the values array must match one to one; if their lengths
@@ -135,22 +158,7 @@ namespace CompactPlusConnect
                     index++;
                 }
                 temperatureValue = value;
-                var sign = GraphNameUtil.Sign(GraphNameUtil.GetUnit(graphName));
-                string strValue;
-                // These channels are not temperatures, so they are formatted with FormatDoubleEps
-                // and get no unit sign appended.
-                if (graphName == GraphName.Attenuation ||
-                    graphName == GraphName.TActWB ||
-                    graphName == GraphName.TActNB ||
-                    graphName == GraphName.uP ||
-                    graphName == GraphName.Slope)
-                {
-                    strValue = FormUtil.FormatDoubleEps(temperatureValue);
-                }
-                else
-                {
-                    strValue = FormUtil.FormatDouble(temperatureValue) + sign;
-                }
+                string strValue = FormatCurrentValue(graphName, temperatureValue);
 
                 // The numeric value is always stored, even for graphs hidden from the display,
                 // because the parameter form receives the full doubleCurrentValues below; only the

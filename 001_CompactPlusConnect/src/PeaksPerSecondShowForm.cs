@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -6,7 +5,7 @@ namespace CompactPlusConnect
 {
     /// <summary>
     /// A window that shows the peaks-per-second reading in large digits; Title is its caption,
-    /// Value the reading. Both may be set from any thread.
+    /// Value the reading.
     /// </summary>
     public class PeaksPerSecondShowForm : Form
     {
@@ -29,23 +28,13 @@ namespace CompactPlusConnect
         public string Title
         {
             get { return Text; }
-            set { Run(() => Text = value); }
+            set { Text = value; }
         }
 
         public string Value
         {
             get { return valueLabel.Text; }
-            set { Run(() => valueLabel.Text = value); }
-        }
-
-        private void Run(Action action)
-        {
-            if (IsDisposed)
-                return;
-            if (InvokeRequired)
-                BeginInvoke(action);
-            else
-                action();
+            set { valueLabel.Text = value; }
         }
     }
 }

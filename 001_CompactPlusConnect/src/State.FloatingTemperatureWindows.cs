@@ -31,8 +31,6 @@ namespace CompactPlusConnect
             TemperatureWindowInformation information = Preferences.GetTemperatureWindowInformation(dataCollector.GetDeviceType(), graphName);
             var descriptor = new FloatingTemperatureFormDescriptor
             {
-                DevicName = dataCollector.GetDevice().Info.GetUniqueName(),
-                SeriesName = graphOptions.GetStringName(),
                 Location = information.WindowLocation,
                 Size = information.WindowSize,
                 WindowState = information.WindowState,
@@ -45,7 +43,7 @@ namespace CompactPlusConnect
             {
                 double value;
                 if (!graphOptions.ShowInDisplay && dataCollector.GetCurrentValue(graphName, out value))
-                    shown.SetValue(FormUtil.FormatDouble(value) + GraphNameUtil.Sign(GraphNameUtil.GetUnit(graphName)));
+                    shown.SetValue(MainForm.FormatCurrentValue(graphName, value));
                 else
                     shown.OnCurrentValuesUpdated(values);
             };

@@ -14,7 +14,6 @@ namespace FirmwareServer
         private readonly string root;
         private readonly HttpListener listener = new HttpListener();
         private Thread thread;
-        private bool disposed;
 
         /// <param name="root">The folder whose files are served.</param>
         /// <param name="prefix">The address, e.g. http://127.0.0.1:8765/ (ends with '/').</param>
@@ -82,11 +81,6 @@ namespace FirmwareServer
 
         public void Dispose()
         {
-            if (disposed)
-            {
-                return;
-            }
-            disposed = true;
             listener.Close();
         }
     }

@@ -5,9 +5,9 @@
 //   - the configuration port (TCP): "IR-MODUL-CONF" + {op, selector, FF FF FF FF} -> 4 bytes,
 //   - the command port (TCP): "IR-MODUL-INFO" and "IR-MODUL-CMD" + command + {00, replySize, 00, 32},
 //     whose answers, and the burst frames it streams on its own, come from DeviceState.
-// Its network settings come from the command line (all arguments also go to DeviceState, which
-// takes the ones it knows); stubs/standin.sh runs it in a network namespace of its own.
-//   --mac 02:00:00:00:00:01  --dhcp | --static  --ip 10.77.0.1  --netmask 255.255.255.254
+// Its device family and network settings come from the command line; stubs/standin.sh runs it in
+// a network namespace of its own.
+//   --family ratio|ctxm  --mac 02:00:00:00:00:01  --dhcp | --static  --ip 10.77.0.1  --netmask 255.255.255.254
 //   --config-port 55001  --command-port 55002  --modbus-port 502 (reported only, not served)
 using System;
 using System.Collections.Generic;
@@ -26,6 +26,7 @@ class Program
     static int ConfigPort = 55001;
     static int CommandPort = 55002;
     static int ModbusPort = 502;
+    static bool Ratio = true;
 
     static DeviceState Device;
 
@@ -46,11 +47,12 @@ class Program
                 case "--config-port": ConfigPort = int.Parse(value); i++; break;
                 case "--command-port": CommandPort = int.Parse(value); i++; break;
                 case "--modbus-port": ModbusPort = int.Parse(value); i++; break;
+                case "--family": Ratio = value.ToLowerInvariant() != "ctxm"; i++; break;
             }
         }
         if (Mac.Length != 6)
             throw new ArgumentException("--mac needs six bytes");
-        Device = new DeviceState(args);
+        Device = new DeviceState(Ratio);
 
         foreach (int port in new[] { 55555, 12345 })
         {
@@ -251,7 +253,7 @@ class Program
                 if (text.StartsWith("IR-MODUL-INFO"))
                 {
                     lock (Device)
-                        reply = new byte[] { 0, 0, 0, 0, 0, 0, (byte)(Device.BurstCapable ? 1 : 0) };
+                        reply = new byte[] { 0, 0, 0, 0, 0, 0, 1 };   // burst capable
                 }
                 else if (text.StartsWith("IR-MODUL-CMD"))
                 {

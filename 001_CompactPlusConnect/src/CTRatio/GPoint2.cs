@@ -99,7 +99,7 @@ namespace CompactPlusConnect.CTRatio
     /// <summary>
     /// Vector of size three.
     /// </summary>
-    public class D3Point : IComparable<D3Point>
+    public class D3Point
     {
         /// <summary>
         /// First element of three.
@@ -124,21 +124,6 @@ namespace CompactPlusConnect.CTRatio
             this.x = x;
             this.y = y;
             this.z = z;
-        }
-        /// <summary>
-        /// Orders by x alone, like D2Point and D4Point.
-        /// </summary>
-        public int CompareTo(D3Point other)
-        {
-            double i = this.x - other.x;
-            if (i < 0)
-                return -1;
-            if (i > 0)
-                return 1;
-            if (i == 0)
-                return 0;
-            // 1/0, NaN
-            throw new System.ArgumentException("this or other is NaN");
         }
     }
     /// <summary>

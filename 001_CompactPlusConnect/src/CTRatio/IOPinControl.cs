@@ -51,7 +51,6 @@ namespace CompactPlusConnect.CTRatio
 
         private readonly List<IOPinFunction> functions = new List<IOPinFunction>();
         private RatioModelInfo modelInfo;
-        private bool isFilling;
 
         private Label FunctionLabel;
         private ComboBox FunctionComboBox;
@@ -99,8 +98,7 @@ namespace CompactPlusConnect.CTRatio
 
         private void Control_ValueChanged(object sender, EventArgs e)
         {
-            if (!isFilling)
-                ValueChanged?.Invoke(sender, e);
+            ValueChanged?.Invoke(sender, e);
         }
 
         /// <summary>
@@ -172,7 +170,6 @@ namespace CompactPlusConnect.CTRatio
 
         internal void Fill(RatioConfiguration ratioConfiguration, int index)
         {
-            isFilling = true;
             IOPin pin = ratioConfiguration.IOPins[index];
             int functionIndex = functions.IndexOf(pin.Function);
             FunctionComboBox.SelectedIndex = functionIndex < 0 ? 0 : functionIndex;
@@ -192,7 +189,6 @@ namespace CompactPlusConnect.CTRatio
                     FormUtil.SetNumericUpDown(valueNumericUpDowns[i], ToLocal(pin.Get(values[i].Item1), values[i].Item3));
                 }
             }
-            isFilling = false;
         }
 
         /// <summary>

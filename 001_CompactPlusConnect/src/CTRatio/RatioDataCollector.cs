@@ -22,8 +22,7 @@ namespace CompactPlusConnect.CTRatio;
 /// </summary>
 public class RatioDataCollector : DataCollector
 {
-    // Typed by its WPF-free base, so this class loads where WPF is missing (Mono).
-    private ParameterForm currentParameterForm;
+    private CTRatioParameterForm currentParameterForm;
 
 
 
@@ -341,7 +340,7 @@ public class RatioDataCollector : DataCollector
         currentParameterForm.ShowDialog();
         // The chosen tab is saved for next time. The form may hold a different pyrometer instance,
         // which replaces the device.
-        State.Get().Preferences.LastCTRatioParameterPage = ((CTRatioParameterForm)currentParameterForm).SelectedTabControlIndex;
+        State.Get().Preferences.LastCTRatioParameterPage = currentParameterForm.SelectedTabControlIndex;
         device = currentParameterForm.pyrometer;
         currentParameterForm = null;
     }
@@ -360,7 +359,7 @@ public class RatioDataCollector : DataCollector
         currentValues = loc_Values;
         if (currentParameterForm != null)
         {
-            ((CTRatioParameterForm)currentParameterForm).LiveValueDisplay(currentValues);
+            currentParameterForm.LiveValueDisplay(currentValues);
         }
     }
 

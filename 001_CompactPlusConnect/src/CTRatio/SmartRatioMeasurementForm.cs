@@ -147,7 +147,7 @@ namespace CompactPlusConnect.CTRatio
 
         private void TeachInPointButton_Click(object sender, EventArgs e)
         {
-            if (measuring || ratioDevice == null)
+            if (measuring)
             {
                 return;
             }
@@ -208,7 +208,7 @@ namespace CompactPlusConnect.CTRatio
 
         private void WriteToDeviceButton_Click(object sender, EventArgs e)
         {
-            if (ratioDevice == null || !WriteTableToDevice(ratioDevice, points))
+            if (!WriteTableToDevice(ratioDevice, points))
             {
                 return;
             }

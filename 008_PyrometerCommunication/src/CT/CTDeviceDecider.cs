@@ -37,11 +37,7 @@ namespace PyrometerCommunication.CT
             scanner.ScanforDevices(found);
             scanner.DisconnectEthernet();
 
-            EthernetDevice[] answered;
-            lock (found)
-            {
-                answered = found.ToArray();
-            }
+            EthernetDevice[] answered = found.ToArray();
             setText?.Invoke("Ethernet devices found: " + answered.Length);
 
             // A device that answered more than once is connected once.

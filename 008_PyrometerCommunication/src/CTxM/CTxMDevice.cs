@@ -397,11 +397,6 @@ namespace PyrometerCommunication.CTxM
         public bool SetIOPinFunction(int index, IOPinFunction function, bool syncToDevice)
         {
             IOPin pin = ctxMConfiguration.IOPins[index];
-            if (!syncToDevice)
-            {
-                pin.Function = function;
-                return true;
-            }
             return Set(CTxMCommands.IOPinFunction[index], function, pin.Function, true, v => pin.Function = v);
         }
 

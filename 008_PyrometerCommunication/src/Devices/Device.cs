@@ -321,12 +321,12 @@ namespace PyrometerCommunication.Devices
             return answer.Take(command.AnswerLength).ToArray();
         }
 
-        protected T Read<T>(Command<T> command)
+        protected internal T Read<T>(Command<T> command)
         {
             return command.converter.FromBytes(Transfer(command, command.GetBytes));
         }
 
-        protected T Write<T>(Command<T> command, T value)
+        protected internal T Write<T>(Command<T> command, T value)
         {
             return command.converter.FromBytes(Transfer(command, command.converter.ToBytes(value)));
         }

@@ -83,7 +83,7 @@ namespace PyrometerCommunication.Headexchange
 
         public static T ReadCalibration<T>(this CTxMDevice device, Command<T> command)
         {
-            return command.converter.FromBytes(Device.Transfer(device.comm, command, command.GetBytes));
+            return device.Read(command);
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace PyrometerCommunication.Headexchange
         /// </summary>
         public static T WriteCalibration<T>(this CTxMDevice device, Command<T> command, T value)
         {
-            return command.converter.FromBytes(Device.Transfer(device.comm, command, command.converter.ToBytes(value)));
+            return device.Write(command, value);
         }
     }
 }

@@ -18,8 +18,7 @@ namespace UsbMonitorNamespace
         public const uint DEVICE_NOTIFY_ALL_INTERFACE_CLASSES = 0x0004;
 
         /// <summary>
-        /// DEV_BROADCAST_DEVICEINTERFACE_W: the filter handed to RegisterDeviceNotification and the
-        /// head of an interface notice, whose name follows the class GUID.
+        /// DEV_BROADCAST_DEVICEINTERFACE_W: the filter handed to RegisterDeviceNotification.
         /// </summary>
         [StructLayout(LayoutKind.Sequential)]
         public struct DEV_BROADCAST_DEVICEINTERFACE
@@ -33,8 +32,6 @@ namespace UsbMonitorNamespace
 
         /// <summary>Offset of the name in DEV_BROADCAST_PORT_W (after size, type, reserved).</summary>
         public const int PortNameOffset = 12;
-        /// <summary>Offset of the name in DEV_BROADCAST_DEVICEINTERFACE_W.</summary>
-        public const int InterfaceNameOffset = 28;
 
         [DllImport("user32.dll", SetLastError = true)]
         public static extern void* RegisterDeviceNotification(void* hRecipient, void* NotificationFilter, uint Flags);

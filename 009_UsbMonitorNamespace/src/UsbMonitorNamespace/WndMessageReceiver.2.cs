@@ -36,8 +36,8 @@ namespace UsbMonitorNamespace
         }
 
         /// <summary>
-        /// Hands each arrival and removal of a COM port or device interface to the receiver as
-        /// (event, { device type }, name).
+        /// Hands each arrival and removal of a COM port to the receiver as
+        /// (event, { device type }, port name).
         /// </summary>
         protected override void WndProc(ref Message m)
         {
@@ -45,13 +45,8 @@ namespace UsbMonitorNamespace
                 && ((int)m.WParam == Module1.DBT_DEVICEARRIVAL || (int)m.WParam == Module1.DBT_DEVICEREMOVECOMPLETE))
             {
                 int deviceType = Marshal.ReadInt32(m.LParam, 4);
-                string name = null;
                 if (deviceType == Module1.DBT_DEVTYP_PORT)
-                    name = Marshal.PtrToStringUni(m.LParam + Module1.PortNameOffset);
-                else if (deviceType == Module1.DBT_DEVTYP_DEVICEINTERFACE)
-                    name = Marshal.PtrToStringUni(m.LParam + Module1.InterfaceNameOffset);
-                if (name != null)
-                    CommandReceiverToMainForm?.Invoke((int)m.WParam, new UInt32[1] { (UInt32)deviceType }, name);
+                    CommandReceiverToMainForm?.Invoke((int)m.WParam, new UInt32[1] { (UInt32)deviceType }, Marshal.PtrToStringUni(m.LParam + Module1.PortNameOffset));
             }
             base.WndProc(ref m);
         }

@@ -266,17 +266,12 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
             return function == IOPinFunction.LaserOnLow || function == IOPinFunction.LaserOnHigh;
         }
 
-        private static bool IsRadiationInput(IOPinFunction function)
-        {
-            return function == IOPinFunction.PC || function == IOPinFunction.WC || function == IOPinFunction.SC;
-        }
-
         /// <summary>
         /// The radiation inputs are scaled to temperatures, emissivity and uncommitted value are not.
         /// </summary>
         private static bool ScalesTemperature(IOPinFunction function)
         {
-            return IsRadiationInput(function);
+            return function == IOPinFunction.PC || function == IOPinFunction.WC || function == IOPinFunction.SC;
         }
 
         private void ShowPanel()

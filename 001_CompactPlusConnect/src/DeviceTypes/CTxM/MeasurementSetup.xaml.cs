@@ -183,11 +183,8 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
             {
                 return;
             }
-            bool filling = isFilling;
-            isFilling = true;
             ShowPins();
             EmissivityInput.IsEnabled = pinEMMS < 0 && ctxMDevice != null && !ctxMDevice.ctxMConfiguration.MaterialTable.Active;
-            isFilling = filling;
         }
 
         private void ShowPins()
@@ -291,11 +288,6 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
         /// </summary>
         public void LiveValueDisplay(Dictionary<GraphName, double> currentValues)
         {
-            if (!Dispatcher.CheckAccess())
-            {
-                Dispatcher.BeginInvoke(new Action(() => LiveValueDisplay(currentValues)));
-                return;
-            }
             var text = new StringBuilder();
             foreach (GraphName name in new[] { GraphName.TAct, GraphName.TProc, GraphName.AmbTObject, GraphName.AmbTBackgound, GraphName.AmbTWindow, GraphName.Eps, GraphName.Trans })
             {
