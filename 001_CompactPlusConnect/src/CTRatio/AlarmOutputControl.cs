@@ -60,14 +60,15 @@ namespace CompactPlusConnect.CTRatio
 
         internal void Fill(RatioConfiguration ratioConfiguration, int outputindex)
         {
-            // Set before the source index below. That assignment raises
-            // SourceComboBox_SelectedIndexChanged, which adjusts limits and units only once
-            // modelInfo is set, so the threshold is then written against the new source's limits.
+            // Set before the source, whose change handler adjusts limits and units only once the
+            // model is known; an unchanged source raises no change, hence the explicit calls.
             this.modelInfo = ratioConfiguration.RatioModelInfo;
 
             var alarm = ratioConfiguration.Outputs[outputindex].Alarm;
             Source source = alarm.Source;
             SourceComboBox.SelectedIndex = (int)source;
+            AdjustBoundaries(modelInfo, source);
+            AdjustUnit(source);
             FormUtil.SetNumericUpDown(ThresholdNumericUpDown, FormUtil.CelsiusToLocalTempUnit(alarm.Threshold, source));
             FormUtil.SetNumericUpDown(HysteresisNumericUpDown, FormUtil.CelsiusDifferenceToLocalTempUnit(alarm.Hysteresis, source));
             FormUtil.SetNumericUpDown(AlarmOnNumericUpDown, alarm.OnValue);

@@ -113,8 +113,11 @@ namespace CompactPlusConnect.CTxM
             Source source = config.Outputs[outputindex].Alarm.Source;
             
             // Select the source before loading the numbers, so its change handler sets the
-            // threshold limits and units first.
+            // threshold limits and units first; an unchanged source raises no change, hence the
+            // explicit calls.
             SourceComboBox.SelectedIndex = (int)source;
+            AdjustBoundaries(modelInfo, source);
+            AdjustUnit(source);
             
             FormUtil.SetNumericUpDown(ThresholdNumericUpDown, FormUtil.CelsiusToLocalTempUnit(config.Outputs[outputindex].Alarm.Threshold));
             FormUtil.SetNumericUpDown(HysteresisNumericUpDown, FormUtil.CelsiusDifferenceToLocalTempUnit(config.Outputs[outputindex].Alarm.Hysteresis));
