@@ -167,9 +167,9 @@ namespace CompactPlusConnect.CTRatio
             FormUtil.SetNumericUpDown(this.MaxAttenuationNumericUpDown, ratioConfiguration.MaxAttenuation);
             this.MaxAttenuationComboBox.Set(ratioConfiguration.MaxAttenuationMode);
             FormUtil.SetNumericUpDown(this.MinAttenuationNumericUpDown, ratioConfiguration.MinAttenuation);
-            FormUtil.SetNumericUpDown(this.FixedMinAttnTRatioValueNumericUpDown, ratioConfiguration.MinAttenuationFixedValue);
+            this.FixedMinAttnTRatioValueNumericUpDown.SetTempValue(ratioConfiguration.MinAttenuationFixedValue, Source.TRatio);
             this.MinAttenuationComboBox.Set(ratioConfiguration.MinAttenuationMode);
-            FormUtil.SetNumericUpDown(this.FixedTRatioValueNumericUpDown, ratioConfiguration.MaxAttenuationFixedValue);
+            this.FixedTRatioValueNumericUpDown.SetTempValue(ratioConfiguration.MaxAttenuationFixedValue, Source.TRatio);
 
             this.interfaceControl1.Fill(ratioConfiguration);
 

@@ -247,7 +247,7 @@ namespace CompactPlusConnect.CTRatio
             {
                 ratioDevice.SetMinAttenuation((double)MinAttenuationNumericUpDown.Value, force);
                 ratioDevice.SetMinAttenuationMode(MinAttenuationComboBox.Get<MaxAttenuationMode>(), force);
-                ratioDevice.SetMinAttenuationFixedValue((double)FixedMinAttnTRatioValueNumericUpDown.Value, force);
+                ratioDevice.SetMinAttenuationFixedValue(FixedMinAttnTRatioValueNumericUpDown.GetTempValue(Source.TRatio), force);
             }
 
             if (ratioDevice.ratioConfiguration.RatioModelInfo.HasOpticalSets())
