@@ -434,14 +434,14 @@ namespace CompactPlusConnect.CTRatio
         /// <returns>Item | null</returns>
         public static D4Point Find(this List<D4Point> points, double x)
         {
-            // Returns the first point in list order whose x is less than or equal to the given x,
-            // not an exact match. For x values 1, 3, 5 and x = 4, this returns the point at x = 1.
-            // It returns null for an empty list or when every x is larger.
+            // Returns the first point in list order whose x equals the given x. For x values 1, 3, 5
+            // and x = 3, this returns the point at x = 3; for x = 4 it returns null.
+            // It returns null for an empty list or when no x matches.
             foreach (D4Point p in points)
             {
-                // The result depends on list order. This is the only search here that uses <=
-                // instead of >=.
-                if (p.x <= x)
+                // When several points share an x, the result depends on list order. This is the
+                // only search here that uses == instead of >=.
+                if (p.x == x)
                     return p;
             }
             return null;
