@@ -147,8 +147,8 @@ namespace CompactPlusConnect.CTxM
                 WindowState = FormWindowState.Maximized;
             }
 
-            AlwaysCalculateDistiFieldCalibrationCheckBox.Checked = State.Get().Preferences.AutoCalculateUserFieldCalPoints;
-            AlwaysCalculateUserFieldCalibrationCheckbox.Checked = State.Get().Preferences.AutoCalculateDistiFieldCalPoints;
+            AlwaysCalculateDistiFieldCalibrationCheckBox.Checked = State.Get().Preferences.AutoCalculateDistiFieldCalPoints;
+            AlwaysCalculateUserFieldCalibrationCheckbox.Checked = State.Get().Preferences.AutoCalculateUserFieldCalPoints;
 
             // Cleared before IOPinControl_ModeChanged so that call is treated as a real mode
             // change and not as part of filling.
