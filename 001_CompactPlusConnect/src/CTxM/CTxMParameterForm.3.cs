@@ -369,12 +369,11 @@ namespace CompactPlusConnect.CTxM
 
                     try
                     {
-                        // A page with no action raises KeyNotFoundException. This catch also takes
-                        // any exception from an action, so one failing page does not stop the
-                        // others.
+                        // A page with no action raises KeyNotFoundException, which is skipped.
+                        // Any other exception from an action ends the apply.
                         applyAction[page.Name](force);
                     }
-                    catch (Exception)
+                    catch (KeyNotFoundException)
                     {
                         Console.WriteLine("CTxMParameterForm Appy: Key not found: " + page.Name);
                     }
