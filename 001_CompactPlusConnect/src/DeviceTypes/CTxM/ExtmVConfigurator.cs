@@ -83,7 +83,7 @@ namespace CompactPlusConnect.DeviceTypes.CTxM
                         IoPinComboBox.SelectedIndex = iOPin.Index;
                         break;
                     }
-                    if (iOPin.Function == IOPinFunction.Invalid)
+                    if (iOPin.Function == IOPinFunction.Invalid && !Array.Exists(locdevice.ctxMConfiguration.IOPins, p => p != null && p.Function == loc_requiredIOPinFunction))
                     {
                         flag = true;
                         // An unused pin (function Invalid) is claimed for the required function
