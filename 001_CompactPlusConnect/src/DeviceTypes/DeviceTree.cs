@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace CompactPlusConnect.DeviceTypes
@@ -46,7 +47,7 @@ namespace CompactPlusConnect.DeviceTypes
 					found = deviceKey.ToUpper().Replace('#', '\\').Contains(deviceId.ToUpper());                   
 					break;
 				case DeviceSearchKeyType.ComPortName:
-					if (deviceNode.GetFriendlyName().Contains(deviceKey))
+					if (ContainsPortName(deviceNode.GetFriendlyName(), deviceKey))
 					{
 						childID = deviceNode.GetDeviceId();
 						found = true;
@@ -75,6 +76,21 @@ namespace CompactPlusConnect.DeviceTypes
 					}
 					return true;
 				}
+			}
+			return false;
+		}
+
+		private static bool ContainsPortName(string friendlyName, string portName)
+		{
+			int index = friendlyName.IndexOf(portName, StringComparison.Ordinal);
+			while (index >= 0)
+			{
+				int end = index + portName.Length;
+				if (end >= friendlyName.Length || !char.IsDigit(friendlyName[end]))
+				{
+					return true;
+				}
+				index = friendlyName.IndexOf(portName, index + 1, StringComparison.Ordinal);
 			}
 			return false;
 		}
