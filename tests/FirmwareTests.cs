@@ -28,6 +28,7 @@ namespace Tests
 <Config>
   <MinSoftwareVersion>1</MinSoftwareVersion>
   <FirmwareList>
+    <Firmware><Models><string>OTHER</string></Models><ModelByte>9</ModelByte><MinRevision>0</MinRevision><MaxRevision>999</MaxRevision><LatestRevision>5</LatestRevision><File>other.dfu</File></Firmware>
     <Firmware><Models><string>RATIO</string></Models><ModelByte>1</ModelByte><MinRevision>0</MinRevision><MaxRevision>999</MaxRevision><LatestRevision>150</LatestRevision><File>ratio.dfu</File><FactoryDefaultsList /></Firmware>
     <Firmware><Models><string>CTXM</string></Models><ModelByte>2</ModelByte><MinRevision>100</MinRevision><MaxRevision>199</MaxRevision><LatestRevision>140</LatestRevision><File>ctxm140.dfu</File>
       <FactoryDefaultsList><FactoryDefaults><Models><string>HEAD3X75</string></Models><File>HEAD3X75.cfg</File></FactoryDefaults></FactoryDefaultsList></Firmware>

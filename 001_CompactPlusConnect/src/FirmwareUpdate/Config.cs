@@ -37,7 +37,7 @@ namespace CompactPlusConnect.FirmwareUpdate
                     return item;
                 }
 
-                foreach (var FactoryDefaultsModels in item.FactoryDefaultsList)
+                foreach (var FactoryDefaultsModels in item.FactoryDefaultsList ?? new FactoryDefaults[0])
                 {
                     foreach (var fmodel in FactoryDefaultsModels.Models)
                     {
