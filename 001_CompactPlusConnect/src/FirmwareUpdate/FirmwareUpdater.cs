@@ -189,7 +189,7 @@ namespace CompactPlusConnect.FirmwareUpdate
                 }
 
                 PyroConfig oldConfig = (PyroConfig)device.GetConfig().Clone();
-                if (factoryDefaults == null)
+                if (factoryDefaults == null || firmware == null)
                 {
                     if (this.Progress != null)
                     {
