@@ -132,6 +132,7 @@ namespace CompactPlusConnect
 
             // Items must be cleared before DataSource is assigned, because a bound ComboBox does
             // not allow editing its Items collection directly.
+            comboBox.DataSource = null;
             comboBox.Items.Clear();
             var arr = Enum.GetValues(typeof(T));
             var lst = new List<T>();
@@ -225,16 +226,15 @@ namespace CompactPlusConnect
             decimal value = numericUpdown.Value;
             if (value < numericUpdown.Minimum)
             {
-                // Resets to half the span, not the midpoint: with Minimum 10 and Maximum 30 this
-                // gives 10, and with Minimum 100 and Maximum 200 it gives 50, which is itself
-                // below Minimum and throws.
-                numericUpdown.Value = (numericUpdown.Maximum - numericUpdown.Minimum) / 2;
+                // Resets to the midpoint of the range, which always lies between Minimum and
+                // Maximum.
+                numericUpdown.Value = numericUpdown.Minimum + ((numericUpdown.Maximum - numericUpdown.Minimum) / 2);
                 return;
             }
 
             if (value > numericUpdown.Maximum)
             {
-                numericUpdown.Value = (numericUpdown.Maximum - numericUpdown.Minimum) / 2;
+                numericUpdown.Value = numericUpdown.Minimum + ((numericUpdown.Maximum - numericUpdown.Minimum) / 2);
             }
         }
 
