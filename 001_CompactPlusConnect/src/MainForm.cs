@@ -826,7 +826,7 @@ namespace CompactPlusConnect
 
         private void ContinueFinalizer()
         {
-            if (DeviceGotDisconnectedForm != null)
+            if (DeviceGotDisconnectedForm == null)
                 CurrentValueTimer.Enabled = true;
         }
 
