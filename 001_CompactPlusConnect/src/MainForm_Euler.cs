@@ -138,8 +138,8 @@ public partial class MainForm : Form
                 var graphCount = 0;
                 foreach (var graph in fastDiagram.currentGraphDictionary)
                 {
-                    // Keys that are not GraphName members are skipped. Only graphNames is trimmed
-                    // to the parsed count.
+                    // Keys that are not GraphName members are skipped. Both arrays are trimmed
+                    // to their parsed counts.
                     if (Enum.TryParse<GraphName>(graph.Key, out var graphName))
                     {
                         graphNames[graphCount] = graphName;
@@ -164,6 +164,7 @@ public partial class MainForm : Form
                 }
 
                 Array.Resize(ref graphNames, graphCount);
+                Array.Resize(ref enabledGraphNames, enabledGraphCount);
                 State.Get().Preferences.DeviceGraphLists.Update(graphNames, enabledGraphNames);
                 break;
             }
@@ -262,7 +263,7 @@ public partial class MainForm : Form
         // The peaks-per-second window is closed only while the snapshot timer exists.
         if (currentInternalSnapshotTimerProcess!=null&&peakspersecondshowform!=null)
         {
-            peakspersecondshowform.Close();
+            Invoke(new Action(peakspersecondshowform.Close));
         }
         // The X scale and both Y zoom offsets are always saved as 1.0, whatever the diagram
         // currently shows.
