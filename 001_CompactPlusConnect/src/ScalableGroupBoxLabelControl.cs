@@ -43,6 +43,7 @@ namespace CompactPlusConnect
         #endregion Ctor...
 
         #region Size for string...
+        private Font fittedFont;
         /// <summary>
         /// Grows the font from 6 pt in 1 pt steps and stops at the first size whose measured text
         /// is no longer strictly inside the box. Empty text leaves the font unchanged.
@@ -60,9 +61,14 @@ namespace CompactPlusConnect
 
             while (IsSmaller(TextRenderer.MeasureText(text, currnetFont), currentSize))
             {
-                currnetFont = new Font(currnetFont.FontFamily, currnetFont.Size + 1, currnetFont.Style);
+                var nextFont = new Font(currnetFont.FontFamily, currnetFont.Size + 1, currnetFont.Style);
+                currnetFont.Dispose();
+                currnetFont = nextFont;
             }
             valueLabel.Font = currnetFont;
+            if (fittedFont != null)
+                fittedFont.Dispose();
+            fittedFont = currnetFont;
         }
         static bool IsSmaller(Size size1, Size size2)
         {
