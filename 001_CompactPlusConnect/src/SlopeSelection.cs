@@ -21,7 +21,20 @@ namespace CompactPlusConnect
         public Line Line
         {
             get { return line; }
-            set { line = value; }
+            set
+            {
+                if (line != null)
+                {
+                    line.OnP1ValueChanged -= OnP1Value_Changed;
+                    line.OnP2ValueChanged -= OnP2Value_Changed;
+                }
+                line = value;
+                if (line != null)
+                {
+                    line.OnP1ValueChanged += OnP1Value_Changed;
+                    line.OnP2ValueChanged += OnP2Value_Changed;
+                }
+            }
         }
         public event EventHandler OnP1ValueChanged;
         public event EventHandler OnP2ValueChanged;
@@ -209,12 +222,12 @@ namespace CompactPlusConnect
             CalculateDrawingPoints();
         }
         /// <summary>
-        /// Inverse of ToPixelPoint: x is measured from dLeft with no XMin offset, matching that
+        /// Inverse of ToPixelPoint: x is measured from dLeft and adds XMin back, matching that
         /// method, while y adds YMin back.
         /// </summary>
         private ValuePoint ToValuePoint(Point p)
         {
-            decimal x = (decimal)(p.X - dLeft) / (decimal)xPixelPerValue;
+            decimal x = (decimal)(p.X - dLeft) / (decimal)xPixelPerValue + (decimal)XMin;
             decimal y = (decimal)(dBottom - p.Y) / (decimal)yPixelPerValue + (decimal)YMin;
             return new ValuePoint(x, y);
         }
@@ -224,7 +237,7 @@ namespace CompactPlusConnect
         }
         private Point ToPixelPoint(ValuePoint p)
         {
-            int x = (int)(((decimal)p.X * xPixelPerValue) + (decimal)dLeft);
+            int x = (int)(((p.X - (decimal)XMin) * xPixelPerValue) + (decimal)dLeft);
             int y = (int)((decimal)dBottom - ((p.Y - (decimal)YMin) * (decimal)yPixelPerValue));
             return new Point(x, y);
         }
