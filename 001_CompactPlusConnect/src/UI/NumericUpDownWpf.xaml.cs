@@ -171,15 +171,14 @@ namespace CompactPlusConnect.UI
         {
             if (_isUpdating) return;
 
-            // Parses only with the current culture, so a separator the culture does not use either
-            // fails or is read as a group separator.
-            if (double.TryParse(PART_TextBox.Text, NumberStyles.Any, CultureInfo.CurrentCulture, out double parsedValue))
+            // Parses with the current culture, reading either '.' or ',' as its decimal separator.
+            string sep = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            if (double.TryParse(PART_TextBox.Text.Replace(",", sep).Replace(".", sep), NumberStyles.Any, CultureInfo.CurrentCulture, out double parsedValue))
             {
-                // A value outside the range is replaced by the bound at once, and setting Value
-                // then rewrites the text.
+                // A value above Maximum is replaced by the bound at once, and setting Value then
+                // rewrites the text; a value below Minimum is left as typed and Value stays as it was.
                 if (parsedValue < Minimum)
                 {
-                    Value = Minimum;
                     return;
                 }
 
@@ -193,9 +192,9 @@ namespace CompactPlusConnect.UI
             }
             else
             {
-                // Unparseable text such as "-" or "." reverts to the current value; an empty box
-                // is left empty and Value stays as it was.
-                if (!string.IsNullOrEmpty(PART_TextBox.Text))
+                // Unparseable text such as "." reverts to the current value; an empty box or a
+                // lone "-" is left as typed and Value stays as it was.
+                if (!string.IsNullOrEmpty(PART_TextBox.Text) && PART_TextBox.Text != "-")
                 {
                     _isUpdating = true;
                     UpdateTextBox();
