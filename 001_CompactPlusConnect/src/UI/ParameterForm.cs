@@ -200,6 +200,7 @@ namespace CompactPlusConnect.UI
                 var burstString = pyrometer.GetConfig().BurstString;
                 if (!pyrometer.ResetFactoryDefault())
                 {
+                    pyrometer.StartReading(State.Get().Preferences.FastMeasurementSettings.RealTimeModedeltatinmicsec);
                     return;
                 }
                 // This waits five seconds after a successful reset before checking the port and
@@ -209,7 +210,10 @@ namespace CompactPlusConnect.UI
                 // If the port is no longer open, the form closes instead of reloading.
                 if (!pyrometer.comm.CheckPortOpen())
                 {
-                    this.Close();
+                    if (!this.IsDisposed)
+                    {
+                        this.BeginInvoke(new MethodInvoker(this.Close));
+                    }
                     return;
                 }
 
@@ -235,9 +239,18 @@ namespace CompactPlusConnect.UI
             if (InvokeRequired)
             {
 
-                if (this != null)
+                if (!this.IsDisposed)
                 {
-                    this.Invoke(new GetConfigProcessFuncReadyConsumer(GetConfigProcessFuncReady));
+                    try
+                    {
+                        this.Invoke(new GetConfigProcessFuncReadyConsumer(GetConfigProcessFuncReady));
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                    }
+                    catch (InvalidOperationException) when (this.IsDisposed || !this.IsHandleCreated)
+                    {
+                    }
                 }
             }
             else
