@@ -642,7 +642,8 @@ namespace CompactPlusConnect.UI
                     using (MemoryStream stream = new MemoryStream())
                     {
                         encoder.Save(stream);
-                        tmp = new System.Drawing.Bitmap(stream);
+                        using (System.Drawing.Bitmap source = new System.Drawing.Bitmap(stream))
+                            tmp = new System.Drawing.Bitmap(source);
                     }
 
                     VideoSnapshotForm.GenerateSnapshot(tmp, true, SnapshotFilenameextension, currentDelegateforExecutingStringCommadsinMainForm, SnapshotBurstData);
