@@ -215,10 +215,10 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("THead", true, GraphName.THead)]
-        [InlineData("Timer", true, GraphName.None)]
-        [InlineData("No Source", false, GraphName.None)]
-        public void AutomaticSnapshotFormOkSavesTheSettings(string source, bool enabled, GraphName expectedSource)
+        [InlineData("THead", true, GraphName.THead, GraphName.THead)]
+        [InlineData("Timer", true, GraphName.None, GraphName.TProc)]
+        [InlineData("No Source", false, GraphName.None, GraphName.TProc)]
+        public void AutomaticSnapshotFormOkSavesTheSettings(string source, bool enabled, GraphName expectedSource, GraphName expectedAssignment)
         {
             Settings.TriggersourceEnabled = true;
             Settings.Triggersource = GraphName.TProc;
@@ -241,6 +241,7 @@ namespace Tests
 
             Assert.Equal(enabled, Settings.TriggersourceEnabled);
             Assert.Equal(expectedSource, Settings.Triggersource);
+            Assert.Equal(expectedAssignment, Settings.TriggerAssignment);
             Assert.Equal(1, Settings.TriggerEdgeenum);
             Assert.Equal(60, Settings.TriggerLevel);
             Assert.Equal(3, Settings.Valuehysteresis);

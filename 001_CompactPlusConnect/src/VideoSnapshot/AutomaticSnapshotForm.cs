@@ -453,7 +453,7 @@ namespace CompactPlusConnect.VideoSnapshot
                 AdjustBoundaries(currentRatioModelInfo, GetGraphNamefromSourceComboboxIndex(SourceComboBox.SelectedIndex));
                 SetUnitLabels(State.Get().Preferences.Fahrenheit, selectedGraphName);
                 if (SourceComboBox.SelectedItem.Equals(NameofComboxItem_NoSource))
-                    AssignmentComboBox.SelectedIndex = 1;
+                    AssignmentComboBox.SelectedIndex = DefaultSourceComboBoxIndex;
                 else
                     AssignmentComboBox.SelectedIndex = SourceComboBox.SelectedIndex;
             }
