@@ -44,9 +44,9 @@ namespace CompactPlusConnect
     }
     private static double Minus10Percent(double d)
     {
-      // Uses the absolute value, so -500 becomes -450, which pulls toward zero, and 20 becomes 10.
+      // Uses the absolute value, so -500 becomes -550, which pulls away from zero, and 20 becomes 10.
       if (Math.Abs(d) > min)
-        return d * 0.9;
+        return d - Math.Abs(d) * 0.1;
       else
         return d - 10;
     }
