@@ -1125,10 +1125,10 @@ namespace FastDiagram
 			}
 			// The axis limits are reset so the next frames rebuild them from the graphs now
 			// assigned.
-			currentOrdinateGraph[AxisAssignment].PeakAmp_max_Global = Double.MinValue; 
-			currentOrdinateGraph[AxisAssignment].PeakAmp_min_Global = Double.MaxValue;
-			currentOrdinateGraph[AxisAssignment].PeakAmp_max_Hardware = Double.MinValue; 
-			currentOrdinateGraph[AxisAssignment].PeakAmp_min_Hardware = Double.MaxValue;
+			currentOrdinateGraph[currentDataGraph[index].Assignment].PeakAmp_max_Global = Double.MinValue; 
+			currentOrdinateGraph[currentDataGraph[index].Assignment].PeakAmp_min_Global = Double.MaxValue;
+			currentOrdinateGraph[currentDataGraph[index].Assignment].PeakAmp_max_Hardware = Double.MinValue; 
+			currentOrdinateGraph[currentDataGraph[index].Assignment].PeakAmp_min_Hardware = Double.MaxValue;
 			GraphModifierMutex.ReleaseMutex();
 		}
 
