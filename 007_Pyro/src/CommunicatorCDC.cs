@@ -273,6 +273,7 @@ namespace Pyro
 						idx = 0;
 						firstbyte = 0;
 						secondbyte = 0;
+						BurstBufferOutAdress++; BurstBufferOutAdress %= BurstBufferSize;
 						continue;
 					}
 
