@@ -69,6 +69,12 @@ namespace PyrometerCommunication.CTRatio
             bool result = true;
 
             result &= Source == other.Source;
+            result &= Mode == other.Mode;
+            result &= Low == other.Low;
+            result &= High == other.High;
+            result &= Hysteresis == other.Hysteresis;
+            result &= LowAlarmIsNormally == other.LowAlarmIsNormally;
+            result &= HighAlarmIsNormally == other.HighAlarmIsNormally;
             // The loop walks the enum values, not the dictionary. If a replacement Entries
             // dictionary lacks a source, indexing it throws KeyNotFoundException.
             foreach (Source source in Enum.GetValues(typeof(Source)))

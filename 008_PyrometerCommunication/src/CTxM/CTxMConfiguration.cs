@@ -292,14 +292,20 @@ namespace PyrometerCommunication.CTxM
         }
 
         /// <summary>
-        /// Compares Source and all 8 entries per source. Mode, Low, High, Hysteresis and the
-        /// Normally settings are not compared, although GetHashCode includes them.
+        /// Compares Source, Mode, Low, High, Hysteresis, the Normally settings and all 8 entries
+        /// per source.
         /// </summary>
         private bool Equals(VisualAlarm other)
         {
             bool retVal = true;
 
             retVal &= Source == other.Source;
+            retVal &= Mode == other.Mode;
+            retVal &= Low == other.Low;
+            retVal &= High == other.High;
+            retVal &= Hysteresis == other.Hysteresis;
+            retVal &= LowAlarmIsNormally == other.LowAlarmIsNormally;
+            retVal &= HighAlarmIsNormally == other.HighAlarmIsNormally;
 
             foreach (Source source in Enum.GetValues(typeof(Source)))
             {
