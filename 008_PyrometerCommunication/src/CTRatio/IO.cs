@@ -288,6 +288,14 @@ namespace PyrometerCommunication.CTRatio
             result &= ValidHighThreshold == other.ValidHighThreshold;
             result &= ValidLowHysteresis == other.ValidLowHysteresis;
             result &= ValidLowThreshold == other.ValidLowThreshold;
+            result &= UncommittedValuemVLow == other.UncommittedValuemVLow;
+            result &= UncommittedValuemVHigh == other.UncommittedValuemVHigh;
+            result &= UncommittedValueLow == other.UncommittedValueLow;
+            result &= UncommittedValueHigh == other.UncommittedValueHigh;
+            result &= LaserOnLowThreshold == other.LaserOnLowThreshold;
+            result &= LaserOnLowHysteresis == other.LaserOnLowHysteresis;
+            result &= LaserOnHighThreshold == other.LaserOnHighThreshold;
+            result &= LaserOnHighHysteresis == other.LaserOnHighHysteresis;
 
             return result;
         }
@@ -296,7 +304,7 @@ namespace PyrometerCommunication.CTRatio
         {
             // The hash uses the same fields as Equals, so pins that compare equal get the same
             // hash.
-            return HashUtil.GetHashCode(Alarm, AnalogEmissivityHigh, AnalogEmissivityLow, AnalogEmissivitymVHigh, AnalogEmissivitymVLow, AnalogSlopeHigh, AnalogSlopeLow, AnalogSlopemVHigh, AnalogSlopemVLow, Function, HoldHiLoHysteresis, HoldHiLoThreshold, HoldLoHiHysteresis, HoldLoHiThreshold, HoldResetHighHysteresis, HoldResetHighThreshold, HoldResetLowHysteresis, HoldResetLowThreshold, Index, ValidHighHysteresis, ValidHighThreshold, ValidLowHysteresis, ValidLowThreshold);
+            return HashUtil.GetHashCode(Alarm, AnalogEmissivityHigh, AnalogEmissivityLow, AnalogEmissivitymVHigh, AnalogEmissivitymVLow, AnalogSlopeHigh, AnalogSlopeLow, AnalogSlopemVHigh, AnalogSlopemVLow, Function, HoldHiLoHysteresis, HoldHiLoThreshold, HoldLoHiHysteresis, HoldLoHiThreshold, HoldResetHighHysteresis, HoldResetHighThreshold, HoldResetLowHysteresis, HoldResetLowThreshold, Index, ValidHighHysteresis, ValidHighThreshold, ValidLowHysteresis, ValidLowThreshold, UncommittedValuemVLow, UncommittedValuemVHigh, UncommittedValueLow, UncommittedValueHigh, LaserOnLowThreshold, LaserOnLowHysteresis, LaserOnHighThreshold, LaserOnHighHysteresis);
         }
     }
 
@@ -489,7 +497,8 @@ namespace PyrometerCommunication.CTRatio
                 (Hysteresis == other.Hysteresis ? 1 : 0) &
                 (OffValue == other.OffValue ? 1 : 0) &
                 (OnValue == other.OnValue ? 1 : 0) &
-                (Normally == other.Normally ? 1 : 0))
+                (Normally == other.Normally ? 1 : 0) &
+                (DifferenceMode == other.DifferenceMode ? 1 : 0))
                 != 0;
         }
 
@@ -638,13 +647,14 @@ namespace PyrometerCommunication.CTRatio
 
         private bool Equals(IOAlarm other)
         {
-            // The four 1/0 terms are joined with bitwise AND, so all four must match for a true
+            // The five 1/0 terms are joined with bitwise AND, so all five must match for a true
             // result.
             return
                 ((Source == other.Source ? 1 : 0) &
                 (Threshold == other.Threshold ? 1 : 0) &
                 (Hysteresis == other.Hysteresis ? 1 : 0) &
-                (Normally == other.Normally ? 1 : 0))
+                (Normally == other.Normally ? 1 : 0) &
+                (DifferenceMode == other.DifferenceMode ? 1 : 0))
                 != 0;
         }
 

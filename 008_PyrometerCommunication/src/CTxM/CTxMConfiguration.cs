@@ -655,9 +655,9 @@ namespace PyrometerCommunication.CTxM
         }
 
         /// <summary>
-        /// Compares the alarm, the function, the index, the valid and hold thresholds and the
-        /// analog emissivity values. The uncommitted, laser and radiation scalings do not take
-        /// part.
+        /// Compares the alarm, the function, the index, the valid and hold thresholds, the
+        /// analog emissivity values and the uncommitted and laser scalings. The radiation
+        /// scalings do not take part.
         /// </summary>
         private bool Equals(IOPin other)
         {
@@ -683,6 +683,14 @@ namespace PyrometerCommunication.CTxM
                 &&     (ValidHighThreshold == other.ValidHighThreshold)
                 &&     (ValidLowHysteresis == other.ValidLowHysteresis)
                 &&     (ValidLowThreshold == other.ValidLowThreshold)
+                &&     (UncommittedValuemVLow == other.UncommittedValuemVLow)
+                &&     (UncommittedValuemVHigh == other.UncommittedValuemVHigh)
+                &&     (UncommittedValueLow == other.UncommittedValueLow)
+                &&     (UncommittedValueHigh == other.UncommittedValueHigh)
+                &&     (LaserOnLowThreshold == other.LaserOnLowThreshold)
+                &&     (LaserOnLowHysteresis == other.LaserOnLowHysteresis)
+                &&     (LaserOnHighThreshold == other.LaserOnHighThreshold)
+                &&     (LaserOnHighHysteresis == other.LaserOnHighHysteresis)
             ;
 
             return retVal;
