@@ -172,22 +172,32 @@ namespace PyrometerCommunication.CTxM
                                & ((this.AveragingTime == other.AveragingTime) ? 1 : 0)
                                & ((this.CheckSum == other.CheckSum) ? 1 : 0)
                                & ((this.Emissivity == other.Emissivity) ? 1 : 0)
-                               & ((this.UserFieldCalibration == other.UserFieldCalibration) ? 1 : 0)
+                               & (CalibrationEquals(this.UserFieldCalibration, other.UserFieldCalibration) ? 1 : 0)
                                & ((this.HoldHysteresis == other.HoldHysteresis) ? 1 : 0)
                                & ((this.HoldMode == other.HoldMode) ? 1 : 0)
                                & ((this.HoldThreshold == other.HoldThreshold) ? 1 : 0)
                                & ((this.HoldTime == other.HoldTime) ? 1 : 0)
                                & ((this.HoldTimeIsInfinite == other.HoldTimeIsInfinite) ? 1 : 0)
-                               & ((this.IOPins == other.IOPins) ? 1 : 0)
+                               & ((this.IOPins == other.IOPins || (this.IOPins != null && other.IOPins != null && this.IOPins.SequenceEqual(other.IOPins))) ? 1 : 0)
                                & ((this.MainDisplaySource == other.MainDisplaySource) ? 1 : 0)
                                & ((this.MultiDropAddress == other.MultiDropAddress) ? 1 : 0)
-                               & ((this.Outputs[0] == other.Outputs[0]) ? 1 : 0)
-                               & ((this.Outputs[1] == other.Outputs[1]) ? 1 : 0)
+                               & (object.Equals(this.Outputs[0], other.Outputs[0]) ? 1 : 0)
+                               & (object.Equals(this.Outputs[1], other.Outputs[1]) ? 1 : 0)
                                & ((this.SmartAveragingThreshold == other.SmartAveragingThreshold) ? 1 : 0)
                                & ((this.Transmission == other.Transmission) ? 1 : 0)
-                               & ((this.VisualAlarm == other.VisualAlarm) ? 1 : 0)
+                               & (object.Equals(this.VisualAlarm, other.VisualAlarm) ? 1 : 0)
                                & ((this.PanelLock == other.PanelLock) ? 1 : 0));
             return retVal != 0;
+        }
+
+        private static bool CalibrationEquals(FieldCalibration a, FieldCalibration b)
+        {
+            if (a == null || b == null)
+            {
+                return a == b;
+            }
+
+            return a.Offset == b.Offset && a.Gain == b.Gain;
         }
 
         /// <summary>
@@ -316,9 +326,8 @@ namespace PyrometerCommunication.CTxM
 
                 for (int i = 0; i < 8; i++)
                 {
-                    // Entry arrays are compared with ==, which checks reference identity;
-                    // VisualAlarmEntry does not overload ==.
-                    retVal &= (entryarray[i] == otherentryarray[i]);
+                    // Entries are compared with the Equals override of VisualAlarmEntry.
+                    retVal &= object.Equals(entryarray[i], otherentryarray[i]);
                 }
             }
 
@@ -934,13 +943,12 @@ namespace PyrometerCommunication.CTxM
 
         private bool Equals(Output other)
         {
-            // Analog and Alarm are compared with ==, which checks reference identity because
-            // neither class overloads ==.
+            // Analog and Alarm are compared with their Equals overrides.
             return ((1
                      & ((this.index == other.index) ? 1 : 0)
                      & ((this.Mode == other.Mode) ? 1 : 0)
-                     & ((this.Analog == other.Analog) ? 1 : 0)
-                     & ((this.Alarm == other.Alarm) ? 1 : 0)) != 0);
+                     & (object.Equals(this.Analog, other.Analog) ? 1 : 0)
+                     & (object.Equals(this.Alarm, other.Alarm) ? 1 : 0)) != 0);
         }
 
         public override int GetHashCode()
