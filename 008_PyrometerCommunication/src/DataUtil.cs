@@ -50,14 +50,15 @@ namespace PyrometerCommunication {
             int codeHash = HashingBase;
 
             foreach (var o in objects) {
-                // Arrays contribute each element and then the array reference hash itself, so
-                // equal-content arrays still hash differently; a null element or object throws.
+                // Arrays contribute each element instead of the array reference hash, so
+                // equal-content arrays hash alike; a null element or object throws.
                 if (o.GetType().IsArray) {
                     foreach (var i in o as System.Collections.IEnumerable) {
                         codeHash = (codeHash * HashingMultiplier) + i.GetHashCode();
                     }
+                } else {
+                    codeHash = (codeHash * HashingMultiplier) + o.GetHashCode();
                 }
-                codeHash = (codeHash * HashingMultiplier) + o.GetHashCode();
             }
 
             return codeHash;
