@@ -92,7 +92,8 @@ namespace PyrometerCommunication
                         if (line[0] == '[')
                         {
                             // The name runs from index 1 up to the first ']'; a line starting with
-                            // '[' but holding no ']' makes IndexOf return -1 and Substring throw.
+                            // '[' but holding no ']' is skipped.
+                            if (line.IndexOf(']') < 0) continue;
                             SectionName = line.Substring(1, (line.IndexOf(']') - 1));
                             this.AddSection(SectionName);
                         }
@@ -140,14 +141,16 @@ namespace PyrometerCommunication
         /// <returns>true, if names are identical</returns>
         public bool Equals(MemIniFile dest)
         {
-            // A count mismatch still walks this.Sections, so a dest with fewer sections or keys
-            // throws ArgumentOutOfRangeException instead of returning false.
+            // A dest with a different section count, or fewer keys in a section, returns false.
             bool result = (this.Sections.Count == dest.Sections.Count);
+            if (!result) return false;
 
             for (int j = 0; j < this.Sections.Count; j++)
             {
                 if (dest.Sections[j].Name != this.Sections[j].Name)
                     result = false;
+                if (dest.Sections[j].Keys.Count < this.Sections[j].Keys.Count)
+                    return false;
 
                 for (int k = 0; k < this.Sections[j].Keys.Count; k++)
                 {
