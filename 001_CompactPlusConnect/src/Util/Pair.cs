@@ -26,8 +26,8 @@ namespace CompactPlusConnect.Util
         public static DoublePair EMPTY = new DoublePair(0d, 0d);
 
         /// <summary>
-        /// Starting value for folding with MaxMin: any real point replaces x with a larger value
-        /// and y with a smaller one.
+        /// Starting value for folding with MinMax: any real point replaces x with a smaller value
+        /// and y with a larger one.
         /// </summary>
         public static DoublePair MAX_MIN = new DoublePair(Double.MaxValue, Double.MinValue);
 
