@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// DiagramControl (003): file round trips, zoom through its tool strip buttons, and painting.
+    /// DiagramControl (Diagram): file round trips, zoom through its tool strip buttons, and painting.
     /// Needs a display (xvfb-run).
     /// </summary>
     [Collection("WinForms")]

@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// FastDiagramControl (005) driven the way MainForm drives it: callback and delegates
+    /// FastDiagramControl driven the way MainForm drives it: callback and delegates
     /// installed, Command(10000), InitDefaultSetup, SpecifyGraphProperties, PeakDetector, Start,
     /// AddData with DateTime ticks. Needs a display (xvfb-run).
     /// </summary>

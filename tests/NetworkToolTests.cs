@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Runs alone: the tools write to the one Console, and 002 binds UDP port 12345.
+    /// Runs alone: the tools write to the one Console, and DiscoverInterfaces binds UDP port 12345.
     /// </summary>
     [CollectionDefinition("Network stand-in", DisableParallelization = true)]
     public class NetworkStandInCollection

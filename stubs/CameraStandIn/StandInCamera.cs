@@ -2,7 +2,7 @@
 // FastCameraInterface (it is not a camera driver and not Media Foundation). It lists one camera
 // and, while started, hands 1280x720 32-bit frames of a moving stripe pattern to the native-style
 // callbacks it was given, at the frame rate asked for; exposure and auto exposure are plain
-// settings that brighten or darken the pattern. Compiled into 004_FastCameraInterface.
+// settings that brighten or darken the pattern. Compiled into FastCameraInterface.
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;
