@@ -120,8 +120,8 @@ namespace CompactPlusConnect
             yMaxLineCount = (int)(dSize.Height / yDescription.Height / 1.2);
             xMinorDist = RoundUp(XDiff / (decimal)xMaxLineCount);
             yMinorDist = RoundUp(YDiff / (decimal)yMaxLineCount);
-            xMaxLineCount = (int)(XDiff / (decimal)xMinorDist);
-            yMaxLineCount = (int)(YDiff / (decimal)yMinorDist);
+            xMaxLineCount = (int)(XDiff / xMinorDist);
+            yMaxLineCount = (int)(YDiff / yMinorDist);
             // A zero range uses 1 pixel per unit so the division never divides by zero. Example:
             // 200 px over a range of 50 gives 4 px per unit.
             yPixelPerValue = (YMax - YMin) == decimal.Zero ? decimal.One : (decimal)(dBottom - dTop) / (YMax - YMin);
@@ -160,13 +160,13 @@ namespace CompactPlusConnect
             {
                 int y = dBottom - (int)(((decimal)i * yMinorDist) * yPixelPerValue);
                 g.DrawLine(p, dLeft, y, dRight, y);
-                g.DrawString(((decimal)YMin + (decimal)i * yMinorDist).ToString(doubleFormat), axisFont, Brushes.Black, new Point(0, y - yDescription.Height / 2));
+                g.DrawString((YMin + (decimal)i * yMinorDist).ToString(doubleFormat), axisFont, Brushes.Black, new Point(0, y - yDescription.Height / 2));
             }
             for (int i = 1; i < xMaxLineCount; i++)
             {
                 int x = dLeft + (int)(((decimal)i * xMinorDist) * xPixelPerValue);
                 g.DrawLine(p, x, dBottom, x, dTop);
-                g.DrawString(((decimal)XMin + (decimal)i * xMinorDist).ToString(doubleFormat), axisFont, Brushes.Black, new Point(x - xDescription.Width / 2, dBottom + axisPadding.Bottom));
+                g.DrawString((XMin + (decimal)i * xMinorDist).ToString(doubleFormat), axisFont, Brushes.Black, new Point(x - xDescription.Width / 2, dBottom + axisPadding.Bottom));
             }
             Point p1 = ToPixelPoint(line.P1);
             PaintPoint(g, p1, 3, "Low", P1MouseState);
@@ -227,8 +227,8 @@ namespace CompactPlusConnect
         /// </summary>
         private ValuePoint ToValuePoint(Point p)
         {
-            decimal x = (decimal)(p.X - dLeft) / (decimal)xPixelPerValue + (decimal)XMin;
-            decimal y = (decimal)(dBottom - p.Y) / (decimal)yPixelPerValue + (decimal)YMin;
+            decimal x = (decimal)(p.X - dLeft) / xPixelPerValue + XMin;
+            decimal y = (decimal)(dBottom - p.Y) / yPixelPerValue + YMin;
             return new ValuePoint(x, y);
         }
         private PointF ToFloatPoint(Point p)
@@ -237,8 +237,8 @@ namespace CompactPlusConnect
         }
         private Point ToPixelPoint(ValuePoint p)
         {
-            int x = (int)(((p.X - (decimal)XMin) * xPixelPerValue) + (decimal)dLeft);
-            int y = (int)((decimal)dBottom - ((p.Y - (decimal)YMin) * (decimal)yPixelPerValue));
+            int x = (int)(((p.X - XMin) * xPixelPerValue) + (decimal)dLeft);
+            int y = (int)((decimal)dBottom - ((p.Y - YMin) * yPixelPerValue));
             return new Point(x, y);
         }
         /// <summary>

@@ -87,8 +87,8 @@ namespace CompactPlusConnect.CTRatio
             }
             else
             {
-                ThresholdNumericUpDown.Minimum = (decimal)FormUtil.CelsiusToLocalTempUnit(modelInfo.minTemp, source);
-                ThresholdNumericUpDown.Maximum = (decimal)FormUtil.CelsiusToLocalTempUnit(modelInfo.maxTemp, source);
+                ThresholdNumericUpDown.Minimum = FormUtil.CelsiusToLocalTempUnit(modelInfo.minTemp, source);
+                ThresholdNumericUpDown.Maximum = FormUtil.CelsiusToLocalTempUnit(modelInfo.maxTemp, source);
             }
             //Hysteresis
             HysteresisNumericUpDown.Minimum = 0;

@@ -259,7 +259,7 @@ namespace CompactPlusConnect.CTRatio
         {
             if (State.Get() != null && ratioDevice != null)
             {
-                this.currentSmartRatioMeasurementForm = new SmartRatioMeasurementForm((RatioDevice)ratioDevice);
+                this.currentSmartRatioMeasurementForm = new SmartRatioMeasurementForm(ratioDevice);
                 this.currentSmartRatioMeasurementForm.CompletionRoutineinCTRatioParameterForm = new SmartRatioMeasurementForm.CompletionRoutine(configureSmartRatioCompletion);
                 this.currentSmartRatioMeasurementForm.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
                 this.currentSmartRatioMeasurementForm.Location = this.DesktopLocation;
@@ -325,7 +325,7 @@ namespace CompactPlusConnect.CTRatio
             ratioDevice.SetAverageTime(0.1, false);
             System.Threading.Thread.Sleep(1000);
             // This reads a UI control from the worker thread.
-            ratioDevice.SetTRefForDynamicSlope((double)FormUtil.LocalTempUnitToCelsius(this.ActualTemperatureNumericUpDown.Value), false);
+            ratioDevice.SetTRefForDynamicSlope(FormUtil.LocalTempUnitToCelsius(this.ActualTemperatureNumericUpDown.Value), false);
             ratioDevice.SetDynamicSlopeAverageTime(0.5);
 
             double e1 = 0;

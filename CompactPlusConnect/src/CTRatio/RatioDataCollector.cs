@@ -255,8 +255,7 @@ public class RatioDataCollector : DataCollector
         }
 
         // NewPlus10 gets Celsius or Fahrenheit values here, depending on the preference.
-        YAxesBounds yAxesBounds = YAxesBounds.NewPlus10(primaryYValues.x, primaryYValues.y, secondaryYValues.x, secondaryYValues.y, log);
-        return yAxesBounds;
+        return YAxesBounds.NewPlus10(primaryYValues.x, primaryYValues.y, secondaryYValues.x, secondaryYValues.y, log);
     }
 
     private DoublePair getMinMaxForArbitraryValueOfIOPin(IOPin pin)
@@ -267,10 +266,10 @@ public class RatioDataCollector : DataCollector
             return DoublePair.EMPTY;
         }
 
-        double minmV = (double)pin.UncommittedValuemVLow;
-        double maxmV = (double)pin.UncommittedValuemVHigh;
-        double minValue = (double)pin.UncommittedValueLow;
-        double maxValue = (double)pin.UncommittedValueHigh;
+        double minmV = pin.UncommittedValuemVLow;
+        double maxmV = pin.UncommittedValuemVHigh;
+        double minValue = pin.UncommittedValueLow;
+        double maxValue = pin.UncommittedValueHigh;
         // A 0 to 10 mV scale already spans the full output, so the value range is returned as is.
         if (minmV == 0.0 && maxmV == 10.0)
         {

@@ -40,7 +40,7 @@ namespace CompactPlusConnect.VideoSnapshot
             numericUpDownTimerinSec.Visible = false;
 
             currentRatiodevice = loc_device;
-            currentRatioModelInfo = (RatioModelInfo)currentRatiodevice.ratioConfiguration.RatioModelInfo;
+            currentRatioModelInfo = currentRatiodevice.ratioConfiguration.RatioModelInfo;
             BursttoGraphName = locBursttoGraphName;
 
             GraphName oldTriggerSource = State.Get().Preferences.VideoSnapshotSetting.Triggersource;

@@ -235,7 +235,7 @@ namespace CompactPlusConnect.DeviceTypes.CTRatio
                 {
                     // Stored so that Fill can later select the same mode again. The device itself
                     // does not report it.
-                    ratioDevice.ratioConfiguration.SessionInterfaceModeSelected = (BusMode) busmode;
+                    ratioDevice.ratioConfiguration.SessionInterfaceModeSelected = busmode;
 
                     switch (busmode)
                     {
