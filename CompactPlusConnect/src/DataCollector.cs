@@ -515,8 +515,6 @@ namespace CompactPlusConnect
         StartTimeforcurrentBurstepisode = CurrentTime;
       }
       TimeSpanofBurstepisode = CurrentTime - StartTimeforcurrentBurstepisode;
-      var tt = new TimeSpan(TimeSpanofBurstepisode);
-      var t = tt.TotalMilliseconds;
       // Bursts that arrive before SetReadingFormat has allocated the buffers are dropped.
       if (InterBufferTimeStamps == null)
       {

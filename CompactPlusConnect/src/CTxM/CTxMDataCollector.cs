@@ -70,9 +70,6 @@ namespace CompactPlusConnect.CTxM
         }
         public override GraphName GetProcessSourceasGraphName()
         {
-            // The value read here is not used; the method always returns GraphName.None.
-            bool IsReading = device.IsReading;
-
             return GraphName.None;
         }
         public override DoublePair GetYaxesBoundaries_NoFahrenheitConvert(GraphType type)

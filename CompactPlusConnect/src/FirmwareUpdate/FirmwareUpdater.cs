@@ -380,7 +380,6 @@ namespace CompactPlusConnect.FirmwareUpdate
             {
                 this.Progress(ProgressStep.WriteFirmware, 40, ProgressResult.NoResult);
             }
-            string comPort = device.PortName;
             device.Disconnect();
             serialPort.Open();
 

@@ -382,7 +382,6 @@ namespace CompactPlusConnect.UI
                 string containerid= null;
                 string kiabbe = null;
 
-                string IDWUTUSBCam = null;
                 string NETStatus = null;
 
                 string NetTimestamp = null;
@@ -482,7 +481,6 @@ namespace CompactPlusConnect.UI
                                                         {
                                                             if (NetTimestamp.Equals(TargetAddress))
                                                             {
-                                                                IDWUTUSBCam = (string)key4.GetValue("SymbolicName");
                                                                 // found the camera
                                                                 // Refind the associated  CS-Vision pyrometer (except product number)
                                                                 for (i = 0; i < Allcameras.Length; i++)

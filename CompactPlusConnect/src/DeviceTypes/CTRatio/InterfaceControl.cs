@@ -186,7 +186,6 @@ namespace CompactPlusConnect.DeviceTypes.CTRatio
                     return;
                 }
                 //Now only the CS Video Ratio supports Modbus
-                var currentMode = ratioDevice.ratioConfiguration.RS4xx0Modbus1Mode;
                 // An index with no busmode entry, such as -1 when nothing is selected, writes
                 // nothing to the device.
                 if (busmode.TryGetValue(ModeComboBox.SelectedIndex, out busModeSelected))
@@ -261,7 +260,6 @@ namespace CompactPlusConnect.DeviceTypes.CTRatio
                             ratioDevice.SetMultidropAddress((byte) RS485_BaseAddress_CT.Value, false);
                             ratioDevice.SetBaudRateConfig(
                                 GetComboBoxBaudRate(RS485Baudrate_comboBox_CT).FromBaudRate(), force);
-                            var baudrate = ratioDevice.GetConfig().BaudRateConfig;
                             break;
                         case BusMode.USBInternal:
                             ratioDevice.SetMultidropAddress(0, false);
@@ -273,7 +271,6 @@ namespace CompactPlusConnect.DeviceTypes.CTRatio
                             // Ethernet and Modbus modes have no baud rate choice in the panel;
                             // 115200 is always written, matching the fixed labels.
                             ratioDevice.SetBaudRateConfig(BaudRate.BAUD_115200.FromBaudRate(), force);
-                            var baudrate2 = ratioDevice.GetConfig().BaudRateConfig;
                             break;
                         case BusMode.Modbus:
                             ratioDevice.SetMultidropAddress(0, false);
