@@ -322,8 +322,7 @@ namespace CompactPlusConnect
             // Only CTRatio.Source.Attenuation counts; any other enum type, and null, gives false.
             if (alarmSource is PyrometerCommunication.CTRatio.Source)
             {
-                PyrometerCommunication.CTRatio.Source s = (PyrometerCommunication.CTRatio.Source)alarmSource;
-                return s == PyrometerCommunication.CTRatio.Source.Attenuation;
+                return (PyrometerCommunication.CTRatio.Source)alarmSource == PyrometerCommunication.CTRatio.Source.Attenuation;
             }
 
             return false;

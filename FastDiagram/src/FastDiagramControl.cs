@@ -1182,8 +1182,7 @@ namespace FastDiagram
 			{
 			 if (driveInfo.IsReady && (driveInfo.Name == driveName))
 			 {
-				Int64 TotalSpacefree = driveInfo.TotalFreeSpace;
-				return TotalSpacefree;
+				return driveInfo.TotalFreeSpace;
 			 }
 			}
 			return -1;

@@ -161,8 +161,7 @@ namespace FastDiagram
         }
         public int GetProjection(double datapoint)
         {
-            int retValue = (int)(slope_n * datapoint + intersection_m);
-            return retValue;
+            return (int)(slope_n * datapoint + intersection_m);
         }
         /// <summary>
         /// Inverse of GetProjection; with slope -4 and intersection 400, screen 300 returns value
@@ -170,8 +169,7 @@ namespace FastDiagram
         /// </summary>
         public double ReverseProjection(int screenX)
         {
-            double value = (screenX - intersection_m) / slope_n;
-            return value;
+            return (screenX - intersection_m) / slope_n;
         }
         public Graph()
         {

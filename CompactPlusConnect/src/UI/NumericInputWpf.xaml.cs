@@ -186,8 +186,7 @@ namespace CompactPlusConnect.UI
             string currentText = textBox.Text;
             int selectionStart = textBox.SelectionStart;
             int selectionLength = textBox.SelectionLength;
-            string newText = currentText.Remove(selectionStart, selectionLength).Insert(selectionStart, input);
-            return newText;
+            return currentText.Remove(selectionStart, selectionLength).Insert(selectionStart, input);
         }
 
         private void PART_TextBox_TextChanged(object sender, TextChangedEventArgs e)

@@ -159,8 +159,7 @@ namespace CompactPlusConnect.UI
             string currentText = textBox.Text;
             int selectionStart = textBox.SelectionStart;
             int selectionLength = textBox.SelectionLength;
-            string newText = currentText.Remove(selectionStart, selectionLength).Insert(selectionStart, input);
-            return newText;
+            return currentText.Remove(selectionStart, selectionLength).Insert(selectionStart, input);
         }
 
         private bool _isUpdating;

@@ -167,8 +167,7 @@ namespace CompactPlusConnect.UI
             // Items must be numeric strings. Int32.Parse throws on other text and on a null
             // selection, and a number with no matching Pyro.BaudRate member still casts without
             // error.
-            Pyro.BaudRate baudRate = (Pyro.BaudRate)Int32.Parse((String)comboBox.SelectedItem);
-            return baudRate;
+            return (Pyro.BaudRate)Int32.Parse((String)comboBox.SelectedItem);
         }
 
         /// <summary>

@@ -157,8 +157,7 @@ namespace PyrometerCommunication.CTRatio
         {
             // Source is not compared, so entries with the same index and values from different
             // sources are equal. A null other gives false.
-            var result = other != null && Index == other.Index && LED == other.LED && MinRange == other.MinRange && MaxRange == other.MaxRange;
-            return result;
+            return other != null && Index == other.Index && LED == other.LED && MinRange == other.MinRange && MaxRange == other.MaxRange;
         }
 
         public override bool Equals(object obj)

@@ -148,13 +148,11 @@ namespace PyrometerCommunication.CTRatio
                 entries.Add(E(RatioCommands.IOPinAlarmNormally[i], c => c.IOPins[i].Alarm.Normally, (c, v) => c.IOPins[i].Alarm.Normally = v));
                 foreach (IOPinParameter parameter in Enum.GetValues(typeof(IOPinParameter)))
                 {
-                    IOPinParameter q = parameter;
-                    entries.Add(E(RatioCommands.IOPinParameter[i << 8 | (int)q], c => c.IOPins[i].Get(q), (c, v) => c.IOPins[i].Set(q, v)));
+                    entries.Add(E(RatioCommands.IOPinParameter[i << 8 | (int)parameter], c => c.IOPins[i].Get(parameter), (c, v) => c.IOPins[i].Set(parameter, v)));
                 }
             }
-            foreach (Source s in Enum.GetValues(typeof(Source)))
+            foreach (Source source in Enum.GetValues(typeof(Source)))
             {
-                Source source = s;
                 for (int e = 0; e < ratioConfiguration.VisualAlarm.Entries[source].Length; e++)
                 {
                     int i = e;

@@ -121,8 +121,7 @@ namespace PyrometerCommunication.CTxM
                 entries.Add(E(CTxMCommands.IOPinAlarmDifferenceMode[i], c => c.IOPins[i].Alarm.DifferenceMode, (c, v) => c.IOPins[i].Alarm.DifferenceMode = v));
                 foreach (IOPinParameter parameter in Enum.GetValues(typeof(IOPinParameter)))
                 {
-                    IOPinParameter q = parameter;
-                    entries.Add(E(CTxMCommands.IOPinParameter[i << 8 | (int)q], c => c.IOPins[i].Get(q), (c, v) => c.IOPins[i].Set(q, v)));
+                    entries.Add(E(CTxMCommands.IOPinParameter[i << 8 | (int)parameter], c => c.IOPins[i].Get(parameter), (c, v) => c.IOPins[i].Set(parameter, v)));
                 }
             }
             for (int m = 0; m < ctxMConfiguration.MaterialTable.Entries.Length; m++)
@@ -130,9 +129,8 @@ namespace PyrometerCommunication.CTxM
                 int i = m;
                 entries.Add(E(CTxMCommands.MaterialTableEntry[i], c => c.MaterialTable.Entries[i], (c, v) => { v.Number = i; c.MaterialTable.Entries[i] = v; }));
             }
-            foreach (Source s in Enum.GetValues(typeof(Source)))
+            foreach (Source source in Enum.GetValues(typeof(Source)))
             {
-                Source source = s;
                 for (int e = 0; e < ctxMConfiguration.VisualAlarm.Entries[source].Length; e++)
                 {
                     int i = e;

@@ -33,8 +33,7 @@ namespace PyrometerCommunication.Devices
             // never queried, so ports appear even when WMI is unavailable.
             if (disableVidPidFilter)
             {
-                List<string> portNames = SerialPort.GetPortNames().ToList();
-                return portNames;
+                return SerialPort.GetPortNames().ToList();
             }
             else
             {

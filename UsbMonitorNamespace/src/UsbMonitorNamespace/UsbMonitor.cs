@@ -91,7 +91,7 @@ namespace UsbMonitorNamespace
             currentWndMessageReceiver = new WndMessageReceiver();
             currentWndMessageReceiver.InstallCallback(new WndMessageReceiver.CommandReceiver(WndMessageReceiverCallback));
             // The handle is made here, so the window and its notices belong to this thread.
-            IntPtr handle = currentWndMessageReceiver.Handle;
+            _ = currentWndMessageReceiver.Handle;
             WndMessageReceiverReady.Set();
             CommandToMainForm(10000, new uint[1], "UsbMonitor started");
 
