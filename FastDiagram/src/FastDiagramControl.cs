@@ -1281,7 +1281,7 @@ namespace FastDiagram
                 // Running average of the sample interval in milliseconds (ticks / 10,000),
                 // weighted 0.9 old and 0.1 new. Example: a 10 ms average and a 200,000-tick gap
                 // (20 ms) give 11 ms.
-                currentSampleTime = 0.9 * currentSampleTime + 0.1 * ((currentTime - Sample_PrevT) / 10000.0);
+                currentSampleTime = 0.9 * currentSampleTime + 0.1 * ((currentTime - Sample_PrevT) / (double)CNanosto1mesc);
 			}
 			Sample_PrevT = currentTime;
 #pragma warning disable 168
@@ -1356,7 +1356,7 @@ namespace FastDiagram
 
 			if(Sample_PrevT > 0)
 			{
-                currentSampleTime = 0.9 * currentSampleTime + 0.1 * ((currentTime - Sample_PrevT) / 10000.0);
+                currentSampleTime = 0.9 * currentSampleTime + 0.1 * ((currentTime - Sample_PrevT) / (double)CNanosto1mesc);
 			}
 			Sample_PrevT = currentTime;
 			
@@ -2050,7 +2050,7 @@ namespace FastDiagram
 						minimumSpan *= 3;
 						// Screen width in ticks: grid cells × cm per cell × seconds per cm × 1e7.
 						// Example: 4 cells of 2.54 cm at 1 s/cm give 101,600,000 ticks (10.16 s).
-						defaultSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.default_div_as_Value_per_cm * 1e7);
+						defaultSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.default_div_as_Value_per_cm * CNanosto1Sec);
 						if (antishutterActive)
 						{
 							fillupTime = defaultSpan - (nowTime - oldestTime);
@@ -2091,8 +2091,8 @@ namespace FastDiagram
 									if (fillupTime != 0)
 									{
 										currentTimeGraph.default_div_as_Value_per_cm /= 1.1;
-										unzoomedSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.default_div_as_Value_per_cm * 1e7);
-										currentTimeGraph.zoom_div_as_Value_per_cm = unzoomedSpan / ((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * 1e7);
+										unzoomedSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.default_div_as_Value_per_cm * CNanosto1Sec);
+										currentTimeGraph.zoom_div_as_Value_per_cm = unzoomedSpan / ((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * CNanosto1Sec);
 										currentTimeGraph.startup_zoom_div_as_Value_per_cm = currentTimeGraph.zoom_div_as_Value_per_cm;
 									}
 									else
@@ -2107,7 +2107,7 @@ namespace FastDiagram
 									{
 										currentTimeGraph.prev_zoom_div_as_Value_per_cm = currentTimeGraph.zoom_div_as_Value_per_cm;
 										currentTimeGraph.zoom_div_as_Value_per_cm *= 1.1;
-										zoomSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.zoom_div_as_Value_per_cm * 1e7);
+										zoomSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.zoom_div_as_Value_per_cm * CNanosto1Sec);
 										// Zoom out is undone when it would place the frame start
 										// before the oldest sample.
 										zoomSpan /= 2;
@@ -2133,7 +2133,7 @@ namespace FastDiagram
 						// and 8 s zoom span remove 1 s at each end.
 						if (fillupTime == 0)
 						{
-							zoomSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.zoom_div_as_Value_per_cm * 1e7);
+							zoomSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.zoom_div_as_Value_per_cm * CNanosto1Sec);
 							currentTimeGraph.ZoomAddto_Time = defaultSpan - zoomSpan;
 							// Too narrow to leave three sample intervals: the scale is widened by
 							// 10 % and this frame is skipped.
@@ -2220,7 +2220,7 @@ namespace FastDiagram
 							frameStart = oldestTime;
 							frameStop = newestTime;
 							frameSpan = frameStop - frameStart;
-							currentTimeGraph.zoom_div_as_Value_per_cm = frameSpan / ((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * 1e7);
+							currentTimeGraph.zoom_div_as_Value_per_cm = frameSpan / ((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * CNanosto1Sec);
 						}
 						if (zoomChanged)
 						{
@@ -2826,7 +2826,7 @@ namespace FastDiagram
 						}
 						screenGraphics.DrawString(currentTimeGraph.Unit, currentTimeGraph.UnitFont, currentTimeGraph.Labelbrush, (float)(currentGraphDrawingArea.Right - textSize.Width), (float)((currentGraphDrawingArea.Bottom - textSize.Height) * 98 / 100));
 						// Tick time divided by 1e7 gives seconds.
-						label = (currentTimeGraph.PeakAmp_min / 1e7).ToString(timeFormatString);
+						label = (currentTimeGraph.PeakAmp_min / CNanosto1Sec).ToString(timeFormatString);
 						textSize = TextRenderer.MeasureText(label, currentTimeGraph.NumberFont);
 						if (currentGraphDrawingArea.Height - textSize.Height < 0)
 						{
@@ -2838,7 +2838,7 @@ namespace FastDiagram
 						for (counter = currentGraphDrawingArea.X + gridSpacingX; counter < currentGraphDrawingArea.Right - gridRemainderX; counter += gridSpacingX)
 						{
 							screenGraphics.DrawLine(gridPen, counter, currentGraphDrawingArea.Y, counter, currentGraphDrawingArea.Bottom);
-							label = (currentTimeGraph.PeakAmp_min / 1e7 + currentTimeGraph.div_as_Value_per_cm * subCounter).ToString(timeFormatString);
+							label = (currentTimeGraph.PeakAmp_min / CNanosto1Sec + currentTimeGraph.div_as_Value_per_cm * subCounter).ToString(timeFormatString);
 							textSize = TextRenderer.MeasureText(label, currentTimeGraph.NumberFont);
 							if (currentGraphDrawingArea.Height - textSize.Height < 0)
 							{
@@ -2897,7 +2897,7 @@ namespace FastDiagram
 							subCounter++;
 						}
 						// Last label at the right edge, after the grid loop.
-						label = (currentTimeGraph.PeakAmp_min / 1e7 + currentTimeGraph.div_as_Value_per_cm * subCounter).ToString("0.0");
+						label = (currentTimeGraph.PeakAmp_min / CNanosto1Sec + currentTimeGraph.div_as_Value_per_cm * subCounter).ToString("0.0");
 						textSize = TextRenderer.MeasureText(label, currentTimeGraph.NumberFont);
 						if (currentGraphDrawingArea.Height - textSize.Height < 0)
 						{
@@ -3326,7 +3326,7 @@ namespace FastDiagram
 							}
 						}
 						PeakDetector_ParameterAccess.ReleaseMutex();
-						Checkdelta_t = peakInterval / 1e7;
+						Checkdelta_t = peakInterval / (double)CNanosto1Sec;
 						// Peaks per second over the time from the first to the newest sample
 						// checked.
 						peaksPerSecond = peakCount / Checkdelta_t;

@@ -267,7 +267,6 @@ namespace Pyro
         public override void ScanforDevices(List<EthernetDevice> currentListofEthernetDevices)
         {
             TimeDebug.WriteLine("ScanforDevices");
-            byte[] receiveBytes = new byte[30];
             byte[] BroadcastString;
             BroadcastString = System.Text.Encoding.UTF8.GetBytes("IR-MODUL-BROADCAST");
             int iPport = 55555;
@@ -1206,7 +1205,7 @@ namespace Pyro
                 // with Request calls from other threads.
                 while (readingActive)
                 {
-                    byte[] ret = RequestIntern(singleBurstCommand, singleBurstSize, 100);
+                    byte[] ret = RequestIntern(singleBurstCommand, singleBurstSize, DEFAULT_TIMEOUT);
 
                     // header 
                     if ((ret != null) && ((ret[0] + (ushort)(ret[1] << 8)) == BURST_HEADER))

@@ -640,7 +640,7 @@ namespace CompactPlusConnect.CTRatio
             ratioDevice.SetHoldMode(HoldModeCombobox.Get<HoldMode>(), false);
             // Infinite hold is sent as a hold time of 65, in place of the numeric value.
             double holdTime = holdInfiniteTimeCheckBox.Checked
-                                    ? 65d
+                                    ? RatioConfiguration.INFINITE_HOLD_TIME
                                     : (double)holdtimeNumericUpDown.Value;
             ratioDevice.SetHoldTime(holdTime, false);
             // The form values are in the local unit and are converted back to Celsius. Hysteresis

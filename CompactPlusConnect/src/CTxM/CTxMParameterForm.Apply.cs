@@ -33,7 +33,7 @@ namespace CompactPlusConnect.CTxM
                 ctxMDevice.SetHoldMode((PyrometerCommunication.CTxM.HoldMode)this.HoldModeCombobox_1.SelectedIndex, force);
                 // When "infinite" is checked, the fixed value 65 is sent and the numeric box is
                 // ignored, whatever it shows.
-                double holdTime = this.holdInfiniteTimeCheckBox_1.Checked ? 65d : (double)this.holdtimeNumericUpDown_1.Value;
+                double holdTime = this.holdInfiniteTimeCheckBox_1.Checked ? PyrometerCommunication.CTxM.CTxMConfiguration.INFINITE_HOLD_TIME : (double)this.holdtimeNumericUpDown_1.Value;
 
                 ctxMDevice.SetHoldTime(holdTime, force);
                 // The threshold is an absolute temperature, but the hysteresis is a difference, so
@@ -52,7 +52,7 @@ namespace CompactPlusConnect.CTxM
                 // Classic controls: same writes as above, read from the controls without the
                 // suffix.
                 ctxMDevice.SetHoldMode((PyrometerCommunication.CTxM.HoldMode)this.HoldModeCombobox.SelectedIndex, force);
-                double holdTime = this.holdInfiniteTimeCheckBox.Checked ? 65d : (double)this.holdtimeNumericUpDown.Value;
+                double holdTime = this.holdInfiniteTimeCheckBox.Checked ? PyrometerCommunication.CTxM.CTxMConfiguration.INFINITE_HOLD_TIME : (double)this.holdtimeNumericUpDown.Value;
 
                 ctxMDevice.SetHoldTime(holdTime, force);
                 ctxMDevice.SetHoldThreshold(FormUtil.LocalTempUnitToCelsius(this.HoldThresholdNumericUpDown.Value), force);
@@ -461,7 +461,7 @@ namespace CompactPlusConnect.CTxM
                 // The active flag is written first, with force false. Then exactly eight rows are
                 // read, so the grid must hold at least eight rows.
                 ctxMDevice.SetMaterialTableActive(MaterialTableActiveCheckBox.Checked, false);
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < PyrometerCommunication.CTxM.MaterialTable.ENTRYY_COUNT; i++)
                 {
                     // Cells are parsed from their string form using the current culture. The first
                     // bad or empty cell ends the loop and the catch drops the error; rows already

@@ -20,7 +20,7 @@ namespace CompactPlusConnect.CTxM
 
             MaterialTableActiveCheckBox.Checked = materialTable.Active;
 
-            for (int indx = 0; indx < 8; ++indx)
+            for (int indx = 0; indx < MaterialTable.ENTRYY_COUNT; ++indx)
             {
                 MaterialTable.Entry entry = materialTable.Entries[indx];
 

@@ -170,13 +170,13 @@ namespace PyrometerCommunication.CTRatio
             // This is FNV-1 style hashing. It starts from the offset basis written as a signed
             // int, then for each field multiplies by the FNV prime and xors. It relies on integer
             // overflow wrapping.
-            var hashCode = 0 - 2128831035;
-            hashCode = hashCode * 16777619 ^ Index;
-            hashCode = hashCode * 16777619 ^ (int)LED;
+            var hashCode = HashUtil.HashingBase;
+            hashCode = hashCode * HashUtil.HashingMultiplier ^ Index;
+            hashCode = hashCode * HashUtil.HashingMultiplier ^ (int)LED;
             // Ranges are scaled by ten and truncated, so 12.34 hashes as 123. Equal doubles always
             // give the same int, which keeps the hash consistent with Equals.
-            hashCode = hashCode * 16777619 ^ (int)(MinRange * 10);
-            hashCode = hashCode * 16777619 ^ (int)(MaxRange * 10);
+            hashCode = hashCode * HashUtil.HashingMultiplier ^ (int)(MinRange * 10);
+            hashCode = hashCode * HashUtil.HashingMultiplier ^ (int)(MaxRange * 10);
             return hashCode;
         }
     }

@@ -47,7 +47,7 @@ namespace PyrometerCommunication.CTRatio
         public bool HasOpticalSets()
         {
             // Model capabilities are bit flags in ModelFlag1: bit 1 (value 2) marks optical sets.
-            return (ModelFlag1 & 2) > 0;
+            return (ModelFlag1 & OPTICAL_SETS) > 0;
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace PyrometerCommunication.CTRatio
         /// </summary>
         public bool HasDirtyWindow()
         {
-            return (ModelFlag1 & 16) > 0;
+            return (ModelFlag1 & DIRTY_WINDOW) > 0;
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace PyrometerCommunication.CTRatio
         /// </summary>
         public bool HasMinAttenuation()
         {
-            return (ModelFlag1 & 32) > 0;
+            return (ModelFlag1 & MIN_ATTENUATION) > 0;
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace PyrometerCommunication.CTRatio
         /// </summary>
         public bool HasSRM2()
         {
-            return (ModelFlag1 & 64) > 0;
+            return (ModelFlag1 & SRM_METHOD_2) > 0;
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace PyrometerCommunication.CTRatio
         public bool IsIOPinAvailbale()
         {
             // Same bit 0x800 as RelaySourceCanBeRead, so both answers always agree.
-            return (ModelFlag1 & 0x800) > 0;
+            return (ModelFlag1 & MF1_CTratioRELAYSOURCE_or_CSVSION_IOPINenable) > 0;
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace PyrometerCommunication.CTRatio
         /// </summary>
         public bool RelaySourceCanBeRead()
         {
-            return (ModelFlag1 & 0x800) > 0;
+            return (ModelFlag1 & MF1_CTratioRELAYSOURCE_or_CSVSION_IOPINenable) > 0;
         }
 
         /// <summary>

@@ -418,10 +418,10 @@ namespace PyrometerCommunication.CTxM
         {
             unchecked
             {
-                int hash = (int)(2166136261);
-                hash = (hash * 16777619) ^ (int)LED;
-                hash = (hash * 16777619) ^ ((int)(MinRange * 10));
-                hash = (hash * 16777619) ^ ((int)(MaxRange * 10));
+                int hash = HashUtil.HashingBase;
+                hash = (hash * HashUtil.HashingMultiplier) ^ (int)LED;
+                hash = (hash * HashUtil.HashingMultiplier) ^ ((int)(MinRange * 10));
+                hash = (hash * HashUtil.HashingMultiplier) ^ ((int)(MaxRange * 10));
 
                 return hash;
             }
