@@ -630,12 +630,12 @@ namespace CompactPlusConnect
             //////////
             rightPanel.VideoParametersContextMenuItemClick += OnVideoParametersContextMenuItemClick;
 
-            String StartAppone = State.Get().Preferences.StartnextInstanceName;
+            String nextInstanceName = State.Get().Preferences.StartnextInstanceName;
             AddInstance.Visible = true;
             InstanceSetupToolStripMenuItem.Visible = false;
             // A start-next-instance name longer than one character switches the menu from "add
             // instance" to "instance setup".
-            if (StartAppone != null && StartAppone.Length > 1)
+            if (nextInstanceName != null && nextInstanceName.Length > 1)
             {
                 AddInstance.Visible = false;
                 InstanceSetupToolStripMenuItem.Visible = true;

@@ -805,25 +805,25 @@ namespace Diagram
                             0, 0, 1000, 1000);
                         pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
                         pen.Color = Color.Black;
-                        int yyy = 0;
-                        int xxx = 0;
+                        int infoHeight = 0;
+                        int infoWidth = 0;
 
 
                         string s = (t * XResolution).ToString();
                         size = TextRenderer.MeasureText(s, NamesFont);
-                        yyy += size.Height + 2;
+                        infoHeight += size.Height + 2;
 
-                        xxx = (xxx > size.Width ? xxx : size.Width);
+                        infoWidth = (infoWidth > size.Width ? infoWidth : size.Width);
                         gr.DrawString(s,
                             NamesFont, brush, 0, 0);
-                        DateTime ttt =
+                        DateTime sampleTime =
                             startDate + new TimeSpan(0, 0, (int)(t * XResolution));
-                        s = ttt.ToLongTimeString();
+                        s = sampleTime.ToLongTimeString();
                         size = TextRenderer.MeasureText(s, NamesFont);
                         gr.DrawString(s,
-                            NamesFont, brush, 0, yyy);
-                        yyy += size.Height + 2;
-                        xxx = (xxx > size.Width ? xxx : size.Width);
+                            NamesFont, brush, 0, infoHeight);
+                        infoHeight += size.Height + 2;
+                        infoWidth = (infoWidth > size.Width ? infoWidth : size.Width);
                         for (long i = 0; i < graphCount; i++)
                         {
                             GraphProperties gpp = GraphProps[i];
@@ -833,18 +833,18 @@ namespace Diagram
                                     DataRef1.tracks[i].data[t].value.ToString("0.0");
                                 brush.Color = gpp.PenColor;
                                 gr.DrawString(s,
-                                    NamesFont, brush, 0, yyy);
+                                    NamesFont, brush, 0, infoHeight);
                                 size = TextRenderer.MeasureText(s, NamesFont);
-                                yyy += size.Height + 2;
-                                xxx = (xxx > size.Width ? xxx : size.Width);
+                                infoHeight += size.Height + 2;
+                                infoWidth = (infoWidth > size.Width ? infoWidth : size.Width);
                             }
                         }
                         pen.Color = Color.Red;
-                        gr.DrawRectangle(pen, 0, 0, xxx, yyy);
+                        gr.DrawRectangle(pen, 0, 0, infoWidth, infoHeight);
                         g.DrawImageUnscaledAndClipped(bmp,
-                            new Rectangle(Math.Min(pInfo.X, EndP.X - xxx),
-                            Math.Min(pInfo.Y, Origin.Y - yyy),
-                            xxx, yyy));
+                            new Rectangle(Math.Min(pInfo.X, EndP.X - infoWidth),
+                            Math.Min(pInfo.Y, Origin.Y - infoHeight),
+                            infoWidth, infoHeight));
                     }
                 }
             }
@@ -863,18 +863,18 @@ namespace Diagram
 
 
 
-        long D(long _i_, double yyMINVal, double yminVal, double GainY, long Index, out string TriggerSnapshotFilename)
+        long PixelOffsetY(long sampleIndex, double yyMINVal, double yminVal, double GainY, long Index, out string TriggerSnapshotFilename)
         {
-            TriggerSnapshotFilename = DataRef1.tracks[Index].data[_i_].TriggerSnapshotFilename;
+            TriggerSnapshotFilename = DataRef1.tracks[Index].data[sampleIndex].TriggerSnapshotFilename;
             // Returns the pixel offset from the axis origin, negative upwards: (yMin − value) ×
             // gain. Example: with yMin 20, value 25 and a gain of 10 px per unit, the result is
             // −50, which is 50 px above the origin.
-            return (long)((yminVal - DataRef1.tracks[Index].data[_i_].value) * GainY);
+            return (long)((yminVal - DataRef1.tracks[Index].data[sampleIndex].value) * GainY);
         }
 
-        long D(long _i_, double yyMINVal, double yminVal, double GainY, long Index)
+        long PixelOffsetY(long sampleIndex, double yyMINVal, double yminVal, double GainY, long Index)
         {
-            return (long)((yminVal - DataRef1.tracks[Index].data[_i_].value) * GainY);
+            return (long)((yminVal - DataRef1.tracks[Index].data[sampleIndex].value) * GainY);
         }
 
         /// <summary>
@@ -923,7 +923,7 @@ namespace Diagram
                     // Stops at the last stored sample, so the buffer's unwritten tail, which is
                     // marked Invalid with value 0, is not drawn as a line to zero.
                     if ((_x_ + xMin) > last_x) break;
-                    y = D(xl + xMin, __yMin__, _yMin_, gY, Index, out st);
+                    y = PixelOffsetY(xl + xMin, __yMin__, _yMin_, gY, Index, out st);
                     points[xl] =
                         new Point(origin_.X + (int)xx, origin_.Y + (int)y);
 
@@ -953,7 +953,7 @@ namespace Diagram
                 startY = 0;
                 ss = null;
                 points[0] = new Point(origin_.X,
-                    origin_.Y + (int)D(xMin, __yMin__, _yMin_, gY, Index));
+                    origin_.Y + (int)PixelOffsetY(xMin, __yMin__, _yMin_, gY, Index));
                 xl = 1;
 
                 // Pixel column _x_ covers samples m up to n-1. Example: with gX = 0.1 px per
@@ -964,7 +964,7 @@ namespace Diagram
                     n = (long)((_x_ + 1) / gX) + xMin;
                     if (n > last_x) break;
                     long i, _y;
-                    i = D(m, __yMin__, _yMin_, gY, Index);
+                    i = PixelOffsetY(m, __yMin__, _yMin_, gY, Index);
                     _y = i;
                     yMaxIndex = m;
                     yMinIndex = m;
@@ -979,7 +979,7 @@ namespace Diagram
                         // column, and that sample supplies the column's end point.
                         for (y = m; y < n; y++)
                         {
-                            long dy = D(y, __yMin__, _yMin_, gY, Index, out st);
+                            long dy = PixelOffsetY(y, __yMin__, _yMin_, gY, Index, out st);
 
                             if (dy > i)
                             {
@@ -1012,7 +1012,7 @@ namespace Diagram
                         {
                             points[xl] = new Point(
                                 origin_.X + (int)_x_ + 1,
-                                origin_.Y + (int)D(y, __yMin__, _yMin_, gY, Index));
+                                origin_.Y + (int)PixelOffsetY(y, __yMin__, _yMin_, gY, Index));
 
                             xl++;
                         }
@@ -1031,14 +1031,14 @@ namespace Diagram
 
                             points[xl] = new Point(
                                 origin_.X + (int)_x_,
-                                origin_.Y + (int)D(yMaxIndex, __yMin__, _yMin_, gY, Index));
+                                origin_.Y + (int)PixelOffsetY(yMaxIndex, __yMin__, _yMin_, gY, Index));
                             points[xl + 1] = new Point(
                             origin_.X + (int)(_x_ + 1),
-                                origin_.Y + (int)D(yMinIndex, __yMin__,
+                                origin_.Y + (int)PixelOffsetY(yMinIndex, __yMin__,
                                     _yMin_, gY, Index));
                             points[xl + 2] = new Point(
                                 origin_.X + (int)_x_ + 1,
-                                origin_.Y + (int)D(y, __yMin__,
+                                origin_.Y + (int)PixelOffsetY(y, __yMin__,
                                     _yMin_, gY, Index));
                             xl += 3;
                         }
@@ -1047,11 +1047,11 @@ namespace Diagram
                         {
                             points[xl] = new Point(
                                 origin_.X + (int)_x_,
-                                origin_.Y + (int)D(yMaxIndex, __yMin__,
+                                origin_.Y + (int)PixelOffsetY(yMaxIndex, __yMin__,
                                     _yMin_, gY, Index));
                             points[xl + 1] = new Point(
                                 origin_.X + (int)_x_ + 1,
-                                origin_.Y + (int)D(y, __yMin__,
+                                origin_.Y + (int)PixelOffsetY(y, __yMin__,
                                     _yMin_, gY, Index));
                             xl += 2;
                         }
@@ -1059,11 +1059,11 @@ namespace Diagram
                         {
                             points[xl] = new Point(
                                 origin_.X + (int)_x_,
-                                origin_.Y + (int)D(yMinIndex, __yMin__,
+                                origin_.Y + (int)PixelOffsetY(yMinIndex, __yMin__,
                                     _yMin_, gY, Index));
                             points[xl + 1] = new Point(
                                 origin_.X + (int)_x_ + 1,
-                                origin_.Y + (int)D(y, __yMin__,
+                                origin_.Y + (int)PixelOffsetY(y, __yMin__,
                                     _yMin_, gY, Index));
                             xl += 2;
                         }
@@ -3078,9 +3078,9 @@ namespace Diagram
 
                 try
                 {
-                    String olsA = null;
+                    String storedSnapshotFilename = null;
 
-                    olsA = track.data[t].TriggerSnapshotFilename;
+                    storedSnapshotFilename = track.data[t].TriggerSnapshotFilename;
 
                     track.data[t].value = (float)y;
                     track.data[t].state = DataState.Valid;
@@ -3092,7 +3092,7 @@ namespace Diagram
                     }
                     else
                     {
-                        track.data[t].TriggerSnapshotFilename = olsA;
+                        track.data[t].TriggerSnapshotFilename = storedSnapshotFilename;
                     }
                     // Any rewrite of a point closes its thumbnail and releases its link to a cache
                     // slot.

@@ -32,11 +32,11 @@ namespace FastDiagram
 		/// DateTime ticks are 100 ns, so 10,000,000 ticks make one second. Every time in the ring
 		/// buffer is in ticks.
 		/// </summary>
-		private const Int64 CNanosto1Sec = 10000000;
+		private const Int64 CTicksto1Sec = 10000000;
         /// <summary>
         /// 10,000 ticks make one millisecond.
         /// </summary>
-        private const Int64 CNanosto1mesc = 10000;
+        private const Int64 CTicksto1msec = 10000;
 		private Mutex PeakDetector_ParameterAccess;
 		private bool DiagramProcess_ON;
 		private bool DiagramProcess_askforOFF;
@@ -1281,7 +1281,7 @@ namespace FastDiagram
                 // Running average of the sample interval in milliseconds (ticks / 10,000),
                 // weighted 0.9 old and 0.1 new. Example: a 10 ms average and a 200,000-tick gap
                 // (20 ms) give 11 ms.
-                currentSampleTime = 0.9 * currentSampleTime + 0.1 * ((currentTime - Sample_PrevT) / (double)CNanosto1mesc);
+                currentSampleTime = 0.9 * currentSampleTime + 0.1 * ((currentTime - Sample_PrevT) / (double)CTicksto1msec);
 			}
 			Sample_PrevT = currentTime;
 #pragma warning disable 168
@@ -1356,7 +1356,7 @@ namespace FastDiagram
 
 			if(Sample_PrevT > 0)
 			{
-                currentSampleTime = 0.9 * currentSampleTime + 0.1 * ((currentTime - Sample_PrevT) / (double)CNanosto1mesc);
+                currentSampleTime = 0.9 * currentSampleTime + 0.1 * ((currentTime - Sample_PrevT) / (double)CTicksto1msec);
 			}
 			Sample_PrevT = currentTime;
 			
@@ -1959,7 +1959,7 @@ namespace FastDiagram
 										// Evaluated once per second of wall time: a burst seen in
 										// that second switches antishutter on, and the detection
 										// restarts.
-										if (nowTime > antishutterCheckTime + CNanosto1Sec)
+										if (nowTime > antishutterCheckTime + CTicksto1Sec)
 										{
 											if (lagDetected)
 											{
@@ -1995,7 +1995,7 @@ namespace FastDiagram
 								// when the delay of the source increases again.
 								if (frameCount % 10 == 0)
 								{
-									minimumLag += CNanosto1mesc;
+									minimumLag += CTicksto1msec;
 								}
 								newestTime = nowTime - minimumLag;
 							}
@@ -2050,7 +2050,7 @@ namespace FastDiagram
 						minimumSpan *= 3;
 						// Screen width in ticks: grid cells × cm per cell × seconds per cm × 1e7.
 						// Example: 4 cells of 2.54 cm at 1 s/cm give 101,600,000 ticks (10.16 s).
-						defaultSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.default_div_as_Value_per_cm * CNanosto1Sec);
+						defaultSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.default_div_as_Value_per_cm * CTicksto1Sec);
 						if (antishutterActive)
 						{
 							fillupTime = defaultSpan - (nowTime - oldestTime);
@@ -2091,8 +2091,8 @@ namespace FastDiagram
 									if (fillupTime != 0)
 									{
 										currentTimeGraph.default_div_as_Value_per_cm /= 1.1;
-										unzoomedSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.default_div_as_Value_per_cm * CNanosto1Sec);
-										currentTimeGraph.zoom_div_as_Value_per_cm = unzoomedSpan / ((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * CNanosto1Sec);
+										unzoomedSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.default_div_as_Value_per_cm * CTicksto1Sec);
+										currentTimeGraph.zoom_div_as_Value_per_cm = unzoomedSpan / ((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * CTicksto1Sec);
 										currentTimeGraph.startup_zoom_div_as_Value_per_cm = currentTimeGraph.zoom_div_as_Value_per_cm;
 									}
 									else
@@ -2107,7 +2107,7 @@ namespace FastDiagram
 									{
 										currentTimeGraph.prev_zoom_div_as_Value_per_cm = currentTimeGraph.zoom_div_as_Value_per_cm;
 										currentTimeGraph.zoom_div_as_Value_per_cm *= 1.1;
-										zoomSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.zoom_div_as_Value_per_cm * CNanosto1Sec);
+										zoomSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.zoom_div_as_Value_per_cm * CTicksto1Sec);
 										// Zoom out is undone when it would place the frame start
 										// before the oldest sample.
 										zoomSpan /= 2;
@@ -2133,7 +2133,7 @@ namespace FastDiagram
 						// and 8 s zoom span remove 1 s at each end.
 						if (fillupTime == 0)
 						{
-							zoomSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.zoom_div_as_Value_per_cm * CNanosto1Sec);
+							zoomSpan = (Int64)((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * currentTimeGraph.zoom_div_as_Value_per_cm * CTicksto1Sec);
 							currentTimeGraph.ZoomAddto_Time = defaultSpan - zoomSpan;
 							// Too narrow to leave three sample intervals: the scale is widened by
 							// 10 % and this frame is skipped.
@@ -2220,7 +2220,7 @@ namespace FastDiagram
 							frameStart = oldestTime;
 							frameStop = newestTime;
 							frameSpan = frameStop - frameStart;
-							currentTimeGraph.zoom_div_as_Value_per_cm = frameSpan / ((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * CNanosto1Sec);
+							currentTimeGraph.zoom_div_as_Value_per_cm = frameSpan / ((gridDivisionsX + 1) * currentTimeGraph.AuxlineSpace_in_cm * CTicksto1Sec);
 						}
 						if (zoomChanged)
 						{
@@ -2394,7 +2394,7 @@ namespace FastDiagram
 						currentTimeGraph.CalculatProjectionParameter(currentGraphDrawingArea.X, currentGraphDrawingArea.Right);
 						// Seconds per grid cell: the tick span divided by 1e7 × number of cells.
 						// The time labels step by this value.
-						currentTimeGraph.div_as_Value_per_cm = (currentTimeGraph.PeakAmp_max - currentTimeGraph.PeakAmp_min) / (CNanosto1Sec * (gridDivisionsX + 1));
+						currentTimeGraph.div_as_Value_per_cm = (currentTimeGraph.PeakAmp_max - currentTimeGraph.PeakAmp_min) / (CTicksto1Sec * (gridDivisionsX + 1));
 						// Axes are rebuilt every frame from the visible graphs only. An axis no
 						// graph is assigned to stays invisible.
 						for (subCounter = 0; subCounter < NumberofOrdinateAxes; subCounter++)
@@ -2826,7 +2826,7 @@ namespace FastDiagram
 						}
 						screenGraphics.DrawString(currentTimeGraph.Unit, currentTimeGraph.UnitFont, currentTimeGraph.Labelbrush, (float)(currentGraphDrawingArea.Right - textSize.Width), (float)((currentGraphDrawingArea.Bottom - textSize.Height) * 98 / 100));
 						// Tick time divided by 1e7 gives seconds.
-						label = (currentTimeGraph.PeakAmp_min / CNanosto1Sec).ToString(timeFormatString);
+						label = (currentTimeGraph.PeakAmp_min / CTicksto1Sec).ToString(timeFormatString);
 						textSize = TextRenderer.MeasureText(label, currentTimeGraph.NumberFont);
 						if (currentGraphDrawingArea.Height - textSize.Height < 0)
 						{
@@ -2838,7 +2838,7 @@ namespace FastDiagram
 						for (counter = currentGraphDrawingArea.X + gridSpacingX; counter < currentGraphDrawingArea.Right - gridRemainderX; counter += gridSpacingX)
 						{
 							screenGraphics.DrawLine(gridPen, counter, currentGraphDrawingArea.Y, counter, currentGraphDrawingArea.Bottom);
-							label = (currentTimeGraph.PeakAmp_min / CNanosto1Sec + currentTimeGraph.div_as_Value_per_cm * subCounter).ToString(timeFormatString);
+							label = (currentTimeGraph.PeakAmp_min / CTicksto1Sec + currentTimeGraph.div_as_Value_per_cm * subCounter).ToString(timeFormatString);
 							textSize = TextRenderer.MeasureText(label, currentTimeGraph.NumberFont);
 							if (currentGraphDrawingArea.Height - textSize.Height < 0)
 							{
@@ -2897,7 +2897,7 @@ namespace FastDiagram
 							subCounter++;
 						}
 						// Last label at the right edge, after the grid loop.
-						label = (currentTimeGraph.PeakAmp_min / CNanosto1Sec + currentTimeGraph.div_as_Value_per_cm * subCounter).ToString("0.0");
+						label = (currentTimeGraph.PeakAmp_min / CTicksto1Sec + currentTimeGraph.div_as_Value_per_cm * subCounter).ToString("0.0");
 						textSize = TextRenderer.MeasureText(label, currentTimeGraph.NumberFont);
 						if (currentGraphDrawingArea.Height - textSize.Height < 0)
 						{
@@ -3204,7 +3204,7 @@ namespace FastDiagram
 							frameStart = lastPeakCheck;
 						}
 						// Waits until the check window has passed; the window adapts below.
-						if (frameStop - frameStart < peakCheckSeconds * CNanosto1Sec)
+						if (frameStop - frameStart < peakCheckSeconds * CTicksto1Sec)
 						{
 							BlockAdddata.ReleaseMutex();
 							break;
@@ -3326,7 +3326,7 @@ namespace FastDiagram
 							}
 						}
 						PeakDetector_ParameterAccess.ReleaseMutex();
-						Checkdelta_t = peakInterval / (double)CNanosto1Sec;
+						Checkdelta_t = peakInterval / (double)CTicksto1Sec;
 						// Peaks per second over the time from the first to the newest sample
 						// checked.
 						peaksPerSecond = peakCount / Checkdelta_t;
@@ -4142,7 +4142,7 @@ namespace FastDiagram
 								timeSpan = new TimeSpan(frameTime[counter]);
 								// Ticks below one whole second. Example: 12,345,678 ticks is 1 s
 								// in the TimeSpan, so 12,345,678 − 10,000,000 = 2,345,678 remain.
-								subSeconds = frameTime[counter] - (timeSpan.Seconds + 60 * timeSpan.Minutes + 3600 * timeSpan.Hours + 86400 * timeSpan.Days) * CNanosto1Sec;
+								subSeconds = frameTime[counter] - (timeSpan.Seconds + 60 * timeSpan.Minutes + 3600 * timeSpan.Hours + 86400 * timeSpan.Days) * CTicksto1Sec;
 								subSecondString = subSeconds.ToString(numberFormat);
 								// Padded to seven digits so the loader can read the fraction
 								// directly as ticks: 500,000 is written as "0500000".
@@ -4369,11 +4369,11 @@ leftover = leftover.Substring(3);
 			// "0500000" becomes 10,500,000 − 10,000,000 = 500,000 ticks. The fraction is read as a
 			// raw tick count, so it needs the seven digits the save path pads to.
 			TicksSubSeconds = Convert.ToInt32("1" + leftover);
-			TicksSubSeconds -= CNanosto1Sec;
+			TicksSubSeconds -= CTicksto1Sec;
 			// Ticks from the parsed fields: milliseconds times 10,000, plus the fraction. Example
 			// "01:02:03,0500000" gives 3,723,000 ms × 10,000 = 37,230,000,000, plus 500,000 =
 			// 37,230,500,000 ticks.
-			return (0 + ((Int64)TicksHours) * 3600000L + ((Int64)TicksMinutes) * 60000L + ((Int64)TicksSeconds) * 1000L) * CNanosto1mesc + TicksSubSeconds;
+			return (0 + ((Int64)TicksHours) * 3600000L + ((Int64)TicksMinutes) * 60000L + ((Int64)TicksSeconds) * 1000L) * CTicksto1msec + TicksSubSeconds;
 		}
 
 		/// <summary>

@@ -333,7 +333,7 @@ namespace CompactPlusConnect.CTxM
             {
                 IsIOPin123_SyncRequired = true;
                 int i;
-                IOPinFunction mods_1, mods_2, mods_3;
+                IOPinFunction pin1Function, pin2Function, pin3Function;
                 bool emissivity_upd;
                 int validIO;
                 bool uAmb_upd;
@@ -367,20 +367,20 @@ namespace CompactPlusConnect.CTxM
 
                 // Highest priority for EMMS - constant emissivity
                 i = -1;
-                mods_1 = ioPinControl1.GetIOMode();
-                mods_2 = ioPinControl2.GetIOMode();
-                mods_3 = ioPinControl3.GetIOMode();
+                pin1Function = ioPinControl1.GetIOMode();
+                pin2Function = ioPinControl2.GetIOMode();
+                pin3Function = ioPinControl3.GetIOMode();
                 // The first pin set to EMMS wins and is stored as a zero-based index, with -1
                 // meaning none. Any EMMS pin disables the manual emissivity field.
-                if (mods_1 == IOPinFunction.EMMS)
+                if (pin1Function == IOPinFunction.EMMS)
                 {
                     i = 0;
                 }
-                else if (mods_2 == IOPinFunction.EMMS)
+                else if (pin2Function == IOPinFunction.EMMS)
                 {
                     i = 1;
                 }
-                else if (mods_3 == IOPinFunction.EMMS)
+                else if (pin3Function == IOPinFunction.EMMS)
                 {
                     i = 2;
                 }
@@ -403,41 +403,41 @@ namespace CompactPlusConnect.CTxM
                     PC = -1;
                     WC = -1;
                     SC = -1;
-                    if (mods_1 == IOPinFunction.PC)
+                    if (pin1Function == IOPinFunction.PC)
                     {
                         PC = 0;
                     }
-                    else if (mods_2 == IOPinFunction.PC)
+                    else if (pin2Function == IOPinFunction.PC)
                     {
                         PC = 1;
                     }
-                    else if (mods_3 == IOPinFunction.PC)
+                    else if (pin3Function == IOPinFunction.PC)
                     {
                         PC = 2;
                     }
 
-                    if (mods_1 == IOPinFunction.WC)
+                    if (pin1Function == IOPinFunction.WC)
                     {
                         WC = 0;
                     }
-                    else if (mods_2 == IOPinFunction.WC)
+                    else if (pin2Function == IOPinFunction.WC)
                     {
                         WC = 1;
                     }
-                    else if (mods_3 == IOPinFunction.WC)
+                    else if (pin3Function == IOPinFunction.WC)
                     {
                         WC = 2;
                     }
 
-                    if (mods_1 == IOPinFunction.SC)
+                    if (pin1Function == IOPinFunction.SC)
                     {
                         SC = 0;
                     }
-                    else if (mods_2 == IOPinFunction.SC)
+                    else if (pin2Function == IOPinFunction.SC)
                     {
                         SC = 1;
                     }
-                    else if (mods_3 == IOPinFunction.SC)
+                    else if (pin3Function == IOPinFunction.SC)
                     {
                         SC = 2;
                     }

@@ -177,17 +177,17 @@ namespace CompactPlusConnect.CTxM
         /// </summary>
         private void SetFahrenheit(bool fahrenheit)
         {
-            Unit meassrand = fahrenheit ? Unit.Fahrenheit : Unit.Celsius;
+            Unit unit = fahrenheit ? Unit.Fahrenheit : Unit.Celsius;
 
             foreach (UnitLabel label in temperatureUnitLabels)
             {
-                label.Unit = meassrand;
+                label.Unit = unit;
             }
 
-            meassrand = fahrenheit ? Unit.Fahrenheit : Unit.Kelvin;
+            unit = fahrenheit ? Unit.Fahrenheit : Unit.Kelvin;
             foreach (UnitLabel label in hysteresisUnitLabels)
             {
-                label.Unit = meassrand;
+                label.Unit = unit;
             }
 
             ioPinControl1.SetFahrenheit(fahrenheit);
@@ -488,11 +488,11 @@ namespace CompactPlusConnect.CTxM
             currentLocalStringtoCommand = new Dictionary<string, byte>();
             currentLocalStringtoGraphname = new Dictionary<string, GraphName>();
 
-            foreach (KeyValuePair<byte, GraphName> bptog in burstToGraphName)
+            foreach (KeyValuePair<byte, GraphName> burstEntry in burstToGraphName)
             {
-                cb.Items.Add(GraphNameUtil.GetLocalString(bptog.Value));
-                currentLocalStringtoCommand.Add(GraphNameUtil.GetLocalString(bptog.Value), bptog.Key);
-                currentLocalStringtoGraphname.Add(GraphNameUtil.GetLocalString(bptog.Value), bptog.Value);
+                cb.Items.Add(GraphNameUtil.GetLocalString(burstEntry.Value));
+                currentLocalStringtoCommand.Add(GraphNameUtil.GetLocalString(burstEntry.Value), burstEntry.Key);
+                currentLocalStringtoGraphname.Add(GraphNameUtil.GetLocalString(burstEntry.Value), burstEntry.Value);
             }
             // "0x00" is the entry for an empty slot. It must not clash with any localized graph
             // name.

@@ -380,7 +380,7 @@ namespace CompactPlusConnect.UI
 
                 
                 string containerid= null;
-                string kiabbe = null;
+                string symbolicName = null;
 
                 string NETStatus = null;
 
@@ -412,11 +412,11 @@ namespace CompactPlusConnect.UI
                             {
                                 if (a.Equals("UsbServerSourcePath"))
                                 {
-                                    kiabbe = (string)key4.GetValue("SymbolicName");
+                                    symbolicName = (string)key4.GetValue("SymbolicName");
                                     OK = true;
                                     foreach (var xt in ID_Splitted)
                                     {
-                                        if (!kiabbe.Contains(xt))
+                                        if (!symbolicName.Contains(xt))
                                         {
                                             OK = false;
                                         }

@@ -25,7 +25,7 @@ namespace UsbMonitorNamespace
             return true;
         }
 
-        unsafe private void eo()
+        unsafe private void ReleaseResources()
         {
             if (this.components != null)
             {
@@ -70,9 +70,9 @@ namespace UsbMonitorNamespace
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
-            if (!A_0)
+            if (!disposing)
             {
                 base.Dispose(false);
                 return;
@@ -80,7 +80,7 @@ namespace UsbMonitorNamespace
             // The finally block releases the base form even if unregistering throws.
             try
             {
-                eo();
+                ReleaseResources();
             }
             finally
             {
