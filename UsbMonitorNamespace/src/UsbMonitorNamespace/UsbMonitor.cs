@@ -113,7 +113,7 @@ namespace UsbMonitorNamespace
                 CommandToMainForm(10, Commands, Text);
                 return;
             }
-            if (Commands[0] != Module1.DBT_DEVTYP_PORT)
+            if (Commands[0] != NativeMethods.DBT_DEVTYP_PORT)
                 return;
 
             bool vanished = false;
@@ -122,13 +122,13 @@ namespace UsbMonitorNamespace
             {
                 if (!string.Equals(RegisteredCDCDevice.DevicePath, Text, StringComparison.OrdinalIgnoreCase))
                     return;
-                if (CommandIndex == Module1.DBT_DEVICEREMOVECOMPLETE
+                if (CommandIndex == NativeMethods.DBT_DEVICEREMOVECOMPLETE
                     && RegisteredCDCDevice.currentDeviceState == UsbDevice.DeviceState.Acknowledged)
                 {
                     RegisteredCDCDevice.currentDeviceState = UsbDevice.DeviceState.Vanished;
                     vanished = true;
                 }
-                else if (CommandIndex == Module1.DBT_DEVICEARRIVAL
+                else if (CommandIndex == NativeMethods.DBT_DEVICEARRIVAL
                     && RegisteredCDCDevice.currentDeviceState == UsbDevice.DeviceState.Vanished)
                 {
                     RegisteredCDCDevice.currentDeviceState = UsbDevice.DeviceState.Connected;

@@ -20,13 +20,13 @@ namespace UsbMonitorNamespace
         {
             base.OnHandleCreated(e);
             hwnd = (void*)Handle;
-            Module1.DEV_BROADCAST_DEVICEINTERFACE filter = new Module1.DEV_BROADCAST_DEVICEINTERFACE();
+            NativeMethods.DEV_BROADCAST_DEVICEINTERFACE filter = new NativeMethods.DEV_BROADCAST_DEVICEINTERFACE();
             filter.dbcc_size = Marshal.SizeOf(filter);
-            filter.dbcc_devicetype = Module1.DBT_DEVTYP_DEVICEINTERFACE;
+            filter.dbcc_devicetype = NativeMethods.DBT_DEVTYP_DEVICEINTERFACE;
             try
             {
-                DevNotify = Module1.RegisterDeviceNotification(hwnd, &filter,
-                    Module1.DEVICE_NOTIFY_WINDOW_HANDLE | Module1.DEVICE_NOTIFY_ALL_INTERFACE_CLASSES);
+                DevNotify = NativeMethods.RegisterDeviceNotification(hwnd, &filter,
+                    NativeMethods.DEVICE_NOTIFY_WINDOW_HANDLE | NativeMethods.DEVICE_NOTIFY_ALL_INTERFACE_CLASSES);
             }
             catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
             {
@@ -41,12 +41,12 @@ namespace UsbMonitorNamespace
         /// </summary>
         protected override void WndProc(ref Message m)
         {
-            if (m.Msg == Module1.WM_DEVICECHANGE && m.LParam != IntPtr.Zero
-                && ((int)m.WParam == Module1.DBT_DEVICEARRIVAL || (int)m.WParam == Module1.DBT_DEVICEREMOVECOMPLETE))
+            if (m.Msg == NativeMethods.WM_DEVICECHANGE && m.LParam != IntPtr.Zero
+                && ((int)m.WParam == NativeMethods.DBT_DEVICEARRIVAL || (int)m.WParam == NativeMethods.DBT_DEVICEREMOVECOMPLETE))
             {
                 int deviceType = Marshal.ReadInt32(m.LParam, 4);
-                if (deviceType == Module1.DBT_DEVTYP_PORT)
-                    CommandReceiverToMainForm?.Invoke((int)m.WParam, new UInt32[1] { (UInt32)deviceType }, Marshal.PtrToStringUni(m.LParam + Module1.PortNameOffset));
+                if (deviceType == NativeMethods.DBT_DEVTYP_PORT)
+                    CommandReceiverToMainForm?.Invoke((int)m.WParam, new UInt32[1] { (UInt32)deviceType }, Marshal.PtrToStringUni(m.LParam + NativeMethods.PortNameOffset));
             }
             base.WndProc(ref m);
         }

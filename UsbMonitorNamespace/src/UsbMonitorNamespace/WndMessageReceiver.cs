@@ -34,7 +34,7 @@ namespace UsbMonitorNamespace
             // Nulled after unregistering so a second call skips it.
             if (DevNotify != null)
             {
-                Module1.UnregisterDeviceNotification(DevNotify);
+                NativeMethods.UnregisterDeviceNotification(DevNotify);
                 DevNotify = null;
 
             }

@@ -7,7 +7,7 @@ namespace UsbMonitorNamespace
     /// The user32 device-notification calls and the WM_DEVICECHANGE values that the hidden
     /// message window uses. They exist only on Windows.
     /// </summary>
-    internal static unsafe class Module1
+    internal static unsafe class NativeMethods
     {
         public const int WM_DEVICECHANGE = 0x0219;
         public const int DBT_DEVICEARRIVAL = 0x8000;
