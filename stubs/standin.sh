@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Starts and stops the pyrometer stand-ins (stubs/PyrometerStandIn): each runs in a network
-# namespace of its own, joined to this machine by a veth pair with /31 addresses, so that
-# discovery sent to the link's computed broadcast (the peer's address) reaches it. Needs root.
+# namespace of its own, joined to this machine by a veth pair (/31 addresses, where the link's
+# computed broadcast is the peer's address, unless the host end names another prefix, as
+# 10.77.0.5/30 does, with a broadcast address of its own). Needs root.
 #   stubs/standin.sh start [settings file]    default: stubs/standins.txt (one stand-in a line)
 #   stubs/standin.sh stop
 set -euo pipefail
@@ -26,12 +27,14 @@ start() {
     dotnet build "$here/PyrometerStandIn/PyrometerStandIn.csproj" -nologo -v q >"$run/build.log" || { cat "$run/build.log"; exit 1; }
     grep -v '^#' "${1:-$here/standins.txt}" | while read -r ns hostip standinip args; do
         [ -n "$ns" ] || continue
+        prefix=31
+        case "$hostip" in */*) prefix="${hostip#*/}"; hostip="${hostip%/*}" ;; esac
         ip netns add "$ns"
         ip link add "$ns" type veth peer name "$ns-d"
         ip link set "$ns-d" netns "$ns"
-        ip addr add "$hostip/31" dev "$ns"
+        ip addr add "$hostip/$prefix" brd + dev "$ns"
         ip link set "$ns" up
-        ip netns exec "$ns" ip addr add "$standinip/31" dev "$ns-d"
+        ip netns exec "$ns" ip addr add "$standinip/$prefix" brd + dev "$ns-d"
         ip netns exec "$ns" ip link set "$ns-d" up
         ip netns exec "$ns" ip link set lo up
         # shellcheck disable=SC2086

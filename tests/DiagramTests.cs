@@ -69,6 +69,7 @@ namespace Tests
             try
             {
                 SaveAndLoadText();
+                LoadGapsAndDaysText();
             }
             finally
             {
@@ -99,6 +100,24 @@ namespace Tests
             string third = Path.GetTempFileName();
             loaded.SaveDataandgetSnapshots(third, 2, DateTime.Now, "°C", "", ref snapshots, ref snapshotCount);
             Assert.Equal(rows, DataRows(third));
+        }
+
+        /// <summary>
+        /// A file at 10 s resolution with a gap after the first row and a row past one day: the gap
+        /// is interpolated and the rows from 24 hours on are read.
+        /// </summary>
+        private static void LoadGapsAndDaysText()
+        {
+            string file = Path.GetTempFileName(), saved = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] { "[Connect DataFile][1.2]", "Resolution:\t10", "Values:\t1", "Time\tTProc\t",
+                "00:00:00,0000\t10,00\t", "00:00:30,0000\t16,00\t", "24:00:00,0000\t20,00\t", "----------" });
+            DiagramControl loaded = new DiagramControl { GraphCount = 1 };
+            using (FileStream stream = File.OpenRead(file))
+                Assert.True(loaded.LoadData(stream, "°C"));
+            loaded.SaveData(saved, 2, DateTime.Now, "°C", "");
+            string[] rows = DataRows(saved);
+            Assert.Equal(new[] { "00:00:00,0000\t10,00\t", "00:00:10,0000\t12,00\t", "00:00:20,0000\t14,00\t" }, rows.Take(3));
+            Assert.Equal("24:00:00,0000\t20,00\t", rows.Last());
         }
 
         [Fact]

@@ -3123,7 +3123,7 @@ namespace Diagram
                     // Example: a Valid value 10 at index 4 and a new value 16 at index 7 give n =
                     // 3, a = 2 and b = 2. Index 5 becomes 12 and index 6 becomes 14, both marked
                     // Interpolated.
-                    if ((j != 0) && (n > 1))
+                    if ((track.data[j].state == DataState.Valid) && (n > 1))
                     {
                         a = (double) (track.data[t].value - track.data[j].value) / n;
                         b = track.data[t].value - a * t;
@@ -3679,7 +3679,10 @@ namespace Diagram
                     // becomes 6 entries, and the loop runs for x < 6 − 1 − 2 = 3.
                     string[] extendedValues = new string[values.Length + 2];
                     Array.Copy(values, extendedValues, values.Length);
-                    TimeSpan time = TimeSpan.Parse(values[0]);
+                    // The hours run past 23 in a recording longer than a day, so they are read
+                    // apart from the minutes and seconds.
+                    int hoursEnd = values[0].IndexOf(':');
+                    TimeSpan time = TimeSpan.FromHours(int.Parse(values[0].Substring(0, hoursEnd))) + TimeSpan.Parse("00" + values[0].Substring(hoursEnd));
                     snapshotGraphName = null;
 
                     if (snapshotColumns == 2)

@@ -317,6 +317,7 @@ namespace Pyro
                 {
                     //Connect transmit UdpCLient to specific IP port 
                     var udpClientTransmit = new System.Net.Sockets.UdpClient();
+                    udpClientTransmit.EnableBroadcast = true;
                     // Bounds a blocking send on an interface that cannot transmit. A failed send
                     // is logged and the scan goes on with the next interface.
                     udpClientTransmit.Client.SendTimeout = 1000; // time-out for UDP send datagrams in milliseconds
@@ -469,8 +470,8 @@ namespace Pyro
                 return false;
             }
 
-            // Every later blocking Receive gives up after 100 ms and throws. The request functions
-            // count this as a timeout.
+            // A blocking Receive gives up after 100 ms, or after the timeout a request sets, and
+            // throws. The request functions count this as a timeout.
             client.ReceiveTimeout = 100; // wait in milliseconds
 
             PortIsOpen = true;
@@ -605,7 +606,7 @@ namespace Pyro
 
         {
             // Executed on the task queue. The socket send and receive block that worker until the
-            // 100 ms receive timeout at most.
+            // receive timeout at most.
             return () =>
             {
                 int bytesReceivedLength;
@@ -644,6 +645,7 @@ namespace Pyro
                     // Receive the response from the device.
                     try
                     {
+                        client.ReceiveTimeout = timeout;
                         bytesReceivedLength = client.Receive(receiveBytes);
                     }
                     catch (Exception)
@@ -730,6 +732,7 @@ namespace Pyro
                 // Receive the response from the device.
                 try
                 {
+                    client.ReceiveTimeout = timeout;
                     bytesReceivedLength = client.Receive(receiveBytes);
                 }
                 catch (Exception)

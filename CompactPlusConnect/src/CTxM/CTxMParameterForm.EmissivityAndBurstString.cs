@@ -44,8 +44,7 @@ namespace CompactPlusConnect.CTxM
 
             #region vorbereitung
             // A short averaging time makes readings after each emissivity change settle within the
-            // one-second wait. Every exit except the saturation returns puts the user's averaging
-            // time back.
+            // one-second wait. Every exit puts the user's averaging time back.
             ctxMDevice.SetAverageTime(0.3, true);
             #endregion vorbereitung
 
@@ -119,6 +118,9 @@ namespace CompactPlusConnect.CTxM
                 if (j == 10)
                 {
                     SetlabelOversatturationMessage(true);
+                    ctxMDevice.SetAverageTime((double)AveragingTimeNumericUpDown.Value, true);
+                    ctxMDevice.SetEmissivity((double)EmissivityNumericUpDown.Value, true);
+                    CalculateEmisivityProcessResults((double)EmissivityNumericUpDown.Value);
                     currentCalculateEmisivionProcess_ON = false;
                     return;
                 }
@@ -163,6 +165,9 @@ namespace CompactPlusConnect.CTxM
                 if (j == 10)
                 {
                     SetlabelOversatturationMessage(true);
+                    ctxMDevice.SetAverageTime((double)AveragingTimeNumericUpDown.Value, true);
+                    ctxMDevice.SetEmissivity((double)EmissivityNumericUpDown.Value, true);
+                    CalculateEmisivityProcessResults((double)EmissivityNumericUpDown.Value);
                     currentCalculateEmisivionProcess_ON = false;
                     return;
                 }

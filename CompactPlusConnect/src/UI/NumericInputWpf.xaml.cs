@@ -208,12 +208,13 @@ namespace CompactPlusConnect.UI
 
         private void UpdateTextBox()
         {
-            // Rounds to MaxDecimalPlaces and then formats with MaxDecimalPlaces + 2 significant
-            // digits; with 1 place, 1234.56 becomes 1234.6, which prints in exponent form as
-            // 1.235E+03.
-            PART_TextBox.Text = Math.Round(Value, MaxDecimalPlaces).ToString("G" + (MaxDecimalPlaces + 2).ToString(), CultureInfo.CurrentCulture);
+            // Rounds to MaxDecimalPlaces and prints without trailing zeros; with 1 place, 1234.56
+            // becomes 1234.6. The own write does not restart the debounce.
+            _isUpdating = true;
+            PART_TextBox.Text = Math.Round(Value, MaxDecimalPlaces).ToString("G", CultureInfo.CurrentCulture);
             // Puts the caret at the end after the text is replaced.
             PART_TextBox.SelectionStart = PART_TextBox.Text.Length;
+            _isUpdating = false;
         }
 
         private void PART_TextBox_PreviewKeyDown(object sender, KeyEventArgs e)
